@@ -1,0 +1,61 @@
+/*
+ * When the player touches it, turns on the magnet effect for a timed run: it flags the player,
+ * spawns a SuctionArea object near them and starts a coroutine. The coroutine counts up to
+ * Duration, stopping early if the player dies. It then pools the spawned items, clears the flag,
+ * lowers the manager's power-up count and returns this pickup to the pool.
+ */
+using System.Collections;
+using UnityEngine;
+
+namespace DashyCube
+{
+    public class MagnetPowerController : PowerUpController
+    {
+        private void OnTriggerEnter2D(Collider2D other)
+        {
+            if (other.tag.Equals("Player"))
+            {
+                // While a magnet is already active the pickup is left in place, so timers never
+                // overlap.
+                if (playerController.IsMagnet == false)
+                {
+                    SoundManager.Instance.PlaySound(SoundManager.Instance.powerUp, false, true, 1f);
+
+                    playerController.IsMagnet = isFixed = true;
+                    IsFollow = false;
+                    posItem = new Vector2(0.7f, 0.35f);
+
+                    GameObject _SuctionArea = ObjectPool.Instance.GetObjectForType("SuctionArea", true);
+                    itemList.Add(_SuctionArea);
+                    _SuctionArea.transform.position = new Vector3(playerController.transform.position.x,
+                        playerController.transform.position.y + 0.5f, 0);
+
+                    StartCoroutine(RunPowerUp());
+                }
+            }
+        }
+
+        private IEnumerator RunPowerUp()
+        {
+            float t = 0f;
+            while (t < Duration && playerController.IsDie == false)
+            {
+                t += Time.deltaTime;
+                yield return null;
+            }
+
+            for (int i = 0; i < itemList.Count; i++)
+            {
+                ObjectPool.Instance.PoolObject(itemList[i]);
+            }
+
+            playerController.IsMagnet = false;
+            itemList.Clear();
+
+            // Balances the PowerCount rise made when the manager spawned this pickup, freeing a
+            // slot under powerMax.
+            EvveTraGameManager.Instance.PowerCount--;
+            ObjectPool.Instance.PoolObject(gameObject);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+/*
+ * Ways to check the EEA region: a Google service, telephony, timezone or locale.
+ */
+namespace EasyMobile
+{
+    public enum EEARegionValidationMethods
+    {
+        GoogleService,
+        Telephony,
+        Timezone,
+        Locale
+    };
+}

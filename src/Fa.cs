@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Fa : MonoBehaviour {
+
+    void Awake()
+    {
+    }
+}

@@ -1,0 +1,159 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class GetTheName : MonoBehaviour
+{
+    public GameObject Ui;
+
+
+    #region DogCount
+
+    public static int CurrentChar;
+    public int OurCharacterNumber;
+  
+    #endregion
+
+
+    public void GetInput(string name)
+    {
+        if (name == string.Empty)
+        {
+            PlayerPrefs.SetString("Name",PlayerPrefs.GetString("Name", "外星狗"));
+        }
+        else
+        {
+            PlayerPrefs.SetString("Name", name);
+        }
+        Ui.GetComponent<Text>().text = string.Empty;
+        
+        Debug.Log(PlayerPrefs.GetString("Name", "外星狗"));
+    }
+
+    public void gotomainmenu()
+    {
+            
+            SceneManager.LoadScene("SuperDogMainScene");
+            Destroy(GameObject.Find("AudioManager"));
+            
+    }
+
+    public void GetInputName()
+    {
+        string[] names =
+        {
+            "不想长大", "春田花花", "我自豪", "笨蛋", "天使之翼", "小猪猪", "彩虹独角兽", "秀秀", "该死的温柔", "吴一饭", "强迫症患者", "小怪兽", "初夏听雪",
+            "皮皮虾我们走", "雪花姐姐", "果酱吖", "张紫妍", "天使的初吻", "新手上路",
+            "柠檬少女", "狂踩大神", "隐世少年", "漂亮兰兰", "掠夺你的心", "妖精的仆人", "拇指姑娘", "青春不朽", "大学舍友", "冰雪", "天然萌", "独秀", "蚂蚁吃象",
+            "在校学生",
+            "一天一个样","怪咖","迪迦奥特曼","西瓜太郎","乡镇小青年","老村长","一口茅台酒","低情商男人","你，是我的人","可爱污女的萌大叔","起司猫君","東方可爱`≧-≦","呆萌迷糊",
+            "嗨-龙猫","笨小蛋〞","≧高冷萌杀手≦","從未唄超越℡","竹溪独逸", "Devil邪少","风随心动","哥哥很拽","霸气春哥","饥渴网恋狗","该用户已经成仙","天网恢恢肥而不腻","鼻涕大佬","肥趴","首席养猪执行官","国际辣条协会会长","悦悦大哥","思苦","江月",
+            "执笔江山","醉态萌生","阳光正好只欠拥抱","迷失了自我","爱恨都随风","用余生告别","小哥哥","娇软的酷","另类导师","宿凌倾","残影风","沐云枫","傲辰夜","月离沧","泽千天",
+            "绅士的刺客","你奈我何","坦然面对","深情失套路","青春不终场","南境野鬼","往事干杯","旧情复燃","枕边旧宠","风姿傲骨","哪个二逼发明了考试","酷到一无所有","撩梦首席官",
+            "小野马","稳场学长","笙歌歇尽","口不择言","深爱醉人","孤傲像匹狼","饮尽忌酒","又酷又帅","独占尤物","不用留退路","手提另类笔","痴情男痞","拥友如狗","请叫我英雄",
+            "樱野猫少女","贝兰萌雪","无暇阿萌","半傻半疯半纯洁","草莓味甜唇","甜宠软妹","几味少女","调小鱼的小花猫","澡澡猫会发光","吱吱兔","萌萌乖喵兔兔唔","柠檬味妹纸",
+            "软软可可爱了","甜度超标","懒灬猫","喵咕酱","软草莓","初雪未央","七姑娘","仙气女孩","仙女味的小可爱","粉红酸果酱","脚踩棉花糖","幼龄少女","幼稚园萌小疯",
+            "喝露水长大的仙女","清晨的小鹿","海风少女","月光里","倒影","橘子味的香蕉","萌兔公主","苩衣慕膤","茶笺油灯","西窗过雨","挽风入耳","辞半夏","一笑动君心","黛尽青丝",
+            "雾影飘渺","清墨悲秋","北巷南猫","花香和花","彼岸星光ぐ","清晓花浅笑","苍行衣","薄荷初夏╮","夜雨微澜","凡尘如梦","萌雪甜心","指尖凝香","一袭可爱风","南风与猫",
+            "恰似半夏风","初遇未遇","搅碎一池星月","树上猫","萌动莼喵","薰衣草得香","雨歇梧桐泪","细雨无眠","哥对爱情过敏","小瓶盖","小肥宅","长的省流量","美少女壮士",
+            "拯救胡萝卜","飞吧皮卡丘","猩猩点灯","越王够贱","我胸小随我爸","萌得无药可救","心已空、梦已醒","帅的不敢出门","囧囧有神","清白路人","软嘟嘟","神经侠侣","无情的泡面",
+            "标准衰哥"
+        };
+            
+        var num = Random.Range(0, names.Length);
+        
+        PlayerPrefs.SetString("Name",names[num]);
+
+
+    }
+
+    int randomstage;
+    
+    public void StartButton()
+    {
+        randomstage = Random.Range(1, 7);
+        if (randomstage == 1)
+        {
+           
+        
+            SceneManager.LoadScene("L1");
+
+        }
+        else if (randomstage == 2)
+        {
+           
+        
+            SceneManager.LoadScene("L2");
+
+        }
+        
+        else if (randomstage == 3)
+        {
+           
+        
+            SceneManager.LoadScene("L3");
+
+        }
+        else if (randomstage == 4)
+        {
+           
+        
+            SceneManager.LoadScene("L4");
+
+        }
+        else if (randomstage == 5)
+        {
+           
+        
+            SceneManager.LoadScene("L5");
+
+        }
+        else if (randomstage == 6)
+        {
+           
+        
+            SceneManager.LoadScene("L6");
+
+        }
+
+    }
+
+    public Service service;
+    public void VideoReward()
+    {
+        if (GlobalValue.VideoAppear == 1)
+        {
+            service.CallVideo(11);
+        }else if (GlobalValue.VideoAppear == 0)
+        
+        {
+            service.CallShowToast("击败总数不足");
+        }
+    }
+
+    public void RightButtonPlus()
+    {
+        if (PlayerPrefs.GetInt("CurrentChar", 1) < OurCharacterNumber)
+        {
+            PlayerPrefs.SetInt("CurrentChar", PlayerPrefs.GetInt("CurrentChar", 1) + 1);
+        }
+        else 
+        {
+            PlayerPrefs.SetInt("CurrentChar",  1);
+           
+        }
+    }
+
+    public void LeftButtonMinus()
+    {
+        if (PlayerPrefs.GetInt("CurrentChar", 1) > 1)
+        {
+            PlayerPrefs.SetInt("CurrentChar", PlayerPrefs.GetInt("CurrentChar", 1) - 1);
+        }
+        else 
+        {
+            PlayerPrefs.SetInt("CurrentChar",  OurCharacterNumber);
+           
+        }
+    }
+}

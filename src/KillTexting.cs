@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class KillTexting : MonoBehaviour
+{
+    private Text txt;
+
+  
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        txt = GetComponent<Text>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        txt.text = "淘汰 : " + Global_SuperDog.KillsNumber.ToString();
+    }
+}

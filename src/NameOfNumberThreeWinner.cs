@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class NameOfNumberThreeWinner : MonoBehaviour
+{
+    private Text txt;
+
+  
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        txt = GetComponent<Text>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        txt.text = "3. " + PlayerPrefs.GetString("thirdplace");
+       
+    }
+}
