@@ -60,7 +60,7 @@ public class PlayerMovment : MonoBehaviour {
 		
 		gameObject.transform.localPosition = new Vector3 (0, 1, 0);
 
-		GlobalValue_HotDog.TheRecordNumber = PlayerPrefsExtend.GetIntArray ("TheRecordNumber", 0, 10);
+		GlobalValue.TheRecordNumber = PlayerPrefsExtend.GetIntArray ("TheRecordNumber", 0, 10);
 
 		_LoadData ();
 
@@ -188,8 +188,8 @@ public class PlayerMovment : MonoBehaviour {
 		} else {
 			if (relifeTimer != -1) {
 				relifeTimer = -1;
-				GlobalValue_HotDog.TheRecordNumber [4] = 0;
-				PlayerPrefsExtend.SetIntArray ("TheRecordNumber", GlobalValue_HotDog.TheRecordNumber);
+				GlobalValue.TheRecordNumber [4] = 0;
+				PlayerPrefsExtend.SetIntArray ("TheRecordNumber", GlobalValue.TheRecordNumber);
 				ShowGameOver ();
 			}
 		}
@@ -230,20 +230,20 @@ public class PlayerMovment : MonoBehaviour {
 
 
 		}else if(_isStart){
-			if (GlobalValue_HotDog.TheRecordNumber [4] == 0) {//如果这一局游戏没有复活过的话的情况下，再展示复活的UI
+			if (GlobalValue.TheRecordNumber [4] == 0) {//如果这一局游戏没有复活过的话的情况下，再展示复活的UI
 				if (_Relife.activeSelf == false && _GameOver.activeSelf == false)
                 {
 					ShowRelife ();
-					GlobalValue_HotDog.TheRecordNumber [4] = 1;
-					PlayerPrefsExtend.SetIntArray ("TheRecordNumber", GlobalValue_HotDog.TheRecordNumber);
+					GlobalValue.TheRecordNumber [4] = 1;
+					PlayerPrefsExtend.SetIntArray ("TheRecordNumber", GlobalValue.TheRecordNumber);
 				}
 			} else {
 				if (_Relife.activeSelf == false && _GameOver.activeSelf == false)
 				{
 					ShowGameOver ();
-					GlobalValue_HotDog.TheRecordNumber [4] = 0;
+					GlobalValue.TheRecordNumber [4] = 0;
 
-					PlayerPrefsExtend.SetIntArray ("TheRecordNumber", GlobalValue_HotDog.TheRecordNumber);
+					PlayerPrefsExtend.SetIntArray ("TheRecordNumber", GlobalValue.TheRecordNumber);
 				}
 			}
 
@@ -462,7 +462,7 @@ public class PlayerMovment : MonoBehaviour {
 	public void OpenShop(){
 
 		Shop.SetActive (true);
-		if (GlobalValue_HotDog.VideoAppear == 1) {
+		if (GlobalValue.VideoAppear == 1) {
 			ShopVideoBtn.SetActive (true);
 		} else {
 			ShopVideoBtn.SetActive (false);
@@ -505,7 +505,7 @@ public class PlayerMovment : MonoBehaviour {
 		_SelectedPicture (_BuyId);
 		PlayerPrefs.SetInt ("Coin", _Coin);
 
-		PlayerPrefsX.SetIntArray ("_UnlockSave", _UnlockItem);
+		PlayerPrefsExtend.SetIntArray ("_UnlockSave", _UnlockItem);
 
 
 
@@ -523,18 +523,18 @@ public class PlayerMovment : MonoBehaviour {
 		_Coin = PlayerPrefs.GetInt ("Coin", 0);
 
 		foreach (Text _t in _CoinText) {
-			_t.text = "金币 : " + GlobalValue_HotDog.Coin;
+			_t.text = "金币 : " + GlobalValue.Coin;
 		}
 	}
 
 	public void _LoadData(){
 
-		_UnlockItem = PlayerPrefsX.GetIntArray ("_UnlockSave",0,6);
+		_UnlockItem = PlayerPrefsExtend.GetIntArray ("_UnlockSave",0,6);
 
 		_UnlockItem [0] = 1;   //一开始第一个皮肤就解锁
 
-		GlobalValue_HotDog.TheRecordNumber [4] = 0;
-		PlayerPrefsExtend.SetIntArray("TheRecordNumber", GlobalValue_HotDog.TheRecordNumber);
+		GlobalValue.TheRecordNumber [4] = 0;
+		PlayerPrefsExtend.SetIntArray("TheRecordNumber", GlobalValue.TheRecordNumber);
 
 		_Coin = PlayerPrefs.GetInt ("Coin", 0);
 
@@ -582,17 +582,17 @@ public class PlayerMovment : MonoBehaviour {
 
 		_Relife.SetActive (true);
 		StartCoroutine (showCountDown ());
-		if (GlobalValue_HotDog.VideoAppear == 1) {
+		if (GlobalValue.VideoAppear == 1) {
 			RelifeBtn.gameObject.GetComponent<Image> ().sprite = relifeBtnSprite [1]; 
 		} else {
 			RelifeBtn.gameObject.GetComponent<Image> ().sprite = relifeBtnSprite [0]; 
 		}
 		relifeTimer = 5;
 		showRelifeHighScore.text = "历史最高分 : " + PlayerPrefs.GetInt ("_HighScore", 0);
-		showRelifeCoin.text = GlobalValue_HotDog.Coin.ToString ();
+		showRelifeCoin.text = GlobalValue.Coin.ToString ();
 
-		GlobalValue_HotDog.TheRecordNumber [1] = 1;
-		PlayerPrefsExtend.SetIntArray("TheRecordNumber", GlobalValue_HotDog.TheRecordNumber);
+		GlobalValue.TheRecordNumber [1] = 1;
+		PlayerPrefsExtend.SetIntArray("TheRecordNumber", GlobalValue.TheRecordNumber);
 
 	}
 	public Button RelifeBtn;
@@ -611,7 +611,7 @@ public class PlayerMovment : MonoBehaviour {
 
 
 	public void SpendCoinOrWatchAdToContinue(){
-		if (GlobalValue_HotDog.VideoAppear == 1) {
+		if (GlobalValue.VideoAppear == 1) {
 			
 			service.CallVideo (3, 1); 
 				
@@ -674,14 +674,14 @@ public class PlayerMovment : MonoBehaviour {
 
 		_UpdateCoin ();
 
-		if (GlobalValue_HotDog.VideoAppear == 1) {
+		if (GlobalValue.VideoAppear == 1) {
 			VideoBtn.gameObject.SetActive (true);
 		}else{
 			VideoBtn.gameObject.SetActive (false);
 		}
 
 
-		if (GlobalValue_HotDog.CommentAppear == 1) {
+		if (GlobalValue.CommentAppear == 1) {
 			CommentBtn.gameObject.SetActive (true);
 		}else{
 			CommentBtn.gameObject.SetActive (false);

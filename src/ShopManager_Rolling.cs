@@ -41,7 +41,7 @@ public class ShopManager_Rolling : MonoBehaviour {
     }
 
     private void Start () {
-        if (GlobalValue_HotDog.VideoAppear == 1) {
+        if (GlobalValue.VideoAppear == 1) {
             videoReward.SetActive (true);
         } else {
             videoReward.SetActive (false);
@@ -69,7 +69,7 @@ public class ShopManager_Rolling : MonoBehaviour {
         play = playGroup[item];
         spendcoin = play.Find ("Spendcoin").GetComponent<Text> ();
 
-        if (GlobalValue_HotDog.Coin >= int.Parse (spendcoin.text)) { //购买按钮状态
+        if (GlobalValue.Coin >= int.Parse (spendcoin.text)) { //购买按钮状态
             buy = play.Find ("Buy");
             select = play.Find ("Select");
             selected = play.Find ("Selected");
@@ -77,7 +77,7 @@ public class ShopManager_Rolling : MonoBehaviour {
             select.gameObject.SetActive (true);
             spendcoin.gameObject.SetActive (false);
             selected.gameObject.SetActive (false);
-            GlobalValue_HotDog.Coin -= int.Parse (spendcoin.text);
+            GlobalValue.Coin -= int.Parse (spendcoin.text);
             PlayerPrefs.SetInt ("BuyItem" + item, 1);
         } else if (GlobalValue.VideoAppear == 1) {
             Service.order_num3 = item;
@@ -110,7 +110,7 @@ public class ShopManager_Rolling : MonoBehaviour {
     }
 
     private void Update () {
-        coinText.text = GlobalValue_HotDog.Coin.ToString ();
+        coinText.text = GlobalValue.Coin.ToString ();
     }
 
     public void VideoReward () {
