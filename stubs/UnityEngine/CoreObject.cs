@@ -25,7 +25,8 @@ namespace UnityEngine
         public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name;
-        static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
+        // A component made with new, on no GameObject, is null as in Unity.
+        static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed || o is Component c && c.owner == null;
 
         public static void Destroy(Object obj, float t = 0f) => Engine.ScheduleDestroy(obj, t);
         public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
