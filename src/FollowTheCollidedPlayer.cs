@@ -1,6 +1,5 @@
 /*
- * A crowd follower of LXZZ: while follow, it moves to target's position plus CurrentOffset. A free
- * follower that touches a crowd leader joins it: it takes the leader's texture and next slot.
+ * A crowd follower of LXZZ: while follow, it moves to target's position plus CurrentOffset.
  */
 using UnityEngine;
 
@@ -16,20 +15,5 @@ public class FollowTheCollidedPlayer : MonoBehaviour
         {
             transform.position = Vector3.Lerp(transform.position, target.transform.position + CurrentOffset, 10f * Time.deltaTime);
         }
-    }
-
-    void OnTriggerEnter(Collider col)
-    {
-        ControlScript leader = col.GetComponentInParent<ControlScript>();
-        if (follow || leader == null)
-        {
-            return;
-        }
-        GetComponent<Renderer>().material.mainTexture = leader.GetComponent<Renderer>().material.mainTexture;
-        target = leader.gameObject;
-        CurrentOffset = leader.PlayerOffsetList[leader.NextSlot];
-        leader.NextSlot++;
-        GetComponent<BoxCollider>().enabled = false;
-        follow = true;
     }
 }
