@@ -245,7 +245,7 @@ public class ClockJumpTests : World
         Assert.True(Child(2).activeSelf);
         Assert.Equal(1f, hand.transform.eulerAngles.z, 2);
         Engine.Run(0.22f);
-        Assert.Equal(0f, hand.transform.eulerAngles.z, 2);
+        Assert.Equal(0, System.Math.IEEERemainder(hand.transform.eulerAngles.z, 360), 2);
         player.SendMessage("OnCollisionEnter", new Collision(hand));
         Assert.False(ui.LevelFail.activeSelf);
         player.SendMessage("OnTriggerEnter", jumping);

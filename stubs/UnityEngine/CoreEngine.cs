@@ -17,14 +17,15 @@ namespace UnityEngine
         {
             internal MonoBehaviour owner;
             internal string method;
-            internal float due, rate;
+            internal double due;
+            internal float rate;
         }
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
-        static readonly List<(Object target, float due)> doomed = new List<(Object, float)>();
-        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        static readonly List<(Object target, double due)> doomed = new List<(Object, double)>();
+        static readonly Dictionary<(Type, string), (MethodInfo method, bool takesValue)> methods = new Dictionary<(Type, string), (MethodInfo, bool)>();
         static float fixedTime;
 
         /// <summary>Raised by Reset, so that stand-ins with static state clear it.</summary>
@@ -70,7 +71,8 @@ namespace UnityEngine
         {
             Time.Advance(deltaTime);
             SceneManager.LoadPending();
-            foreach (var c in Live())
+            var live = Live();
+            foreach (var c in live)
             {
                 if (!c.started && (!(c is Behaviour b) || b.enabled))
                 {
@@ -83,15 +85,15 @@ namespace UnityEngine
             {
                 fixedTime -= Time.fixedDeltaTime;
                 Time.inFixedStep = true;
-                Send("FixedUpdate");
+                Send(live, "FixedUpdate");
                 Time.inFixedStep = false;
             }
-            Send("Update");
+            Send(live, "Update");
             RunInvokes();
             RunCoroutines();
-            Send("LateUpdate");
-            Send("OnGUI");
-            foreach (var d in doomed.Where(d => d.due <= Time.time).ToList())
+            Send(live, "LateUpdate");
+            Send(live, "OnGUI");
+            foreach (var d in doomed.Where(d => d.due <= Time.now + 1e-6).ToList())
             {
                 doomed.Remove(d);
                 DestroyNow(d.target);
@@ -99,32 +101,38 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        static IEnumerable<Component> Live() =>
-            objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(c => c.awoken && !c.destroyed).ToList();
-
-        static void Send(string message)
+        static List<Component> Live()
         {
-            foreach (var c in Live())
-                if (c.started && (!(c is Behaviour b) || b.enabled) && c.gameObject.activeInHierarchy && !c.destroyed) Call(c, message, null);
+            var live = new List<Component>();
+            foreach (var g in objects)
+                if (g.activeInHierarchy) live.AddRange(g.components.Where(c => c.awoken));
+            return live;
         }
 
-        static MethodInfo Find(Type type, string name)
+        static void Send(List<Component> live, string message)
         {
-            if (methods.TryGetValue((type, name), out var found)) return found;
+            foreach (var c in live)
+                if (c.started && !c.destroyed && Find(c.GetType(), message).method != null && (!(c is Behaviour b) || b.enabled) && c.gameObject.activeInHierarchy) Call(c, message, null);
+        }
+
+        static (MethodInfo method, bool takesValue) Find(Type type, string name)
+        {
+            if (methods.TryGetValue((type, name), out var cached)) return cached;
+            MethodInfo found = null;
             for (var t = type; t != null && found == null; t = t.BaseType)
                 found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .FirstOrDefault(m => m.Name == name && m.GetParameters().Length <= 1);
-            return methods[(type, name)] = found;
+            return methods[(type, name)] = (found, found?.GetParameters().Length == 1);
         }
 
         // Calls a component's method by name, as Unity's messages do; an exception is logged, not thrown.
         internal static object Call(Component c, string name, object value)
         {
-            var m = Find(c.GetType(), name);
+            var (m, takesValue) = Find(c.GetType(), name);
             if (m == null) return null;
             try
             {
-                return m.Invoke(c, m.GetParameters().Length == 1 ? new[] { value } : null);
+                return m.Invoke(c, takesValue ? new[] { value } : null);
             }
             catch (TargetInvocationException e)
             {
@@ -160,7 +168,7 @@ namespace UnityEngine
 
         internal static void ScheduleDestroy(Object target, float delay)
         {
-            if (target) doomed.Add((target, Time.time + delay));
+            if (target) doomed.Add((target, Time.now + delay));
         }
 
         internal static void DestroyNow(Object target)
@@ -201,7 +209,7 @@ namespace UnityEngine
         {
             foreach (var i in invokes.ToList())
             {
-                if (i.due > Time.time || !invokes.Contains(i)) continue;
+                if (i.due > Time.now + 1e-6 || !invokes.Contains(i)) continue;
                 if (i.owner.destroyed) { invokes.Remove(i); continue; }
                 if (i.rate < 0) invokes.Remove(i);
                 else i.due += i.rate;
@@ -228,13 +236,14 @@ namespace UnityEngine
         {
             switch (wait)
             {
-                case float due: return Time.time >= due - 1e-5f;
-                case double realDue: return Time.realtimeSinceStartup >= realDue - 1e-5;
+                case Func<bool> passed: return passed();
                 case Coroutine other: return other.done;
                 case AsyncOperation op: return op.isDone;
                 default: return true;
             }
         }
+
+        static Func<bool> After(double due, Func<double> clock) => () => clock() >= due - 1e-6;
 
         static void Step(Coroutine c)
         {
@@ -264,8 +273,8 @@ namespace UnityEngine
                 }
                 c.waitFor = y switch
                 {
-                    WaitForSeconds w => Time.time + w.seconds,
-                    WaitForSecondsRealtime r => (double)(Time.realtimeSinceStartup + r.seconds),
+                    WaitForSeconds w => After(Time.now + w.seconds, () => Time.now),
+                    WaitForSecondsRealtime r => After(Time.realNow + r.seconds, () => Time.realNow),
                     _ => y,
                 };
                 return;
@@ -371,31 +380,31 @@ namespace UnityEngine
     {
         static float scaledDelta, realDelta;
         internal static bool inFixedStep;
-        internal static float levelStart;
+        internal static double now, realNow, levelStart;
 
-        public static float time { get; private set; }
+        public static float time => (float)now;
         public static float unscaledTime => realtimeSinceStartup;
-        public static float realtimeSinceStartup { get; private set; }
+        public static float realtimeSinceStartup => (float)realNow;
         public static float deltaTime => inFixedStep ? fixedDeltaTime : scaledDelta;
         public static float unscaledDeltaTime => realDelta;
         public static float smoothDeltaTime => scaledDelta;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
-        public static float timeSinceLevelLoad => time - levelStart;
+        public static float timeSinceLevelLoad => (float)(now - levelStart);
         public static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
         {
             realDelta = dt;
             scaledDelta = dt * timeScale;
-            time += scaledDelta;
-            realtimeSinceStartup += dt;
+            now += (double)dt * timeScale;
+            realNow += dt;
             frameCount++;
         }
 
         internal static void Reset()
         {
-            time = realtimeSinceStartup = scaledDelta = realDelta = levelStart = 0;
+            now = realNow = levelStart = scaledDelta = realDelta = 0;
             frameCount = 0;
             timeScale = 1;
             fixedDeltaTime = 0.02f;

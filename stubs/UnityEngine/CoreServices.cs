@@ -39,7 +39,7 @@ namespace UnityEngine.SceneManagement
             active = new Scene { name = pending };
             pending = null;
             Engine.ClearScene();
-            Time.levelStart = Time.time;
+            Time.levelStart = Time.now;
             sceneLoaded?.Invoke(active, LoadSceneMode.Single);
         }
 
