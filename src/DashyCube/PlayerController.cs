@@ -1,6 +1,7 @@
 /*
  * The player (tagged "Player"): a tap dashes it to the next x of MileStoneList, never left of
- * LimitLeft. Touching an object tagged "Obstacle" kills it and raises PlayerDied once.
+ * LimitLeft. Touching an obstacle (a part named as the manager's obstacles and sheets) kills it and
+ * raises PlayerDied once.
  */
 using System;
 using System.Collections.Generic;
@@ -11,6 +12,7 @@ namespace DashyCube
     public class PlayerController : MonoBehaviour
     {
         public static event Action PlayerDied;
+        static readonly string[] obstacles = { "Stone", "StoneColumn", "BarGroup", "FloatStone", "ShortSheet", "LongSheet" };
 
         public List<float> MileStoneList = new List<float>();
         public List<Transform> TargetList = new List<Transform>();
@@ -43,7 +45,7 @@ namespace DashyCube
 
         void OnTriggerEnter2D(Collider2D other)
         {
-            if (IsDie || !other.tag.Equals("Obstacle"))
+            if (IsDie || Array.IndexOf(obstacles, other.transform.root.name) < 0)
                 return;
             IsDie = true;
             PlayerDied?.Invoke();
