@@ -44,7 +44,8 @@ public class TapTostart : MonoBehaviour {
 						
 		}
 
-		// Stops the blink tween so it cannot undo the fade to zero.
+		// Stops the blink and its tween so they cannot undo the fade to zero.
+		StopCoroutine ("fade");
 		this.sp.DOKill ();
 		sp.DOFade (0f ,0.3f);
 		yield return new WaitForSecondsRealtime (1f);
