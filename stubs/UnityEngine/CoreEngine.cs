@@ -34,11 +34,8 @@ namespace UnityEngine
         /// <summary>An empty world, time at zero, PlayerPrefs cleared.</summary>
         public static void Reset()
         {
-            foreach (var go in objects)
-            {
-                go.destroyed = true;
-                go.components.ForEach(c => c.destroyed = true);
-            }
+            // Objects go as in Unity (OnDisable, OnDestroy), so that nothing stays subscribed.
+            foreach (var go in objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
             objects.Clear();
             coroutines.Clear();
             invokes.Clear();
