@@ -32,7 +32,7 @@ public class XCameraFollow : MonoBehaviour {
             time -= 1.2f * Time.deltaTime;
             Time.timeScale = time;
             transform.position = Vector3.MoveTowards(transform.position, new Vector3(player.position.x,transform.position.y,transform.position.z),5) + new Vector3(0.25f, 0f, 0f);
-        }else {
+        }else if (isTimeSlowingDown) {
             Time.timeScale = 1f;
         }
     }
