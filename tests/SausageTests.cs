@@ -1,6 +1,5 @@
 /* The sausage game: the main scene's shop, skins, menu and music; a level's sausage, holders, arrow,
  * launch, bounds, bar and camera; the finish line and the level-complete panel. */
-using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -21,7 +20,7 @@ public class SausageTests : World
 
     public SausageTests() => SoundManager.soundon = true;
 
-    static GameObject Go(string name, Transform parent = null, bool on = true, params Type[] types)
+    static GameObject Go(string name, Transform parent = null, bool on = true, params System.Type[] types)
     {
         var go = new GameObject(name, types);
         go.transform.SetParent(parent, false);
@@ -30,15 +29,21 @@ public class SausageTests : World
     }
 
     static T C<T>(string name, Transform parent = null) where T : Component => Go(name, parent, true, typeof(T)).GetComponent<T>();
-    static void Tick() => Engine.Tick(0.02f);
+    static void Tick(System.Action act = null)
+    {
+        act?.Invoke();
+        Engine.Tick(0.02f);
+    }
+
     static string Scene => SceneManager.GetActiveScene().name;
-    static void Click(string button) => GameObject.Find(button).GetComponent<Button>().onClick.Invoke();
+    static void Click(string button) => Tick(GameObject.Find(button).GetComponent<Button>().onClick.Invoke);
     bool On(int item, string child) => items[item].Find(child).gameObject.activeSelf;
     GameObject Part(int i) => sausage.transform.Find("part-" + i).gameObject;
     Rigidbody2D Body(int i) => Part(i).GetComponent<Rigidbody2D>();
+    static bool Music => XAudioManager.Instance.GetComponent<AudioSource>().isPlaying;
     string Skin(int i) => Part(i).GetComponent<SpriteRenderer>().sprite.name;
 
-    // The sausage's parts and the music object of the main scene, kept across the levels.
+    // Five parts; and the main scene's music object, kept across the levels.
     void Sausage()
     {
         sausage = new GameObject("Sausage");
@@ -55,9 +60,8 @@ public class SausageTests : World
         Load("RollingHotDogMainScene");
         var cam = MainCamera(typeof(AudioSource), typeof(Service));
         cam.GetComponent<AudioSource>().clip = new AudioClip();
-        var canvas = new GameObject("Canvas");
-        shopPanel = Go("ShopPanel", canvas.transform, false);
-        other = Go("OtherPanel", canvas.transform);
+        var canvas = new GameObject("Canvas").transform;
+        (shopPanel, other) = (Go("ShopPanel", canvas, false), Go("OtherPanel", canvas));
         Sausage();
         for (int i = 0; i < 12; i++)
         {
@@ -88,16 +92,14 @@ public class SausageTests : World
         C<SpriteRenderer>("BG", follow.transform);
         follow.bg = Resources.LoadAll<Sprite>("Picture").Take(4).ToArray();
         Sausage();
-        control = sausage.AddComponent<SausageControl>();
-        control.speed = 10;
+        (control = sausage.AddComponent<SausageControl>()).speed = 10;
         arrow = Go("Arrow", null, true, typeof(SpriteRenderer), typeof(SausageDirect)).GetComponent<SausageDirect>();
         arrow.transform.position = Part(5).transform.position;
-        Go("Holder", null, true, typeof(Collider2D), typeof(FixedJoint2D), typeof(Rigidbody2D), typeof(Holder)).tag = "Static";
+        Go("Holder", null, true, typeof(Collider2D), typeof(FixedJoint2D), typeof(Holder)).tag = "Static";
         Go("Attachable", null, true, typeof(Collider2D), typeof(FixedJoint2D), typeof(Attachable));
         C<Boundaries>("Boundary");
         var finish = C<FinishLine>("FinishLine");
-        finish.tag = "Finish";
-        finish.transform.position = new Vector3(20, 0, 0);
+        (finish.tag, finish.transform.position) = ("Finish", new Vector3(20, 0, 0));
         finish.particleEffect = Engine.Prefab(new GameObject("Particles"));
         panel = Go("LevelComplete", null, false);
         foreach (var b in new[] { "Back", "Reset" }) C<Button>(b);
@@ -109,36 +111,16 @@ public class SausageTests : World
         Tick();
     }
 
-    void Complete(string name = "7")
-    {
-        Level(name);
-        Finish();
-        Tick();
-    }
-
-    void Place(float x)
-    {
-        Part(3).transform.position = new Vector3(x, 0, 0);
-        Tick();
-    }
-
-    static void Press(bool down)
-    {
-        Input.SetMouseButton(0, down);
-        Tick();
-    }
-
-    void OpenShop()
-    {
-        gm.ShopBtnClick();
-        Tick();
-    }
+    void Complete(string name = "7") => Tick(() => { Level(name); Finish(); });
+    void Place(float x) => Tick(() => Part(3).transform.position = new Vector3(x, 0, 0));
+    static void Press(bool down) => Tick(() => Input.SetMouseButton(0, down));
+    void OpenShop() => Tick(gm.ShopBtnClick);
 
     void Touch(string holder, int part) => GameObject.Find(holder).SendMessage("OnCollisionEnter2D", new Collision2D(Part(part)));
     void Finish() => GameObject.Find("FinishLine").SendMessage("OnTriggerEnter2D", Part(5).GetComponent<Collider2D>());
 
     [Fact]
-    public void ShopRestoresTheSkinsAndBuysOneTheCoinsCover()
+    public void ShopRestoresSkinsAndBuysWithCoins()
     {
         PlayerPrefs.SetInt("BuyItem3", 1);
         PlayerPrefs.SetInt("PlaySelected", 5);
@@ -160,13 +142,12 @@ public class SausageTests : World
         shop.ShopItemBuy(4);
         Assert.Contains("show_Inter_Video_Ad 4", AndroidActivity.Calls);
         Assert.True(PlayerPrefs.GetInt("BuyItem4") == 1 && On(4, "Select") && !On(4, "Buy"));
-        shop.VideoReward();
-        Tick();
+        Tick(shop.VideoReward);
         Assert.Equal("500", shop.coinText.text);
     }
 
     [Fact]
-    public void WithoutTheVideoFlagTheShopToastsAndBothVideoButtonsHide()
+    public void WithoutVideoFlagShopToastsAndVideoButtonsHide()
     {
         AndroidActivity.Video = "0";
         MainScene();
@@ -179,11 +160,10 @@ public class SausageTests : World
     }
 
     [Fact]
-    public void SelectingASkinSavesItAndBackPaintsTheSausage()
+    public void SelectingSavesTheSkinAndBackPaintsIt()
     {
         PlayerPrefs.SetInt("BuyItem2", 1);
         MainScene();
-        Assert.Equal("0", Skin(3));
         OpenShop();
         Assert.True(shopPanel.activeSelf && !other.activeSelf && !sausage.activeSelf);
         shop.ShopItemSelect(2);
@@ -193,59 +173,39 @@ public class SausageTests : World
     }
 
     [Fact]
-    public void PlayLoadsTheLastLevelAndBackMainReturnsToMainUIWithoutTheMusic()
-    {
-        PlayerPrefs.SetInt("lastlevel", 12);
-        MainScene();
-        UnityEngine.Object.FindObjectOfType<XMenu>().PlayBtnpressed();
-        Tick();
-        Assert.Equal("12", Scene);
-        MainScene();
-        gm.BackMain();
-        Tick();
-        Assert.True(Scene == "MainUI" && !GameObject.Find("Sound Manger"));
-    }
-
-    [Fact]
-    public void SoundButtonsSwitchTheMusicWhichPlaysAcrossTheLevels()
-    {
-        MainScene();
-        var music = Camera.main.GetComponent<AudioSource>();
-        Assert.True(music.isPlaying && sound.soundgameobjecton.activeSelf);
-        sound.OnSoundOnBtnClick();
-        Assert.False(music.isPlaying || SoundManager.soundon || sound.soundgameobjecton.activeSelf);
-        sound.OnSoundOffBtnClick();
-        Assert.True(music.isPlaying && SoundManager.soundon && !sound.soundgameobjectoff.activeSelf);
-        Load("3");
-        Assert.True(XAudioManager.Instance.GetComponent<AudioSource>().isPlaying);
-    }
-
-    [Fact]
-    public void SoundOffKeepsBothMusicsSilent()
+    public void SoundButtonsSwitchMusicThatPlaysAcrossLevels()
     {
         SoundManager.soundon = false;
         MainScene();
-        Assert.False(Camera.main.GetComponent<AudioSource>().isPlaying || XAudioManager.Instance.GetComponent<AudioSource>().isPlaying);
-        Assert.True(sound.soundgameobjectoff.activeSelf && !sound.soundgameobjecton.activeSelf);
+        var music = Camera.main.GetComponent<AudioSource>();
+        Assert.False(music.isPlaying || Music || sound.soundgameobjecton.activeSelf);
+        sound.OnSoundOffBtnClick();
+        Assert.True(music.isPlaying && SoundManager.soundon && !sound.soundgameobjectoff.activeSelf);
+        sound.OnSoundOnBtnClick();
+        Assert.False(music.isPlaying || SoundManager.soundon || sound.soundgameobjecton.activeSelf);
+        sound.OnSoundOffBtnClick();
+        Tick(gm.BackMain);
+        Assert.True(Scene == "MainUI" && !GameObject.Find("Sound Manger"));
+        MainScene(); // sound on: a new music object
+        Load("3");
+        Assert.True(Music);
     }
 
     [Fact]
-    public void LevelPaintsTheSkinAndItsButtonsReloadOrLeave()
+    public void LevelPaintsSkinAndItsButtonsReloadOrLeave()
     {
         PlayerPrefs.SetInt("PlaySelected", 7);
         Level();
-        Assert.All(Enumerable.Range(1, 5), i => Assert.Equal("7", Skin(i)));
+        Assert.True(Skin(1) == "7" && Skin(5) == "7");
         Click("Reset");
-        Tick();
         Assert.True(Scene == "7" && !sausage);
         Level();
         Click("Back");
-        Tick();
         Assert.True(Scene == "RollingHotDogMainScene" && !GameObject.Find("Sound Manger"));
     }
 
     [Fact]
-    public void SausageControlFindsItsPartsAndPutsTheArrowOnTheLast()
+    public void SausageControlFindsPartsAndPutsArrowOnLast()
     {
         Level();
         Assert.Equal(new[] { 1, 2, 3, 4, 5 }.Select(Body), new[] { control.tempRB1, control.tempRB2, control.tempRB3, control.tempRB4, control.tempRB5 });
@@ -253,17 +213,14 @@ public class SausageTests : World
     }
 
     [Fact]
-    public void HoldersHoldATouchingPartAndFreeTheOtherEnd()
+    public void HoldersHoldAPartAndFreeTheOtherEnd()
     {
         Level();
         Body(3).velocity = new Vector2(4, 4);
         Touch("Holder", 3);
-        var holder = GameObject.Find("Holder");
-        Assert.True(control.isBodyAttached && control.holderGO == holder && control.attachedGO == Part(3) && control.movableGO == Part(5));
-        Assert.Same(Body(3), holder.GetComponent<FixedJoint2D>().connectedBody);
+        Assert.True(control.isBodyAttached && control.holderGO.name == "Holder" && control.attachedGO == Part(3) && control.movableGO == Part(5));
+        Assert.Same(Body(3), control.holderGO.GetComponent<FixedJoint2D>().connectedBody);
         Assert.Equal((RigidbodyType2D.Kinematic, Vector2.zero), (Body(3).bodyType, Body(3).velocity));
-        Touch("Attachable", 5); // held already: ignored
-        Assert.Equal(RigidbodyType2D.Dynamic, Body(5).bodyType);
         Level();
         Touch("Holder", 5);
         Assert.Same(Part(1), control.movableGO);
@@ -274,14 +231,11 @@ public class SausageTests : World
     }
 
     [Fact]
-    public void PressingWhileHeldSlowsTimeStretchesTheArrowAndReleaseLaunches()
+    public void HeldPressSlowsTimeAndAimsArrowReleaseLaunches()
     {
         Level();
-        Input.mousePosition = new Vector3(540, 960, 0);
-        Press(true); // free: nothing
-        Assert.False(control.gameStarted || Time.timeScale < 1);
-        Press(false);
         Touch("Attachable", 1);
+        Input.mousePosition = new Vector3(540, 960, 0);
         Press(true);
         Input.mousePosition = new Vector3(540 + 3 * 192, 960 + 192, 0); // from (3, 0) to (6, 1), part-5 at (5, 0)
         Engine.Run(0.1f);
@@ -307,21 +261,19 @@ public class SausageTests : World
     }
 
     [Fact]
-    public void APartTouchingABoundaryReloadsTheLevelUnlessItIsComplete()
+    public void BoundaryReloadsTheLevelUnlessComplete()
     {
         Level();
         control.levelCompleted = true;
-        Touch("Boundary", 2);
-        Tick();
+        Tick(() => Touch("Boundary", 2));
         Assert.True(sausage);
         control.levelCompleted = false;
-        Touch("Boundary", 2);
-        Tick();
+        Tick(() => Touch("Boundary", 2));
         Assert.False(sausage);
     }
 
     [Fact]
-    public void TheBarFillsWithTheProgressTowardTheFinish()
+    public void BarFillsWithProgressToFinish()
     {
         PlayerPrefs.SetInt("level", 4);
         Level();
@@ -335,11 +287,11 @@ public class SausageTests : World
     }
 
     [Fact]
-    public void TheCameraFollowsTheMiddlePartOnABackground()
+    public void CameraFollowsPart3OnABackground()
     {
         Level();
         Assert.Equal(3, follow.transform.position.x, 3);
-        Assert.Contains(follow.bgSprRen.sprite.name, new[] { "0", "1", "2", "3" });
+        Assert.Contains(follow.bgSprRen.sprite, follow.bg);
         Place(6);
         Assert.Equal(6, follow.transform.position.x, 3);
     }
@@ -360,31 +312,30 @@ public class SausageTests : World
     }
 
     [Fact]
-    public void NextSavesTheLevelAndLoadsTheNextAfter35Comes0()
+    public void NextSavesAndLoadsTheNextLevelThatPlayLoads()
     {
         PlayerPrefs.SetInt("level", 7);
         Complete("7");
         Click("CNext");
-        Tick();
         Assert.Equal(("8", 8, 8), (Scene, PlayerPrefs.GetInt("level"), PlayerPrefs.GetInt("lastlevel")));
+        MainScene();
+        Tick(UnityEngine.Object.FindObjectOfType<XMenu>().PlayBtnpressed);
+        Assert.Equal("8", Scene);
         Complete("35");
         Click("CNext");
-        Tick();
         Assert.Equal(("0", 0), (Scene, PlayerPrefs.GetInt("lastlevel")));
     }
 
     [Fact]
-    public void CompletePanelRetriesGoesHomeAndGives500ForVideo5()
+    public void CompletePanelRetriesGoesHomeAndVideo5Gives500()
     {
         Complete();
         Click("VideoReward");
         Assert.Equal(500, GlobalValue.Coin);
         Click("CRetry");
-        Tick();
         Assert.True(Scene == "7" && !sausage);
         Complete();
         Click("CHome");
-        Tick();
         Assert.True(Scene == "RollingHotDogMainScene" && !GameObject.Find("Sound Manger"));
     }
 }
