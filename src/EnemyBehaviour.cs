@@ -218,14 +218,14 @@ public class EnemyBehaviour : MonoBehaviour
 
         if (transform.position.y < -4)
         {
-            if (Global_SuperDog.KillsNumber == Camera.main.GetComponent<WCameraFollow>().PlayersAmount - 2)
+            if (Global_SuperDog.KillsNumber == WCameraFollow.PlayersAmount - 2)
             {
                 PlayerPrefs.SetString("thirdplace",transform.Find("NameHandler").GetComponent<GetThisName>().ThisName);
                 Debug.Log(PlayerPrefs.GetString("thirdplace"));
                 PlayerPrefs.SetString("ThirdPlaceAvatar",transform.Find("Chr_v001").gameObject.GetComponent<Animator>().avatar.name);
                 Debug.Log(PlayerPrefs.GetString("ThirdPlaceAvatar"));
             }
-            else if (Global_SuperDog.KillsNumber == Camera.main.GetComponent<WCameraFollow>().PlayersAmount - 1)
+            else if (Global_SuperDog.KillsNumber == WCameraFollow.PlayersAmount - 1)
             {
                 PlayerPrefs.SetString("secondplace",transform.Find("NameHandler").GetComponent<GetThisName>().ThisName);
                 Debug.Log(PlayerPrefs.GetString("secondplace"));

@@ -24,7 +24,7 @@ public class WCameraFollow : MonoBehaviour
     public GameObject char1, char2, char3, char4, char5, char6;
 
 
-    public int PlayersAmount;
+    public static int PlayersAmount;
     bool StartLookingForGameEnd;
     public GameObject Continuebutton;
 

@@ -27,7 +27,7 @@ public class WinnerText : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Camera.main.GetComponent<WCameraFollow>().PlayersAmount == Global_SuperDog.KillsNumber )
+        if (WCameraFollow.PlayersAmount == Global_SuperDog.KillsNumber )
         {
             txt.text = "[" + PlayerPrefs.GetString("Name", "外星狗") + "] 赢了比赛 !";
         }

@@ -199,9 +199,9 @@ public class SuperDogTests : World
         Assert.Equal("Chr_v003Avatar", PlayerPrefs.GetString("OurPlayerAvatar"));
         Assert.Same(Player.transform, follow.FollowedObject);
         Engine.Run(0.7f);
-        Assert.Equal(0, follow.PlayersAmount);
+        Assert.Equal(0, WCameraFollow.PlayersAmount);
         Engine.Run(0.2f);
-        Assert.Equal(2, follow.PlayersAmount);
+        Assert.Equal(2, WCameraFollow.PlayersAmount);
     }
 
     [Fact]
@@ -282,6 +282,166 @@ public class SuperDogTests : World
         Assert.True(follow.Continuebutton.activeSelf);
         Assert.False(player.gameObject.activeSelf);
         Assert.Single(AndroidActivity.Calls, "show_Inter_Ad");
+    }
+
+    [Fact]
+    public void RivalWandersChasesGrabsAndThrows()
+    {
+        Level(20);
+        var rival = UnityEngine.Object.FindObjectOfType<EnemyBehaviour>();
+        Engine.Run(2);
+        Assert.True(rival.transform.position.x != 20 && rival.transform.position.y == 0);
+        Assert.InRange(State(rival), 2, 4);
+        rival.SendMessage("OnTriggerEnter", Player.GetComponent<BoxCollider>());
+        Engine.Tick(0.02f);
+        Assert.Equal(Player.transform.position, rival.agent.destination);
+        rival.SendMessage("OnCollisionEnter", new Collision(Player.gameObject));
+        Assert.Same(rival.transform, Player.transform.parent);
+        Assert.False(Player.Walk);
+        Engine.Run(7);
+        Assert.Null(Player.transform.parent);
+        Assert.True(Player.GetComponent<Rigidbody>().velocity.y > 0);
+        Engine.Run(1.2f);
+        Assert.False(rival.HaveSomethingInTheHand);
+        Player.SendMessage("OnCollisionEnter", new Collision(arena));
+        Assert.True(Player.Walk);
+    }
+
+    [Fact]
+    public void RivalForgetsWhomItChasesLaterOrWhenItIsGone()
+    {
+        Level(20, 40);
+        var rivals = UnityEngine.Object.FindObjectsOfType<EnemyBehaviour>();
+        rivals[0].SendMessage("OnTriggerEnter", Player.GetComponent<BoxCollider>());
+        rivals[1].SendMessage("OnTriggerEnter", rivals[0].GetComponent<BoxCollider>());
+        Player.gameObject.SetActive(false);
+        Engine.Tick(0.02f);
+        Assert.False(rivals[0].isAware);
+        Assert.True(rivals[1].isAware);
+        Engine.Run(8);
+        Assert.False(rivals[1].isAware);
+    }
+
+    [Fact]
+    public void RivalGrabsAnotherRivalAndMarksItsThrower()
+    {
+        Level(20, 21);
+        var rivals = UnityEngine.Object.FindObjectsOfType<EnemyBehaviour>();
+        rivals[0].SendMessage("OnCollisionEnter", new Collision(rivals[1].gameObject));
+        Assert.Same(rivals[0].gameObject, rivals[1].WhoShootedMe);
+        Assert.True(rivals[1].IsInHand && !rivals[1].Walk);
+        rivals[0].SendMessage("OnCollisionEnter", new Collision(Player.gameObject));
+        Assert.Null(Player.transform.parent);
+    }
+
+    // Three rivals; who threw each is set as a grab would set it.
+    [Fact]
+    public void FallenRivalsSavePlacesCountKillsGrowTheirThrowerAndLeave()
+    {
+        var follow = Level(5, 10, 15);
+        var kills = Wake<Text>("Kills", t => t.gameObject.AddComponent<KillTexting>());
+        var r = UnityEngine.Object.FindObjectsOfType<EnemyBehaviour>();
+        for (int i = 0; i < 3; i++) r[i].transform.Find("NameHandler").GetComponent<GetThisName>().ThisName = "R" + i;
+        Engine.Run(1);
+        r[0].WhoShootedMe = r[1].gameObject;
+        r[0].transform.position = new Vector3(0, -5, 0);
+        Engine.Run(0.5f);
+        Assert.False(r[0].gameObject.activeSelf);
+        Assert.Equal("淘汰 : 1", kills.text);
+        Assert.Equal(1.1f, r[1].transform.localScale.x, 3);
+        Assert.Equal(0, PlayerPrefs.GetInt("OurLevel"));
+        Assert.Equal("", PlayerPrefs.GetString("thirdplace"));
+        r[1].WhoShootedMe = Player.gameObject;
+        r[1].transform.position = new Vector3(0, -5, 0);
+        Engine.Run(1);
+        Assert.Equal(("R1", "Chr_v002Avatar"), (PlayerPrefs.GetString("thirdplace"), PlayerPrefs.GetString("ThirdPlaceAvatar")));
+        Assert.Equal(1, PlayerPrefs.GetInt("OurLevel"));
+        Assert.Equal(10.5f, follow.Yoffset, 2);
+        Assert.Equal("", SceneManager.GetActiveScene().name);
+        r[2].WhoShootedMe = Player.gameObject;
+        r[2].transform.position = new Vector3(0, -5, 0);
+        Engine.Run(0.1f);
+        Assert.Equal(("R2", "Chr_v002Avatar"), (PlayerPrefs.GetString("secondplace"), PlayerPrefs.GetString("SecondPlaceAvatar")));
+        Assert.Equal(3, Global_SuperDog.KillsNumber);
+        Assert.Equal("Paudium", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void NameLabelsKeepNamesOverTheirOwnersAndHandThemOn()
+    {
+        PlayerPrefs.SetString("Name", "Rex");
+        Level(5);
+        var rival = UnityEngine.Object.FindObjectOfType<EnemyBehaviour>();
+        var handler = rival.transform.Find("NameHandler").gameObject;
+        var label = Wake<Text>("Name", t =>
+        {
+            t.gameObject.AddComponent<GenerateName>();
+            t.gameObject.AddComponent<TrackGameObject>().TrackObject = handler;
+        });
+        var mine = Wake<Text>("OurPlayerName", t => t.gameObject.AddComponent<OurPlayerName>().gameObject.AddComponent<TrackGameObject>().Offset = Vector3.up);
+        Engine.Run(1.1f);
+        var names = Resources.Load<TextAsset>("OurListOfNames").text.Split('\n');
+        Assert.Contains(label.text, names);
+        Assert.Equal(label.text, handler.GetComponent<GetThisName>().ThisName);
+        Assert.Equal(Camera.main.WorldToScreenPoint(handler.transform.position), label.transform.position);
+        Assert.Equal("Rex", mine.text);
+        Assert.Same(Player.transform.Find("NameHandler").gameObject, mine.GetComponent<TrackGameObject>().TrackObject);
+        Assert.Equal(Camera.main.WorldToScreenPoint(Player.transform.Find("NameHandler").position) + Vector3.up, mine.transform.position);
+        rival.gameObject.SetActive(false);
+        Engine.Tick(0.02f);
+        Assert.False(label);
+    }
+
+    // Paudium: the avatar prefabs, the three name lines, the result line, the ad.
+    static Text[] Podium()
+    {
+        MainCamera();
+        var a = Enumerable.Range(1, 6).Select(i => Engine.Prefab(new GameObject("Chr_v00" + i + "Avatar"))).ToArray();
+        Wake<PaudiamInstantiation>("Podium", p => (p.Chr_v001Avatar, p.Chr_v002Avatar, p.Chr_v003Avatar, p.Chr_v004Avatar, p.Chr_v005Avatar, p.Chr_v006Avatar) = (a[0], a[1], a[2], a[3], a[4], a[5]));
+        Wake<Win>("Win");
+        return new[] { typeof(NameOfNumberOneWinner), typeof(NameOfNumberTwoWinner), typeof(NameOfNumberThreeWinner), typeof(WinnerText) }
+            .Select(t => Wake<Text>(t.Name, x => x.gameObject.AddComponent(t))).ToArray();
+    }
+
+    [Fact]
+    public void PodiumPlacesAvatarsShowsNamesAndResultAndReturns()
+    {
+        foreach (var (k, v) in new[] { ("Name", "Rex"), ("secondplace", "B"), ("thirdplace", "C"), ("OurPlayerAvatar", "Chr_v003Avatar"), ("SecondPlaceAvatar", "Chr_v005Avatar"), ("ThirdPlaceAvatar", "Chr_v001Avatar") })
+            PlayerPrefs.SetString(k, v);
+        Global_SuperDog.KillsNumber = WCameraFollow.PlayersAmount = 3;
+        var texts = Podium();
+        Engine.Tick(0.02f);
+        Assert.NotNull(GameObject.Find("Chr_v003Avatar(Clone)"));
+        Assert.Equal(new Vector3(-5.18f, -5.87f, -2.3f), GameObject.Find("Chr_v005Avatar(Clone)").transform.position);
+        Assert.Equal(new Vector3(6.32f, -8.55f, -2.3f), GameObject.Find("Chr_v001Avatar(Clone)").transform.position);
+        Assert.Equal(new[] { "1. Rex", "2. B", "3. C", "[Rex] 赢了比赛 !" }, texts.Select(t => t.text));
+        Assert.Contains("show_Inter_Ad", AndroidActivity.Calls);
+        Music();
+        texts[3].GetComponent<WinnerText>().gotomainmenu();
+        Engine.Tick(0.02f);
+        Assert.Equal("SuperDogMainScene", SceneManager.GetActiveScene().name);
+        Assert.Null(GameObject.Find("AudioManager"));
+    }
+
+    // The level's rival count reaches the podium: won when every rival is out, else out.
+    [Fact]
+    public void PodiumSaysWonAfterEveryRivalIsOutAndOutAfterAFall()
+    {
+        Text result = null;
+        SceneManager.sceneLoaded += (s, m) => result = Podium()[3];
+        Level(5);
+        Engine.Run(1);
+        var rival = UnityEngine.Object.FindObjectOfType<EnemyBehaviour>();
+        rival.WhoShootedMe = Player.gameObject;
+        rival.transform.position = new Vector3(0, -5, 0);
+        Engine.Run(0.1f);
+        Assert.Equal("[外星狗] 赢了比赛 !", result.text);
+        Level(5);
+        Engine.Run(1);
+        Player.transform.position = new Vector3(0, -5, 0);
+        Load("Paudium");
+        Engine.Tick(0.02f);
+        Assert.Equal("[外星狗] 被淘汰了", result.text);
     }
 }
 
