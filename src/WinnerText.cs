@@ -1,6 +1,6 @@
 /*
  * Each frame writes the result line from the saved Name, or from a fixed default: the first string
- * when the camera's rival count equals the kill count, otherwise the second. gotomainmenu loads
+ * when the level's rival count equals the kill count, otherwise the second. gotomainmenu loads
  * the main scene and destroys the AudioManager object.
  */
 using UnityEngine;
