@@ -63,9 +63,9 @@ public class BuildingMenuController : MonoBehaviour
 
     private void UpdateScoreValues(Text lastText, Text bestText, int levelId)
     {
-        int totalScore = PlayerPrefs.GetInt("b_qarLevel_" + levelId) + PlayerPrefs.GetInt("b_qar_kLevel_" + levelId);
+        int totalScore = PlayerPrefs.GetInt("b_qarBuilding_Level_" + levelId) + PlayerPrefs.GetInt("b_qar_kBuilding_Level_" + levelId);
         bestText.text = totalScore.ToString();
-        lastText.text = PlayerPrefs.GetInt("LastScoreLevel_" + levelId).ToString();
+        lastText.text = PlayerPrefs.GetInt("LastScoreBuilding_Level_" + levelId).ToString();
     }
 
     /// <summary>

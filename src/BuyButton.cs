@@ -43,6 +43,7 @@ public class BuyButton : MonoBehaviour
                 //显示视频
                 if (GlobalValue.VideoAppear == 1)
                 {
+                    ItemShop.Instance.selectedPanID = i;
                     Camera.main.GetComponent<Service>().CallVideo(3);
                 }
                 //显示，弹Toast
