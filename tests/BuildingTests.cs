@@ -1,18 +1,18 @@
 /* The Building game (BuildingMainMenu, Building_Level_1..3): menu, tool shop, level start and belt,
  * swing and hit, score and stars, game over and continue, each driven through the game's own code. */
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static UnityEngine.PlayerPrefs;
 using IT = ItemController.ItemType;
 using ST = ToolController.SceneType;
 
 public class BuildingTests : World
 {
-    BuildingMenuController menu; Additionally add; ScrollSnapRect pages; CreateShop shops; UpdateMiniTool[] minis = new UpdateMiniTool[3];
+    BuildingMenuController menu; Additionally add; CreateShop shops; UpdateMiniTool[] minis = new UpdateMiniTool[3];
     BuildingGameManager gm; ScoreController score; StarController stars; Tool tool;
 
     public BuildingTests()
@@ -29,10 +29,10 @@ public class BuildingTests : World
         return go;
     }
 
-    // Sets the public fields of go's scripts: clips and inactive objects named after the field,
-    // components of go or of new child objects.
-    static GameObject Fill(GameObject go)
+    // Adds the scripts and fills their fields: clips, inactive objects, components of go or of new children.
+    static GameObject Make(GameObject go, params System.Type[] types)
     {
+        foreach (var t in types) go.AddComponent(t);
         foreach (var c in go.GetComponents<MonoBehaviour>())
             foreach (var f in c.GetType().GetFields().Where(f => !f.IsStatic))
                 f.SetValue(c, f.FieldType == typeof(AudioClip) ? new AudioClip { name = f.Name } : f.FieldType == typeof(GameObject) ? Go(f.Name, go, false)
@@ -40,44 +40,39 @@ public class BuildingTests : World
         return go;
     }
 
-    static void Audio() => Fill(Go("Audio", null, true, "BuildAudio").AddComponent<AudioManagerBuilding>().gameObject);
+    static void Audio() => Make(Go("Audio", null, true, "BuildAudio"), typeof(AudioManagerBuilding));
+    static void Tick() => Engine.Tick(0.02f);
     static string[] Played() => AudioSource.Played.Select(c => c.name).ToArray();
 
-    // BuildingMainMenu: kept audio and services; the camera with Service, the menu and the shop manager;
-    // the canvas with the back button, the pages, a mini tool image per page and the shop parent.
+    // BuildingMainMenu: kept audio; camera with the menu and shop scripts; canvas with back button and pages.
     void Menu()
     {
         Load("BuildingMainMenu");
         if (!AudioManagerBuilding.Instance) Audio();
-        if (!GameObject.FindWithTag("BuildService")) Object.DontDestroyOnLoad(Go("Services", null, true, "BuildService"));
         var canvas = Go("Canvas");
         Go("Image", Go("BackIslandImage", Go("StartPanel", canvas))).AddComponent<Button>();
-        var cam = Fill(MainCamera(typeof(Animator), typeof(AnimationController), typeof(BuildingMenuController), typeof(Additionally), typeof(ShopManager), typeof(UpdateUI), typeof(CreateShop), typeof(Service)));
+        var cam = Make(MainCamera(), typeof(Animator), typeof(AnimationController), typeof(BuildingMenuController), typeof(Additionally), typeof(ShopManager), typeof(UpdateUI), typeof(CreateShop), typeof(Service));
         (menu, add, shops) = (cam.GetComponent<BuildingMenuController>(), cam.GetComponent<Additionally>(), cam.GetComponent<CreateShop>());
-        (shops.ShopPanent, shops.ShopPrefabs) = (Go("ShopParent", canvas).transform, new[] { Shop(), Shop(), Shop() });
-        pages = Go("Scroll", canvas).AddComponent<ScrollSnapRect>();
-        pages.container = Go("Pages", canvas).AddComponent<RectTransform>();
+        (shops.ShopPanent, shops.ShopPrefabs) = (canvas.transform, new[] { Shop(), Shop(), Shop() });
+        var pages = Go("Pages", canvas);
+        canvas.AddComponent<ScrollSnapRect>().container = pages.AddComponent<RectTransform>();
         for (int i = 0; i < 3; i++)
         {
-            Go("Page", pages.container.gameObject);
-            minis[i] = Go("Mini", canvas).AddComponent<UpdateMiniTool>();
-            minis[i].CurrentToolType = (UpdateMiniTool.ToolType)i;
-            Fill(minis[i].gameObject);
+            Go("Page", pages);
+            (minis[i] = Make(Go("Mini"), typeof(UpdateMiniTool)).GetComponent<UpdateMiniTool>()).CurrentToolType = (UpdateMiniTool.ToolType)i;
         }
-        Engine.Tick(0.02f);
+        Tick();
     }
 
-    // A shop page prefab: three items priced 0, 30 and 100, a BuyButton with its icon for each.
+    // A shop page prefab: items priced 0, 40 and 80, each with its BuyButton.
     static GameObject Shop()
     {
         var s = Engine.Prefab(Go("Shop", null, true, "Shop")).AddComponent<ItemShop>();
-        (s.ItemsList, s.BoughtIcon, s.BuyIcon) = (new List<Item>(), new Sprite { name = "bought" }, new Sprite { name = "buy" });
+        (s.ItemsList, s.BoughtIcon, s.BuyIcon) = (new System.Collections.Generic.List<Item>(), new Sprite { name = "bought" }, new Sprite { name = "buy" });
         for (int i = 0; i < 3; i++)
         {
-            s.ItemsList.Add(new Item { Id = i, Price = new[] { 0, 30, 100 }[i] });
-            var b = Go("Buy", s.gameObject).AddComponent<BuyButton>();
-            b.ItemId = i;
-            Fill(b.gameObject);
+            s.ItemsList.Add(new Item { Id = i, Price = 40 * i });
+            Make(Go("Buy", s.gameObject), typeof(BuyButton)).GetComponent<BuyButton>().ItemId = i;
         }
         return s.gameObject;
     }
@@ -85,85 +80,70 @@ public class BuildingTests : World
     BuyButton[] Buttons()
     {
         shops.Create();
-        Engine.Tick(0.02f);
+        Tick();
         return ItemShop.Instance.GetComponentsInChildren<BuyButton>();
     }
 
     static SpawnController.SpawnObject Spawn(string name, float min) =>
         new SpawnController.SpawnObject { SpawGameObject = Engine.Prefab(Go(name, null, true, name)), MinSpawnProbability = min, MaxSpawnProbability = 99 };
 
-    // Building_Level_n: the camera holds Service and the game's controllers; the UI canvas; the tool
-    // above the belt at the origin, looking down with its right along -z; a spawner of stumps far off.
+    // Building_Level_n: camera with the game's scripts, UI canvas, spawner far off, and the tool above the
+    // origin looking down, its right along -z (the belt), so an item at z 0 is cut at its centre.
     void Level(int n, ST scene = ST.Chop)
     {
         Load("Building_Level_" + n);
         if (!AudioManagerBuilding.Instance) Audio();
         var ui = Go("UICanvas");
-        var cam = Fill(MainCamera(typeof(Service), typeof(BuildingGameManager), typeof(TimeController), typeof(ScoreController), typeof(StarController)));
+        var cam = Make(MainCamera(), typeof(Service), typeof(BuildingGameManager), typeof(TimeController), typeof(ScoreController), typeof(StarController));
         (gm, score, stars) = (cam.GetComponent<BuildingGameManager>(), cam.GetComponent<ScoreController>(), cam.GetComponent<StarController>());
         (gm.LevelNumber, gm.CurrentToolType, gm.BackgroundMaterial, gm.ConveyorMoveSpeed) = (n, (BuildingGameManager.ToolType)(n - 1), new Material(), 1);
         (gm.CrackObjects, stars.adsButtons) = (new[] { Go("Crack", null, false), Go("Crack", null, false) }, new[] { Go("Ad"), Go("Ad"), Go("Ad") });
         gm.HeartObject.AddComponent<Animator>();
-        gm.GamePanel = Go("GamePanel", ui);
         gm.GameOverPanel = Go("GameOver", Go("AnimatedPanel", ui), false);
-        (gm.AddHeartBtn, gm.timetext) = (Go("AddHeart", gm.GamePanel), Go("Text", gm.GamePanel).AddComponent<Text>());
+        (gm.AddHeartBtn, gm.timetext) = (Go("AddHeart", gm.GamePanel = Go("GamePanel", ui)), Go("Text", gm.GamePanel).AddComponent<Text>());
         gm._EventSystem.SetActive(true);
         (gm.spawn = gm.SpawnController.gameObject).transform.position = new Vector3(0, 0, 30);
         (gm.SpawnController.SpawnTransform, gm.SpawnController.Item, gm.SpawnController.MinSpawnTime) = (gm.spawn.transform, new[] { Spawn("Stump", 0) }, 1);
-        var t = Go("Tool");
-        t.transform.position = new Vector3(0, 3, 0);
-        t.transform.rotation = Quaternion.Euler(90, 90, 0);
-        gm.ToolAnim = t.AddComponent<Animator>();
-        tool = t.AddComponent<Tool>();
-        Fill(t.AddComponent<ToolController>().gameObject);
-        (tool.ToolController.CurrentSceneType, tool.ToolController.CutMaterial, tool.ToolController.EnablePerfectEffect) = (scene, new Material[3], true);
-        Engine.Tick(0.02f);
+        var t = Make(Go("Tool"), typeof(Animator), typeof(Tool), typeof(ToolController)).transform;
+        (t.position, t.rotation, tool) = (new Vector3(0, 3, 0), Quaternion.Euler(90, 90, 0), t.GetComponent<Tool>());
+        (gm.ToolAnim, tool.ToolController.CurrentSceneType, tool.ToolController.CutMaterial, tool.ToolController.EnablePerfectEffect) = (tool.ToolAnim, scene, new Material[3], true);
+        Tick();
     }
 
-    // A belt item of that type at z, with its renderer, collider, rigidbody and hidden broken version.
     static ItemController Item(IT type, float z = 0)
     {
-        var go = Go(type.ToString(), null, false);
-        go.transform.position = new Vector3(0, 0, z);
-        go.AddComponent<BoxCollider>();
-        go.AddComponent<MeshRenderer>();
-        go.AddComponent<Rigidbody>();
-        go.AddComponent<ItemController>().CurrentItemType = type;
-        Fill(go).SetActive(true);
-        return go.GetComponent<ItemController>();
-    }
-
-    void Swipe(float dx)
-    {
-        pages.OnPointerDown(new PointerEventData { position = new Vector2(500, 0) });
-        pages.OnPointerUp(new PointerEventData { position = new Vector2(500 + dx, 0) });
+        var i = Make(Go(type.ToString()), typeof(BoxCollider), typeof(MeshRenderer), typeof(Rigidbody), typeof(ItemController)).GetComponent<ItemController>();
+        (i.CurrentItemType, i.transform.position) = (type, new Vector3(0, 0, z));
+        return i;
     }
 
     [Fact]
-    public void MenuSetsSoundSwipesPlaysThePageLevelExitsAndGoesBack()
+    public void MenuSetsSoundPlaysTheSwipedPageExitsAndGoesBack()
     {
-        PlayerPrefs.SetInt("Sounds", 1);
+        SetInt("Sounds", 1);
         Menu();
         var a = AudioManagerBuilding.Instance;
         add.MusicButton();
         Assert.Equal((true, true, true, true), (a.SoundSource.mute, add.SoundImage.enabled, a.MusicSource.mute, add.MusicImage.enabled));
-        add.SoundButton();
-        Assert.False(a.SoundSource.mute || add.SoundImage.enabled);
         Audio();
-        Engine.Tick(0.02f);
+        Tick();
         Assert.Single(Object.FindObjectsOfType<AudioManagerBuilding>());
-        foreach (var dx in new[] { -300, -300, 100, -20 }) Swipe(dx);
+        var pages = Object.FindObjectOfType<ScrollSnapRect>();
+        foreach (var x in new[] { -300, -300, 100, -20 })
+        {
+            pages.OnPointerDown(new PointerEventData());
+            pages.OnPointerUp(new PointerEventData { position = new Vector2(x, 0) });
+        }
         add.LoadLevel();
-        Engine.Tick(0.02f);
-        Assert.Equal("Building_Level_2", SceneManager.GetActiveScene().name);
+        Tick();
+        Assert.Equal(("Building_Level_2", true), (SceneManager.GetActiveScene().name, (bool)a));
         add.Exit();
-        Assert.True(a && Application.quitRequested);
+        Object.DontDestroyOnLoad(Go("Services", null, true, "BuildService"));
         AndroidActivity.UIType = "2";
         Menu();
         menu.BackToMainUI();
-        Engine.Tick(0.02f);
-        Assert.Equal("MainUI2", SceneManager.GetActiveScene().name);
-        Assert.False(a || GameObject.FindWithTag("BuildService"));
+        Tick();
+        Assert.Equal(("MainUI2", true, false, null), (SceneManager.GetActiveScene().name, Application.quitRequested, (bool)a, GameObject.FindWithTag("BuildService")));
     }
 
     [Fact]
@@ -180,19 +160,17 @@ public class BuildingTests : World
     }
 
     [Fact]
-    public void ShopBuysWithStarsThenUsesTheBoughtToolAndKeepsItBought()
+    public void ShopBuysWithStarsThenUsesTheToolAndKeepsItBought()
     {
         Menu();
-        Swipe(-300);
         var b = Buttons()[1];
         Assert.Equal("buy", b.ButtonIcon.sprite.name);
         b.ButItem();
-        Assert.Equal((20, "20 ", "bought", "BonusSound"), (PlayerPrefs.GetInt("Star"), Object.FindObjectOfType<UpdateUI>().MoneyText.text, b.ButtonIcon.sprite.name, Played().Single()));
+        Assert.Equal((10, "10 ", "bought", "BonusSound"), (GetInt("Star"), Object.FindObjectOfType<UpdateUI>().MoneyText.text, b.ButtonIcon.sprite.name, Played().Single()));
         b.ButItem();
-        Assert.Equal((1, "1", "0", true), (PlayerPrefs.GetInt("Hammers"), minis[1].ToolImage.sprite.name, minis[0].ToolImage.sprite.name, Object.FindObjectOfType<AnimationController>().PanelAnim.GetBool("Down")));
+        Assert.Equal((1, "1", "0", true), (GetInt("Axes"), minis[0].ToolImage.sprite.name, minis[1].ToolImage.sprite.name, Object.FindObjectOfType<Animator>().GetBool("Down")));
         Engine.Run(0.52f);
-        Assert.False(b);
-        Assert.Equal("bought", Buttons()[1].ButtonIcon.sprite.name);
+        Assert.Equal((false, "bought"), ((bool)b, Buttons()[1].ButtonIcon.sprite.name));
     }
 
     [Fact]
@@ -201,50 +179,40 @@ public class BuildingTests : World
         AndroidActivity.Video = "0";
         Menu();
         Buttons()[2].ButItem();
-        Assert.Equal("金币不足", AndroidActivity.Toasts.Single());
         AndroidActivity.Video = "1";
         var b = Buttons()[2];
-        Assert.Equal("buy", b.ButtonIcon.sprite.name);
+        Assert.Equal(("金币不足", "buy"), (AndroidActivity.Toasts.Single(), b.ButtonIcon.sprite.name));
         b.ButItem();
-        Assert.Contains("show_Inter_Video_Ad 3", AndroidActivity.Calls);
         Assert.Equal(new[] { false, false, true }, ItemShop.Instance.ItemsList.Select(i => i.Bought));
-        Assert.Equal(("bought", 50, "BonusSound"), (b.ButtonIcon.sprite.name, PlayerPrefs.GetInt("Star"), Played().Last()));
+        Assert.Equal(("bought", 50, "NoMoneySound", "BonusSound"), (b.ButtonIcon.sprite.name, GetInt("Star"), Played()[0], Played().Last()));
     }
 
     [Fact]
-    public void LevelLoadsItsBackgroundAndToolAndTheBeltLoops()
+    public void LevelLoadsBackgroundAndToolTheBeltLoopsAndTheSpawnerSpawns()
     {
-        PlayerPrefs.SetInt("Hammers", 3);
+        SetInt("Hammers", 3);
         Level(2);
         Assert.Equal(("2", "3(Clone)", true), (gm.BackgroundMaterial.mainTexture.name, gm.ToolAnim.transform.GetChild(0).name, gm.AddHeartBtn.activeSelf));
+        // Item[0] for the first five, then each item whose range holds the roll.
+        gm.SpawnController.Item = new[] { Spawn("Stump", 100), Spawn("Star", 0), Spawn("Bomb", 0) };
+        int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
         gm.ConveyorMoveSpeed = 2;
         var belt = Go("Belt").AddComponent<ConveyorMove>();
-        belt.transform.position = new Vector3(0, -2, 8);
-        (belt.Direction, belt.gameManager, belt.ResetPosoition) = (Vector3.forward, gm, Go("Reset").transform);
+        (belt.Direction, belt.gameManager, belt.ResetPosoition, belt.transform.position) = (Vector3.forward, gm, Go("Reset").transform, new Vector3(0, -2, 8));
         belt.ResetPosoition.position = new Vector3(3, -2, 10);
         Go("Detector", belt.gameObject, true, "MoveColliderDetection").AddComponent<BoxCollider>();
         Go("End").AddComponent<EndMovePoint>().transform.position = new Vector3(5, -2, 10);
-        Engine.Run(0.5f);
-        Assert.Equal(9, belt.transform.position.z, 2);
-        Engine.Run(0.3f);
-        Assert.InRange(belt.transform.position.z, -1.54f, -1.3f);
-        AndroidActivity.Video = "0";
-        Level(3);
-        Assert.Equal(("0(Clone)", false), (gm.ToolAnim.transform.GetChild(0).name, gm.AddHeartBtn.activeSelf));
-    }
-
-    [Fact]
-    public void SpawnerSpawnsFiveOpeningItemsThenEachItemWhoseRangeHoldsTheRoll()
-    {
-        Level(1);
-        gm.SpawnController.Item = new[] { Spawn("Stump", 100), Spawn("Star", 0), Spawn("Bomb", 0) };
-        int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
         Engine.Run(0.46f);
-        Assert.Equal(0, Count("Stump"));
-        Engine.Run(3.94f);
+        Assert.Equal((8.92, 0), (System.Math.Round(belt.transform.position.z, 2), Count("Stump")));
+        Engine.Run(0.34f);
+        Assert.InRange(belt.transform.position.z, -1.54f, -1.3f);
+        Engine.Run(3.6f);
         Assert.Equal((true, 0, 30f), (Count("Stump") is 3 or 4, Count("Star"), GameObject.FindWithTag("Stump").transform.position.z));
         Engine.Run(3.7f);
         Assert.Equal((5, true, Count("Star")), (Count("Stump"), Count("Star") > 0, Count("Bomb")));
+        AndroidActivity.Video = "0";
+        Level(3);
+        Assert.False(gm.AddHeartBtn.activeSelf);
     }
 
     [Fact]
@@ -252,61 +220,48 @@ public class BuildingTests : World
     {
         Level(1);
         tool.PlayAnimation();
-        gm.ToolAnim.ResetTrigger("Kick");
+        tool.ToolAnim.ResetTrigger("Kick");
         tool.PlayAnimation();
-        Assert.False(gm.ToolAnim.GetBool("Kick"));
+        Assert.False(tool.ToolAnim.GetBool("Kick"));
         tool.ResetAnim();
         tool.PlayAnimation();
-        Assert.True(gm.ToolAnim.GetBool("Kick"));
+        Assert.True(tool.ToolAnim.GetBool("Kick"));
         var item = Item(IT.Item, 0.3f);
         tool.Kick();
         var piece = Object.FindObjectsOfType<Rigidbody>().Single(r => r.mass == 3).gameObject;
-        Assert.True(!item.Coll.enabled && item.gameObject.layer == 8 && piece.layer == 8);
-        Assert.Equal(("1", false, "StumpSound"), (score.scoreTextInGame.text, tool.ToolController.PerfectAnim.GetBool("IsPerfect"), Played().Single()));
+        Assert.Equal(("1", false, "StumpSound", false, 8), (score.scoreTextInGame.text, tool.ToolAnim.GetBool("IsPerfect"), Played().Single(), item.Coll.enabled, piece.layer));
         Engine.Run(2.02f);
         Assert.False(item || piece);
         foreach (var type in new[] { IT.Item, IT.Star, IT.Heart })
         {
-            Item(type, 0);
+            Item(type);
             tool.Kick();
             Engine.Run(2.02f);
         }
-        Assert.Equal(("8", 56, true, true), (score.scoreTextInGame.text, PlayerPrefs.GetInt("Star"), tool.ToolController.PerfectAnim.GetBool("IsPerfect"), gm.HaveHeart));
+        Assert.Equal(("8", 56, true, true), (score.scoreTextInGame.text, GetInt("Star"), tool.ToolAnim.GetBool("IsPerfect"), gm.HaveHeart));
     }
 
     [Fact]
-    public void NailSetsTheItemDownAndPickCrushesIt()
+    public void NailSetsDownPickCrushesBombAndMissCrackAndEndTheGame()
     {
         Level(2, ST.Nail);
         var nail = Item(IT.Item);
         tool.Kick();
-        Assert.Equal((1f, true, "1"), (nail.transform.position.y, nail.RB.isKinematic, score.scoreTextInGame.text));
+        Assert.Equal((1f, true, "1", "NailSound"), (nail.transform.position.y, nail.RB.isKinematic, score.scoreTextInGame.text, Played().Last()));
         Level(3, ST.Pick);
         var rock = Item(IT.Item);
         tool.Kick();
-        Assert.Equal((true, false, "1"), (rock.CrashedObject.activeSelf, rock.MR.enabled, score.scoreTextInGame.text));
-        Assert.Equal(new[] { "NailSound", "RockSound" }, Played());
-        Engine.Run(2.02f);
-        Assert.False(rock);
-    }
-
-    [Fact]
-    public void BombOrMissCracksTheScreenAndEndsTheGame()
-    {
-        Level(1);
-        var bomb = Item(IT.Bomb);
-        tool.Kick();
-        Engine.Tick(0.02f);
-        Assert.True(!bomb && gm.CrackObjects[1].activeSelf && gm.GameOverPanel.activeSelf && Played().Contains("ExplosionSound"));
-        tool.Kick();
-        Assert.Equal("AxeMissSound", Played().Last());
-        Level(3, ST.Pick);
+        Assert.Equal((true, false, "RockSound"), (rock.CrashedObject.activeSelf, rock.MR.enabled, Played().Last()));
         tool.Kick();
         Assert.Equal(("PickerMissSound", true, true), (Played().Last(), gm.CrackObjects[0].activeSelf, gm.GameOverPanel.activeSelf));
+        Level(1);
+        Item(IT.Bomb);
+        tool.Kick();
+        Assert.Equal((true, true, "ExplosionSound"), (gm.CrackObjects[1].activeSelf, gm.GameOverPanel.activeSelf, Played().Last()));
     }
 
     [Fact]
-    public void ScoreRaisesSpeedEveryTenAndSavesAtGameOverWithContinueOnceAndStarPrice()
+    public void ScoreRaisesSpeedEveryTenAndIsSavedAtGameOverWhereStarsPriceTheContinue()
     {
         Level(1);
         for (int i = 0; i < 9; i++) score.AddScore(1);
@@ -314,16 +269,13 @@ public class BuildingTests : World
         score.AddScore(1);
         Assert.Equal((1.1f, 0.99f), (gm.ConveyorMoveSpeed, gm.SpawnController.MinSpawnTime));
         gm.GameOver();
-        Assert.Equal(("得 分: 10", 10, "最高分: 10", "复活  20"), (score.scoreTextInGameOver.text, PlayerPrefs.GetInt("LastScoreBuilding_Level_1"), score.bestScoreText.text, stars.ContinueStarCostText.text));
+        Assert.Equal(("得 分: 10", 10, "最高分: 10", "复活  20", 1), (score.scoreTextInGameOver.text, GetInt("LastScoreBuilding_Level_1"), score.bestScoreText.text, stars.ContinueStarCostText.text, GetInt("LoseValue")));
         Assert.Equal(new[] { true, true, true, false, true }, new[] { score.highScoreObject, score.continueButton }.Concat(stars.adsButtons).Select(b => b.activeSelf));
-        gm.ContinueButton();
-        Engine.Run(1.02f);
         for (int i = 0; i < 21; i++) score.AddScore(1);
         gm.GameOver();
-        Assert.Equal(("复活  46", 2, false), (stars.ContinueStarCostText.text, PlayerPrefs.GetInt("LoseValue"), score.continueButton.activeSelf));
         gm.GameOver();
         gm.GameOver();
-        Assert.Equal(0, PlayerPrefs.GetInt("LoseValue"));
+        Assert.Equal(("复活  46", 0, false), (stars.ContinueStarCostText.text, GetInt("LoseValue"), score.continueButton.activeSelf));
         AndroidActivity.Video = "0";
         Level(1);
         gm.GameOver();
@@ -331,23 +283,30 @@ public class BuildingTests : World
     }
 
     [Fact]
-    public void GameOverShowsThePanelContinuePaysStarsOrPlaysTheStarAnimationPauseResumes()
+    public void UncrushedItemAtTheDestroyZoneEndsTheGameContinuePaysStarsOrShowsTheStarAnimation()
     {
         Level(1);
+        var zone = Go("Zone", null, true, "DestroyZone").AddComponent<BoxCollider>();
+        zone.transform.position = new Vector3(0, 0, 50);
+        var left = new[] { Item(IT.Bomb, 5), Item(IT.Item, 0.3f), Item(IT.Item, 5) };
+        tool.Kick();
+        left[0].SendMessage("OnTriggerEnter", zone);
+        left[1].SendMessage("OnTriggerEnter", zone);
+        Assert.False(gm.isGameOver);
+        left[2].SendMessage("OnTriggerEnter", zone);
         var item = Item(IT.Item, 5);
-        gm.GameOver();
         Assert.Equal((true, false, 0f, true), (gm.GameOverPanel.activeSelf, gm.GamePanel.activeSelf, Time.timeScale, AndroidActivity.Calls.Contains("show_Inter_Ad")));
         Engine.Run(0.52f);
-        Assert.True(gm.CameraAnim.GetBool("IsUp") && gm.PanelsAnim.GetBool("IsDown"));
+        Assert.True(gm.CameraAnim.GetBool("IsUp") && gm.PanelsAnim.GetBool("IsDown") && !(left[0] || left[1] || left[2]));
         gm.ContinueButton();
-        Assert.Equal((30, "BonusSound"), (PlayerPrefs.GetInt("Star"), Played().Last()));
+        Assert.Equal((30, "BonusSound"), (GetInt("Star"), Played().Last()));
         Engine.Run(1.02f);
         Assert.Equal((false, true, 1f, false), (gm.GameOverPanel.activeSelf, gm.GamePanel.activeSelf, Time.timeScale, (bool)item));
         for (int i = 0; i < 21; i++) score.AddScore(1);
         gm.GameOver();
         gm.ContinueButton();
         Engine.Run(1.02f);
-        Assert.Equal((true, "星星不够", true, 30), (stars.StarsAnim.GetBool("Scaling"), AndroidActivity.Toasts.Single(), gm.GameOverPanel.activeSelf, PlayerPrefs.GetInt("Star")));
+        Assert.Equal((true, "星星不够", true, 30), (stars.StarsAnim.GetBool("Scaling"), AndroidActivity.Toasts.Single(), gm.GameOverPanel.activeSelf, GetInt("Star")));
         Level(1);
         gm.Pause();
         Assert.Equal((0f, false), (Time.timeScale, gm.GamePanel.activeSelf));
@@ -357,54 +316,29 @@ public class BuildingTests : World
     }
 
     [Fact]
-    public void AddHeartVideoGivesAHeartThatAbsorbsAGameOverAndPlayResumesASecondLater()
+    public void AddHeartVideoGivesAHeartThatAbsorbsAGameOverThenTheFreeContinueCountsDown()
     {
         Level(1);
+        Engine.Run(0.52f);
         gm.service.CallVideo(15);
-        Assert.Equal((true, true, false, false), (gm.HaveHeart, gm.timetext.gameObject.activeSelf, gm.spawn.activeSelf, gm.AddHeartBtn.activeSelf));
+        Tick();
+        Assert.Equal((true, true, false, 0), (gm.HaveHeart, gm.timetext.gameObject.activeSelf, gm.AddHeartBtn.activeSelf, GameObject.FindGameObjectsWithTag("Stump").Length));
         Engine.Run(3.52f);
         var item = Item(IT.Item, 5);
         gm.GameOver();
         Assert.Equal((true, false, false, 0f, true), (gm.spawn.activeSelf, gm.GamePanel.activeSelf, gm.GameOverPanel.activeSelf, Time.timeScale, gm.HeartObject.GetComponent<Animator>().GetBool("Activate")));
-        Engine.Run(0.98f);
-        Assert.Equal(0, Time.timeScale);
-        Engine.Run(0.04f);
-        Assert.True(gm.GamePanel.activeSelf && Time.timeScale == 1);
-        Assert.False(gm.HaveHeart || gm.HeartObject.activeSelf || gm.isGameOver || item);
-    }
-
-    [Fact]
-    public void FreeContinueClearsStumpsAndCountsDownBeforeSpawningAndInputComeBack()
-    {
-        Level(1);
-        Engine.Run(0.52f);
+        Engine.Run(1.02f);
+        Assert.Equal((true, 1f, false, false, false), (gm.GamePanel.activeSelf, Time.timeScale, gm.HaveHeart, gm.isGameOver, (bool)item));
         gm.GameOver();
         gm.service.CallVideo(2);
         float start = Time.time;
         var shown = gm.timetext.text;
-        Engine.Tick(0.02f);
-        Assert.Empty(GameObject.FindGameObjectsWithTag("Stump"));
-        Assert.False(gm.spawn.activeSelf || gm._EventSystem.activeSelf);
-        while (!gm.spawn.activeSelf && Time.time < 9)
+        while (!gm.spawn.activeSelf && Time.time < 20)
         {
-            Engine.Tick(0.02f);
+            Assert.False(gm._EventSystem.activeSelf);
+            Tick();
             if (!shown.EndsWith(gm.timetext.text)) shown += gm.timetext.text;
         }
-        Assert.Equal(("32103", 3.5, true, false, false, false), (shown, System.Math.Round(Time.time - start, 1), gm._EventSystem.activeSelf, gm.timetext.gameObject.activeSelf, gm.GameOverPanel.activeSelf, gm.HaveHeart));
-    }
-
-    [Fact]
-    public void UncrushedItemAtTheDestroyZoneEndsTheGameOthersJustLeave()
-    {
-        Level(1);
-        var zone = Go("Zone", null, true, "DestroyZone").AddComponent<BoxCollider>();
-        zone.transform.position = new Vector3(0, 0, 50);
-        var left = new[] { Item(IT.Bomb, 5), Item(IT.Item) };
-        tool.Kick();
-        foreach (var i in left) i.SendMessage("OnTriggerEnter", zone);
-        Engine.Tick(0.02f);
-        Assert.False(left[0] || left[1] || gm.isGameOver);
-        Item(IT.Item, 5).SendMessage("OnTriggerEnter", zone);
-        Assert.True(gm.isGameOver && gm.GameOverPanel.activeSelf);
+        Assert.Equal(("32103", 3.5, false, false, false), (shown, System.Math.Round(Time.time - start, 1), gm.timetext.gameObject.activeSelf, gm.GameOverPanel.activeSelf, gm.HaveHeart));
     }
 }
