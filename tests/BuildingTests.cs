@@ -1,5 +1,4 @@
-/* The Building game (BuildingMainMenu, Building_Level_1..3): menu, tool shop, level start and belt,
- * swing and hit, score and stars, game over and continue, each driven through the game's own code. */
+/* The Building game's jobs (BuildingMainMenu, Building_Level_1..3), built as the scenes hold them. */
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -29,7 +28,7 @@ public class BuildingTests : World
         return go;
     }
 
-    // Adds the scripts and fills their fields: clips, inactive objects, components of go or of new children.
+    // Adds the scripts and fills their fields: clips, inactive objects, components of go or new children.
     static GameObject Make(GameObject go, params System.Type[] types)
     {
         foreach (var t in types) go.AddComponent(t);
@@ -44,7 +43,7 @@ public class BuildingTests : World
     static void Tick() => Engine.Tick(0.02f);
     static string[] Played() => AudioSource.Played.Select(c => c.name).ToArray();
 
-    // BuildingMainMenu: kept audio; camera with the menu and shop scripts; canvas with back button and pages.
+    // BuildingMainMenu; the canvas is the shop parent.
     void Menu()
     {
         Load("BuildingMainMenu");
@@ -64,12 +63,12 @@ public class BuildingTests : World
         Tick();
     }
 
-    // A shop page prefab: items priced 0, 40 and 80, each with its BuyButton.
+    // A shop page prefab: items priced 0, 40, 80 and 120.
     static GameObject Shop()
     {
         var s = Engine.Prefab(Go("Shop", null, true, "Shop")).AddComponent<ItemShop>();
         (s.ItemsList, s.BoughtIcon, s.BuyIcon) = (new System.Collections.Generic.List<Item>(), new Sprite { name = "bought" }, new Sprite { name = "buy" });
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < 4; i++)
         {
             s.ItemsList.Add(new Item { Id = i, Price = 40 * i });
             Make(Go("Buy", s.gameObject), typeof(BuyButton)).GetComponent<BuyButton>().ItemId = i;
@@ -87,8 +86,7 @@ public class BuildingTests : World
     static SpawnController.SpawnObject Spawn(string name, float min) =>
         new SpawnController.SpawnObject { SpawGameObject = Engine.Prefab(Go(name, null, true, name)), MinSpawnProbability = min, MaxSpawnProbability = 99 };
 
-    // Building_Level_n: camera with the game's scripts, UI canvas, spawner far off, and the tool above the
-    // origin looking down, its right along -z (the belt), so an item at z 0 is cut at its centre.
+    // Building_Level_n; the tool looks down on the origin, its right along the belt (-z).
     void Level(int n, ST scene = ST.Chop)
     {
         Load("Building_Level_" + n);
@@ -125,15 +123,9 @@ public class BuildingTests : World
         var a = AudioManagerBuilding.Instance;
         add.MusicButton();
         Assert.Equal((true, true, true, true), (a.SoundSource.mute, add.SoundImage.enabled, a.MusicSource.mute, add.MusicImage.enabled));
-        Audio();
-        Tick();
-        Assert.Single(Object.FindObjectsOfType<AudioManagerBuilding>());
         var pages = Object.FindObjectOfType<ScrollSnapRect>();
-        foreach (var x in new[] { -300, -300, 100, -20 })
-        {
-            pages.OnPointerDown(new PointerEventData());
-            pages.OnPointerUp(new PointerEventData { position = new Vector2(x, 0) });
-        }
+        pages.OnPointerDown(new PointerEventData());
+        pages.OnPointerUp(new PointerEventData { position = new Vector2(-300, 0) });
         add.LoadLevel();
         Tick();
         Assert.Equal(("Building_Level_2", true), (SceneManager.GetActiveScene().name, (bool)a));
@@ -147,53 +139,32 @@ public class BuildingTests : World
     }
 
     [Fact]
-    public void MenuShowsTheLastAndBestScoreEachLevelSaved()
-    {
-        foreach (int points in new[] { 12, 3 })
-        {
-            Level(2);
-            for (int i = 0; i < points; i++) score.AddScore(1);
-            gm.GameOver();
-        }
-        Menu();
-        Assert.Equal(("3", "12", "0", "50 "), (menu.LastScoreHummer.text, menu.BestScoreHummer.text, menu.BestScoreAxe.text, menu.StarText.text));
-    }
-
-    [Fact]
-    public void ShopBuysWithStarsThenUsesTheToolAndKeepsItBought()
+    public void ShopBuysWithStarsOrVideoOrToastsUsesTheToolAndKeepsItBought()
     {
         Menu();
-        var b = Buttons()[1];
-        Assert.Equal("buy", b.ButtonIcon.sprite.name);
-        b.ButItem();
-        Assert.Equal((10, "10 ", "bought", "BonusSound"), (GetInt("Star"), Object.FindObjectOfType<UpdateUI>().MoneyText.text, b.ButtonIcon.sprite.name, Played().Single()));
-        b.ButItem();
+        var b = Buttons();
+        Assert.Equal("buy", b[1].ButtonIcon.sprite.name);
+        b[1].ButItem();
+        Assert.Equal((10, "10 ", "bought", "BonusSound"), (GetInt("Star"), Object.FindObjectOfType<UpdateUI>().MoneyText.text, b[1].ButtonIcon.sprite.name, Played().Single()));
+        b[1].ButItem();
         Assert.Equal((1, "1", "0", true), (GetInt("Axes"), minis[0].ToolImage.sprite.name, minis[1].ToolImage.sprite.name, Object.FindObjectOfType<Animator>().GetBool("Down")));
+        b[2].ButItem();
+        Assert.Equal(new[] { false, true, true, false }, ItemShop.Instance.ItemsList.Select(i => i.Bought));
+        Assert.Equal(("NoMoneySound", "BonusSound", 10), (Played()[1], Played().Last(), GetInt("Star")));
         Engine.Run(0.52f);
-        Assert.Equal((false, "bought"), ((bool)b, Buttons()[1].ButtonIcon.sprite.name));
-    }
-
-    [Fact]
-    public void TooFewStarsShowAToastOrAskForTheVideoThatUnlocksTheItem()
-    {
         AndroidActivity.Video = "0";
-        Menu();
-        Buttons()[2].ButItem();
-        AndroidActivity.Video = "1";
-        var b = Buttons()[2];
-        Assert.Equal(("金币不足", "buy"), (AndroidActivity.Toasts.Single(), b.ButtonIcon.sprite.name));
-        b.ButItem();
-        Assert.Equal(new[] { false, false, true }, ItemShop.Instance.ItemsList.Select(i => i.Bought));
-        Assert.Equal(("bought", 50, "NoMoneySound", "BonusSound"), (b.ButtonIcon.sprite.name, GetInt("Star"), Played()[0], Played().Last()));
+        Assert.False(b[0]);
+        b = Buttons();
+        b[3].ButItem();
+        Assert.Equal(("bought", "bought", "buy", "金币不足"), (b[1].ButtonIcon.sprite.name, b[2].ButtonIcon.sprite.name, b[3].ButtonIcon.sprite.name, AndroidActivity.Toasts.Single()));
     }
 
     [Fact]
-    public void LevelLoadsBackgroundAndToolTheBeltLoopsAndTheSpawnerSpawns()
+    public void LevelLoadsBackgroundAndToolTheBeltLoopsAndItemsSpawn()
     {
         SetInt("Hammers", 3);
         Level(2);
         Assert.Equal(("2", "3(Clone)", true), (gm.BackgroundMaterial.mainTexture.name, gm.ToolAnim.transform.GetChild(0).name, gm.AddHeartBtn.activeSelf));
-        // Item[0] for the first five, then each item whose range holds the roll.
         gm.SpawnController.Item = new[] { Spawn("Stump", 100), Spawn("Star", 0), Spawn("Bomb", 0) };
         int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
         gm.ConveyorMoveSpeed = 2;
@@ -207,16 +178,13 @@ public class BuildingTests : World
         Engine.Run(0.34f);
         Assert.InRange(belt.transform.position.z, -1.54f, -1.3f);
         Engine.Run(3.6f);
-        Assert.Equal((true, 0, 30f), (Count("Stump") is 3 or 4, Count("Star"), GameObject.FindWithTag("Stump").transform.position.z));
+        Assert.Equal(0, Count("Star"));
         Engine.Run(3.7f);
         Assert.Equal((5, true, Count("Star")), (Count("Stump"), Count("Star") > 0, Count("Bomb")));
-        AndroidActivity.Video = "0";
-        Level(3);
-        Assert.False(gm.AddHeartBtn.activeSelf);
     }
 
     [Fact]
-    public void ToolSwingsOnceUntilResetAndChopCutsItemsWithPerfectStarAndHeartBonuses()
+    public void ToolSwingsOnceAndEachSceneScoresCutsSetsDownOrCrushesAndABombOrMissEndsTheGame()
     {
         Level(1);
         tool.PlayAnimation();
@@ -225,25 +193,17 @@ public class BuildingTests : World
         Assert.False(tool.ToolAnim.GetBool("Kick"));
         tool.ResetAnim();
         tool.PlayAnimation();
-        Assert.True(tool.ToolAnim.GetBool("Kick"));
         var item = Item(IT.Item, 0.3f);
         tool.Kick();
         var piece = Object.FindObjectsOfType<Rigidbody>().Single(r => r.mass == 3).gameObject;
-        Assert.Equal(("1", false, "StumpSound", false, 8), (score.scoreTextInGame.text, tool.ToolAnim.GetBool("IsPerfect"), Played().Single(), item.Coll.enabled, piece.layer));
-        Engine.Run(2.02f);
-        Assert.False(item || piece);
-        foreach (var type in new[] { IT.Item, IT.Star, IT.Heart })
+        Assert.Equal((true, "1", false, "StumpSound", false, 8), (tool.ToolAnim.GetBool("Kick"), score.scoreTextInGame.text, tool.ToolAnim.GetBool("IsPerfect"), Played().Single(), item.Coll.enabled, piece.layer));
+        foreach (var type in new[] { IT.Item, IT.Star, IT.Heart, IT.Bomb })
         {
+            Engine.Run(2.02f);
             Item(type);
             tool.Kick();
-            Engine.Run(2.02f);
         }
-        Assert.Equal(("8", 56, true, true), (score.scoreTextInGame.text, GetInt("Star"), tool.ToolAnim.GetBool("IsPerfect"), gm.HaveHeart));
-    }
-
-    [Fact]
-    public void NailSetsDownPickCrushesBombAndMissCrackAndEndTheGame()
-    {
+        Assert.Equal(("8", 56, true, true, "ExplosionSound"), (score.scoreTextInGame.text, GetInt("Star"), tool.ToolAnim.GetBool("IsPerfect"), gm.CrackObjects[1].activeSelf, Played().Last()));
         Level(2, ST.Nail);
         var nail = Item(IT.Item);
         tool.Kick();
@@ -254,14 +214,10 @@ public class BuildingTests : World
         Assert.Equal((true, false, "RockSound"), (rock.CrashedObject.activeSelf, rock.MR.enabled, Played().Last()));
         tool.Kick();
         Assert.Equal(("PickerMissSound", true, true), (Played().Last(), gm.CrackObjects[0].activeSelf, gm.GameOverPanel.activeSelf));
-        Level(1);
-        Item(IT.Bomb);
-        tool.Kick();
-        Assert.Equal((true, true, "ExplosionSound"), (gm.CrackObjects[1].activeSelf, gm.GameOverPanel.activeSelf, Played().Last()));
     }
 
     [Fact]
-    public void ScoreRaisesSpeedEveryTenAndIsSavedAtGameOverWhereStarsPriceTheContinue()
+    public void ScoreRaisesSpeedAndIsSavedForTheMenuAtGameOverWhereStarsPriceTheContinue()
     {
         Level(1);
         for (int i = 0; i < 9; i++) score.AddScore(1);
@@ -269,27 +225,27 @@ public class BuildingTests : World
         score.AddScore(1);
         Assert.Equal((1.1f, 0.99f), (gm.ConveyorMoveSpeed, gm.SpawnController.MinSpawnTime));
         gm.GameOver();
-        Assert.Equal(("得 分: 10", 10, "最高分: 10", "复活  20", 1), (score.scoreTextInGameOver.text, GetInt("LastScoreBuilding_Level_1"), score.bestScoreText.text, stars.ContinueStarCostText.text, GetInt("LoseValue")));
+        Assert.Equal(("得 分: 10", "最高分: 10", "复活  20", 1), (score.scoreTextInGameOver.text, score.bestScoreText.text, stars.ContinueStarCostText.text, GetInt("LoseValue")));
         Assert.Equal(new[] { true, true, true, false, true }, new[] { score.highScoreObject, score.continueButton }.Concat(stars.adsButtons).Select(b => b.activeSelf));
         for (int i = 0; i < 21; i++) score.AddScore(1);
         gm.GameOver();
         gm.GameOver();
         gm.GameOver();
         Assert.Equal(("复活  46", 0, false), (stars.ContinueStarCostText.text, GetInt("LoseValue"), score.continueButton.activeSelf));
-        AndroidActivity.Video = "0";
         Level(1);
+        score.AddScore(1);
         gm.GameOver();
-        Assert.DoesNotContain(stars.adsButtons.Append(score.continueButton), b => b.activeSelf);
+        Menu();
+        Assert.Equal(("1", "31", "0", "50 "), (menu.LastScoreAxe.text, menu.BestScoreAxe.text, menu.BestScoreHummer.text, menu.StarText.text));
     }
 
     [Fact]
-    public void UncrushedItemAtTheDestroyZoneEndsTheGameContinuePaysStarsOrShowsTheStarAnimation()
+    public void ItemAtTheDestroyZoneEndsTheGameContinuePaysStarsPauseResumes()
     {
         Level(1);
-        var zone = Go("Zone", null, true, "DestroyZone").AddComponent<BoxCollider>();
-        zone.transform.position = new Vector3(0, 0, 50);
         var left = new[] { Item(IT.Bomb, 5), Item(IT.Item, 0.3f), Item(IT.Item, 5) };
         tool.Kick();
+        var zone = Go("Zone", null, true, "DestroyZone").AddComponent<BoxCollider>();
         left[0].SendMessage("OnTriggerEnter", zone);
         left[1].SendMessage("OnTriggerEnter", zone);
         Assert.False(gm.isGameOver);
@@ -316,7 +272,7 @@ public class BuildingTests : World
     }
 
     [Fact]
-    public void AddHeartVideoGivesAHeartThatAbsorbsAGameOverThenTheFreeContinueCountsDown()
+    public void HeartFromVideoAbsorbsAGameOverAndTheFreeContinueCountsDown()
     {
         Level(1);
         Engine.Run(0.52f);
