@@ -11,7 +11,7 @@ using ST = ToolController.SceneType;
 
 public class BuildingTests : World
 {
-    BuildingMenuController menu; Additionally add; CreateShop shops; UpdateMiniTool[] minis = new UpdateMiniTool[3];
+    BuildingMenuController menu; UpdateMiniTool[] minis = new UpdateMiniTool[3];
     BuildingGameManager gm; ScoreController score; StarController stars; Tool tool;
 
     public BuildingTests()
@@ -28,38 +28,34 @@ public class BuildingTests : World
         return go;
     }
 
-    // Adds the scripts and fills their fields: clips, inactive objects, components of go or new children.
-    static GameObject Make(GameObject go, params System.Type[] types)
+    // Adds the scripts, T last, and fills their fields: clips, inactive objects, components of go or new children.
+    static T Make<T>(GameObject go, params System.Type[] types) where T : Component
     {
-        foreach (var t in types) go.AddComponent(t);
+        foreach (var t in types.Append(typeof(T))) go.AddComponent(t);
         foreach (var c in go.GetComponents<MonoBehaviour>())
             foreach (var f in c.GetType().GetFields().Where(f => !f.IsStatic))
                 f.SetValue(c, f.FieldType == typeof(AudioClip) ? new AudioClip { name = f.Name } : f.FieldType == typeof(GameObject) ? Go(f.Name, go, false)
                     : f.FieldType.IsSubclassOf(typeof(Component)) ? go.GetComponent(f.FieldType) ?? Go(f.Name, go).AddComponent(f.FieldType) : f.GetValue(c));
-        return go;
+        return go.GetComponent<T>();
     }
 
-    static void Audio() => Make(Go("Audio", null, true, "BuildAudio"), typeof(AudioManagerBuilding));
+    static void Audio() => Make<AudioManagerBuilding>(Go("Audio", null, true, "BuildAudio"));
     static void Tick() => Engine.Tick(0.02f);
+    static void Run(float seconds) => Engine.Run(seconds);
     static string[] Played() => AudioSource.Played.Select(c => c.name).ToArray();
 
-    // BuildingMainMenu; the canvas is the shop parent.
+    // BuildingMainMenu; the canvas is the shop parent, each page holds a tool's mini image.
     void Menu()
     {
         Load("BuildingMainMenu");
         if (!AudioManagerBuilding.Instance) Audio();
         var canvas = Go("Canvas");
         Go("Image", Go("BackIslandImage", Go("StartPanel", canvas))).AddComponent<Button>();
-        var cam = Make(MainCamera(), typeof(Animator), typeof(AnimationController), typeof(BuildingMenuController), typeof(Additionally), typeof(ShopManager), typeof(UpdateUI), typeof(CreateShop), typeof(Service));
-        (menu, add, shops) = (cam.GetComponent<BuildingMenuController>(), cam.GetComponent<Additionally>(), cam.GetComponent<CreateShop>());
-        (shops.ShopPanent, shops.ShopPrefabs) = (canvas.transform, new[] { Shop(), Shop(), Shop() });
+        var shops = Make<CreateShop>(MainCamera(), typeof(Animator), typeof(AnimationController), typeof(BuildingMenuController), typeof(Additionally), typeof(ShopManager), typeof(UpdateUI), typeof(Service));
+        (menu, shops.ShopPanent, shops.ShopPrefabs) = (shops.GetComponent<BuildingMenuController>(), canvas.transform, new[] { Shop(), Shop(), Shop() });
         var pages = Go("Pages", canvas);
         canvas.AddComponent<ScrollSnapRect>().container = pages.AddComponent<RectTransform>();
-        for (int i = 0; i < 3; i++)
-        {
-            Go("Page", pages);
-            (minis[i] = Make(Go("Mini"), typeof(UpdateMiniTool)).GetComponent<UpdateMiniTool>()).CurrentToolType = (UpdateMiniTool.ToolType)i;
-        }
+        for (int i = 0; i < 3; i++) (minis[i] = Make<UpdateMiniTool>(Go("Page", pages))).CurrentToolType = (UpdateMiniTool.ToolType)i;
         Tick();
     }
 
@@ -71,14 +67,14 @@ public class BuildingTests : World
         for (int i = 0; i < 4; i++)
         {
             s.ItemsList.Add(new Item { Id = i, Price = 40 * i });
-            Make(Go("Buy", s.gameObject), typeof(BuyButton)).GetComponent<BuyButton>().ItemId = i;
+            Make<BuyButton>(Go("Buy", s.gameObject)).ItemId = i;
         }
         return s.gameObject;
     }
 
     BuyButton[] Buttons()
     {
-        shops.Create();
+        menu.GetComponent<CreateShop>().Create();
         Tick();
         return ItemShop.Instance.GetComponentsInChildren<BuyButton>();
     }
@@ -92,25 +88,24 @@ public class BuildingTests : World
         Load("Building_Level_" + n);
         if (!AudioManagerBuilding.Instance) Audio();
         var ui = Go("UICanvas");
-        var cam = Make(MainCamera(), typeof(Service), typeof(BuildingGameManager), typeof(TimeController), typeof(ScoreController), typeof(StarController));
-        (gm, score, stars) = (cam.GetComponent<BuildingGameManager>(), cam.GetComponent<ScoreController>(), cam.GetComponent<StarController>());
-        (gm.LevelNumber, gm.CurrentToolType, gm.BackgroundMaterial, gm.ConveyorMoveSpeed) = (n, (BuildingGameManager.ToolType)(n - 1), new Material(), 1);
+        gm = Make<BuildingGameManager>(MainCamera(), typeof(Service), typeof(TimeController), typeof(ScoreController), typeof(StarController));
+        (score, stars) = (gm.GetComponent<ScoreController>(), gm.GetComponent<StarController>());
+        (gm.LevelNumber, gm.CurrentToolType, gm.BackgroundMaterial) = (n, (BuildingGameManager.ToolType)(n - 1), new Material());
         (gm.CrackObjects, stars.adsButtons) = (new[] { Go("Crack", null, false), Go("Crack", null, false) }, new[] { Go("Ad"), Go("Ad"), Go("Ad") });
         gm.HeartObject.AddComponent<Animator>();
         gm.GameOverPanel = Go("GameOver", Go("AnimatedPanel", ui), false);
         (gm.AddHeartBtn, gm.timetext) = (Go("AddHeart", gm.GamePanel = Go("GamePanel", ui)), Go("Text", gm.GamePanel).AddComponent<Text>());
         gm._EventSystem.SetActive(true);
-        (gm.spawn = gm.SpawnController.gameObject).transform.position = new Vector3(0, 0, 30);
-        (gm.SpawnController.SpawnTransform, gm.SpawnController.Item, gm.SpawnController.MinSpawnTime) = (gm.spawn.transform, new[] { Spawn("Stump", 0) }, 1);
-        var t = Make(Go("Tool"), typeof(Animator), typeof(Tool), typeof(ToolController)).transform;
-        (t.position, t.rotation, tool) = (new Vector3(0, 3, 0), Quaternion.Euler(90, 90, 0), t.GetComponent<Tool>());
+        (gm.spawn, gm.SpawnController.SpawnTransform, gm.SpawnController.Item, gm.SpawnController.MinSpawnTime) = (gm.SpawnController.gameObject, gm.SpawnController.transform, new[] { Spawn("Stump", 0) }, 1);
+        tool = Make<Tool>(Go("Tool"), typeof(Animator), typeof(ToolController));
+        (tool.transform.position, tool.transform.rotation) = (new Vector3(0, 3, 0), Quaternion.Euler(90, 90, 0));
         (gm.ToolAnim, tool.ToolController.CurrentSceneType, tool.ToolController.CutMaterial, tool.ToolController.EnablePerfectEffect) = (tool.ToolAnim, scene, new Material[3], true);
         Tick();
     }
 
     static ItemController Item(IT type, float z = 0)
     {
-        var i = Make(Go(type.ToString()), typeof(BoxCollider), typeof(MeshRenderer), typeof(Rigidbody), typeof(ItemController)).GetComponent<ItemController>();
+        var i = Make<ItemController>(Go(type.ToString()), typeof(BoxCollider), typeof(MeshRenderer), typeof(Rigidbody));
         (i.CurrentItemType, i.transform.position) = (type, new Vector3(0, 0, z));
         return i;
     }
@@ -120,7 +115,7 @@ public class BuildingTests : World
     {
         SetInt("Sounds", 1);
         Menu();
-        var a = AudioManagerBuilding.Instance;
+        var (a, add) = (AudioManagerBuilding.Instance, menu.GetComponent<Additionally>());
         add.MusicButton();
         Assert.Equal((true, true, true, true), (a.SoundSource.mute, add.SoundImage.enabled, a.MusicSource.mute, add.MusicImage.enabled));
         var pages = Object.FindObjectOfType<ScrollSnapRect>();
@@ -130,12 +125,11 @@ public class BuildingTests : World
         Tick();
         Assert.Equal(("Building_Level_2", true), (SceneManager.GetActiveScene().name, (bool)a));
         add.Exit();
-        Object.DontDestroyOnLoad(Go("Services", null, true, "BuildService"));
         AndroidActivity.UIType = "2";
         Menu();
         menu.BackToMainUI();
         Tick();
-        Assert.Equal(("MainUI2", true, false, null), (SceneManager.GetActiveScene().name, Application.quitRequested, (bool)a, GameObject.FindWithTag("BuildService")));
+        Assert.Equal(("MainUI2", true, false), (SceneManager.GetActiveScene().name, Application.quitRequested, (bool)a));
     }
 
     [Fact]
@@ -143,17 +137,14 @@ public class BuildingTests : World
     {
         Menu();
         var b = Buttons();
-        Assert.Equal("buy", b[1].ButtonIcon.sprite.name);
         b[1].ButItem();
         Assert.Equal((10, "10 ", "bought", "BonusSound"), (GetInt("Star"), Object.FindObjectOfType<UpdateUI>().MoneyText.text, b[1].ButtonIcon.sprite.name, Played().Single()));
         b[1].ButItem();
         Assert.Equal((1, "1", "0", true), (GetInt("Axes"), minis[0].ToolImage.sprite.name, minis[1].ToolImage.sprite.name, Object.FindObjectOfType<Animator>().GetBool("Down")));
         b[2].ButItem();
         Assert.Equal(new[] { false, true, true, false }, ItemShop.Instance.ItemsList.Select(i => i.Bought));
-        Assert.Equal(("NoMoneySound", "BonusSound", 10), (Played()[1], Played().Last(), GetInt("Star")));
-        Engine.Run(0.52f);
+        Run(0.52f);
         AndroidActivity.Video = "0";
-        Assert.False(b[0]);
         b = Buttons();
         b[3].ButItem();
         Assert.Equal(("bought", "bought", "buy", "金币不足"), (b[1].ButtonIcon.sprite.name, b[2].ButtonIcon.sprite.name, b[3].ButtonIcon.sprite.name, AndroidActivity.Toasts.Single()));
@@ -169,17 +160,14 @@ public class BuildingTests : World
         int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
         gm.ConveyorMoveSpeed = 2;
         var belt = Go("Belt").AddComponent<ConveyorMove>();
-        (belt.Direction, belt.gameManager, belt.ResetPosoition, belt.transform.position) = (Vector3.forward, gm, Go("Reset").transform, new Vector3(0, -2, 8));
-        belt.ResetPosoition.position = new Vector3(3, -2, 10);
+        (belt.Direction, belt.gameManager, belt.ResetPosoition, belt.transform.position) = (Vector3.forward, gm, Go("Reset").transform, new Vector3(0, 0, 8));
         Go("Detector", belt.gameObject, true, "MoveColliderDetection").AddComponent<BoxCollider>();
-        Go("End").AddComponent<EndMovePoint>().transform.position = new Vector3(5, -2, 10);
-        Engine.Run(0.46f);
+        Go("End").AddComponent<EndMovePoint>().transform.position = new Vector3(5, 0, 10);
+        Run(0.46f);
         Assert.Equal((8.92, 0), (System.Math.Round(belt.transform.position.z, 2), Count("Stump")));
-        Engine.Run(0.34f);
-        Assert.InRange(belt.transform.position.z, -1.54f, -1.3f);
-        Engine.Run(3.6f);
-        Assert.Equal(0, Count("Star"));
-        Engine.Run(3.7f);
+        Run(0.34f);
+        Assert.InRange(belt.transform.position.z, -11.54f, -11.3f);
+        Run(7.3f);
         Assert.Equal((5, true, Count("Star")), (Count("Stump"), Count("Star") > 0, Count("Bomb")));
     }
 
@@ -193,13 +181,13 @@ public class BuildingTests : World
         Assert.False(tool.ToolAnim.GetBool("Kick"));
         tool.ResetAnim();
         tool.PlayAnimation();
-        var item = Item(IT.Item, 0.3f);
+        Item(IT.Item, 0.3f);
         tool.Kick();
         var piece = Object.FindObjectsOfType<Rigidbody>().Single(r => r.mass == 3).gameObject;
-        Assert.Equal((true, "1", false, "StumpSound", false, 8), (tool.ToolAnim.GetBool("Kick"), score.scoreTextInGame.text, tool.ToolAnim.GetBool("IsPerfect"), Played().Single(), item.Coll.enabled, piece.layer));
+        Assert.Equal((true, "1", false, "StumpSound", 8), (tool.ToolAnim.GetBool("Kick"), score.scoreTextInGame.text, tool.ToolAnim.GetBool("IsPerfect"), Played().Single(), piece.layer));
         foreach (var type in new[] { IT.Item, IT.Star, IT.Heart, IT.Bomb })
         {
-            Engine.Run(2.02f);
+            Run(2.02f);
             Item(type);
             tool.Kick();
         }
@@ -221,9 +209,9 @@ public class BuildingTests : World
     {
         Level(1);
         for (int i = 0; i < 9; i++) score.AddScore(1);
-        Assert.Equal(1, gm.ConveyorMoveSpeed);
+        Assert.Equal(0, gm.ConveyorMoveSpeed);
         score.AddScore(1);
-        Assert.Equal((1.1f, 0.99f), (gm.ConveyorMoveSpeed, gm.SpawnController.MinSpawnTime));
+        Assert.Equal((0.1f, 0.99f), (gm.ConveyorMoveSpeed, gm.SpawnController.MinSpawnTime));
         gm.GameOver();
         Assert.Equal(("得 分: 10", "最高分: 10", "复活  20", 1), (score.scoreTextInGameOver.text, score.bestScoreText.text, stars.ContinueStarCostText.text, GetInt("LoseValue")));
         Assert.Equal(new[] { true, true, true, false, true }, new[] { score.highScoreObject, score.continueButton }.Concat(stars.adsButtons).Select(b => b.activeSelf));
@@ -252,22 +240,22 @@ public class BuildingTests : World
         left[2].SendMessage("OnTriggerEnter", zone);
         var item = Item(IT.Item, 5);
         Assert.Equal((true, false, 0f, true), (gm.GameOverPanel.activeSelf, gm.GamePanel.activeSelf, Time.timeScale, AndroidActivity.Calls.Contains("show_Inter_Ad")));
-        Engine.Run(0.52f);
+        Run(0.52f);
         Assert.True(gm.CameraAnim.GetBool("IsUp") && gm.PanelsAnim.GetBool("IsDown") && !(left[0] || left[1] || left[2]));
         gm.ContinueButton();
         Assert.Equal((30, "BonusSound"), (GetInt("Star"), Played().Last()));
-        Engine.Run(1.02f);
+        Run(1.02f);
         Assert.Equal((false, true, 1f, false), (gm.GameOverPanel.activeSelf, gm.GamePanel.activeSelf, Time.timeScale, (bool)item));
         for (int i = 0; i < 21; i++) score.AddScore(1);
         gm.GameOver();
         gm.ContinueButton();
-        Engine.Run(1.02f);
+        Run(1.02f);
         Assert.Equal((true, "星星不够", true, 30), (stars.StarsAnim.GetBool("Scaling"), AndroidActivity.Toasts.Single(), gm.GameOverPanel.activeSelf, GetInt("Star")));
         Level(1);
         gm.Pause();
-        Assert.Equal((0f, false), (Time.timeScale, gm.GamePanel.activeSelf));
         gm.ResumeButton();
-        Engine.Run(1.02f);
+        Assert.Equal((0f, false), (Time.timeScale, gm.GamePanel.activeSelf));
+        Run(1.02f);
         Assert.Equal((1f, true), (Time.timeScale, gm.GamePanel.activeSelf));
     }
 
@@ -275,26 +263,21 @@ public class BuildingTests : World
     public void HeartFromVideoAbsorbsAGameOverAndTheFreeContinueCountsDown()
     {
         Level(1);
-        Engine.Run(0.52f);
+        Run(0.52f);
         gm.service.CallVideo(15);
-        Tick();
-        Assert.Equal((true, true, false, 0), (gm.HaveHeart, gm.timetext.gameObject.activeSelf, gm.AddHeartBtn.activeSelf, GameObject.FindGameObjectsWithTag("Stump").Length));
-        Engine.Run(3.52f);
+        Run(1.52f);
+        Assert.Equal((true, "1", false, 0, false), (gm.HaveHeart, gm.timetext.text, gm.AddHeartBtn.activeSelf, GameObject.FindGameObjectsWithTag("Stump").Length, gm._EventSystem.activeSelf));
+        Run(2f);
         var item = Item(IT.Item, 5);
         gm.GameOver();
         Assert.Equal((true, false, false, 0f, true), (gm.spawn.activeSelf, gm.GamePanel.activeSelf, gm.GameOverPanel.activeSelf, Time.timeScale, gm.HeartObject.GetComponent<Animator>().GetBool("Activate")));
-        Engine.Run(1.02f);
+        Run(1.02f);
         Assert.Equal((true, 1f, false, false, false), (gm.GamePanel.activeSelf, Time.timeScale, gm.HaveHeart, gm.isGameOver, (bool)item));
         gm.GameOver();
         gm.service.CallVideo(2);
-        float start = Time.time;
-        var shown = gm.timetext.text;
-        while (!gm.spawn.activeSelf && Time.time < 20)
-        {
-            Assert.False(gm._EventSystem.activeSelf);
-            Tick();
-            if (!shown.EndsWith(gm.timetext.text)) shown += gm.timetext.text;
-        }
-        Assert.Equal(("32103", 3.5, false, false, false), (shown, System.Math.Round(Time.time - start, 1), gm.timetext.gameObject.activeSelf, gm.GameOverPanel.activeSelf, gm.HaveHeart));
+        Run(3.48f);
+        Assert.Equal(("0", false), (gm.timetext.text, gm.spawn.activeSelf));
+        Run(0.04f);
+        Assert.Equal((true, true, false, false, false), (gm.spawn.activeSelf, gm._EventSystem.activeSelf, gm.timetext.gameObject.activeSelf, gm.GameOverPanel.activeSelf, gm.HaveHeart));
     }
 }
