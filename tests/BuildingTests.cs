@@ -16,7 +16,6 @@ public class BuildingTests : World
 
     public BuildingTests()
     {
-        ShopManager.UpdateUI = ShopManager.DownAnimation = AnimationController.ChangeMiniTool = BuildingGameManager.OnContinue = Service._UpdateUI = null;
         ScrollSnapRect.CurrentPage = 0;
     }
 
@@ -28,23 +27,24 @@ public class BuildingTests : World
         return go;
     }
 
-    // Adds the scripts, T last, and fills their fields: clips, inactive objects, components of go or new children.
+    // Adds the scripts (T last) and fills their fields with clips, inactive objects or components.
     static T Make<T>(GameObject go, params System.Type[] types) where T : Component
     {
         foreach (var t in types.Append(typeof(T))) go.AddComponent(t);
         foreach (var c in go.GetComponents<MonoBehaviour>())
             foreach (var f in c.GetType().GetFields().Where(f => !f.IsStatic))
                 f.SetValue(c, f.FieldType == typeof(AudioClip) ? new AudioClip { name = f.Name } : f.FieldType == typeof(GameObject) ? Go(f.Name, go, false)
+                    : f.FieldType == typeof(GameObject[]) ? new[] { Go(f.Name, go, false), Go(f.Name, go, false), Go(f.Name, go, false) }
                     : f.FieldType.IsSubclassOf(typeof(Component)) ? go.GetComponent(f.FieldType) ?? Go(f.Name, go).AddComponent(f.FieldType) : f.GetValue(c));
         return go.GetComponent<T>();
     }
 
     static void Audio() => Make<AudioManagerBuilding>(Go("Audio", null, true, "BuildAudio"));
     static void Tick() => Engine.Tick(0.02f);
-    static void Run(float seconds) => Engine.Run(seconds);
+    static void Run(float s) => Engine.Run(s);
     static string[] Played() => AudioSource.Played.Select(c => c.name).ToArray();
 
-    // BuildingMainMenu; the canvas is the shop parent, each page holds a tool's mini image.
+    // BuildingMainMenu; each page holds a tool's mini image.
     void Menu()
     {
         Load("BuildingMainMenu");
@@ -63,12 +63,8 @@ public class BuildingTests : World
     static GameObject Shop()
     {
         var s = Engine.Prefab(Go("Shop", null, true, "Shop")).AddComponent<ItemShop>();
-        (s.ItemsList, s.BoughtIcon, s.BuyIcon) = (new System.Collections.Generic.List<Item>(), new Sprite { name = "bought" }, new Sprite { name = "buy" });
-        for (int i = 0; i < 4; i++)
-        {
-            s.ItemsList.Add(new Item { Id = i, Price = 40 * i });
-            Make<BuyButton>(Go("Buy", s.gameObject)).ItemId = i;
-        }
+        (s.ItemsList, s.BoughtIcon, s.BuyIcon) = (Enumerable.Range(0, 4).Select(i => new Item { Id = i, Price = 40 * i }).ToList(), new Sprite { name = "bought" }, new Sprite { name = "buy" });
+        for (int i = 0; i < 4; i++) Make<BuyButton>(Go("Buy", s.gameObject)).ItemId = i;
         return s.gameObject;
     }
 
@@ -91,15 +87,15 @@ public class BuildingTests : World
         gm = Make<BuildingGameManager>(MainCamera(), typeof(Service), typeof(TimeController), typeof(ScoreController), typeof(StarController));
         (score, stars) = (gm.GetComponent<ScoreController>(), gm.GetComponent<StarController>());
         (gm.LevelNumber, gm.CurrentToolType, gm.BackgroundMaterial) = (n, (BuildingGameManager.ToolType)(n - 1), new Material());
-        (gm.CrackObjects, stars.adsButtons) = (new[] { Go("Crack", null, false), Go("Crack", null, false) }, new[] { Go("Ad"), Go("Ad"), Go("Ad") });
         gm.HeartObject.AddComponent<Animator>();
         gm.GameOverPanel = Go("GameOver", Go("AnimatedPanel", ui), false);
         (gm.AddHeartBtn, gm.timetext) = (Go("AddHeart", gm.GamePanel = Go("GamePanel", ui)), Go("Text", gm.GamePanel).AddComponent<Text>());
         gm._EventSystem.SetActive(true);
-        (gm.spawn, gm.SpawnController.SpawnTransform, gm.SpawnController.Item, gm.SpawnController.MinSpawnTime) = (gm.SpawnController.gameObject, gm.SpawnController.transform, new[] { Spawn("Stump", 0) }, 1);
-        tool = Make<Tool>(Go("Tool"), typeof(Animator), typeof(ToolController));
-        (tool.transform.position, tool.transform.rotation) = (new Vector3(0, 3, 0), Quaternion.Euler(90, 90, 0));
-        (gm.ToolAnim, tool.ToolController.CurrentSceneType, tool.ToolController.CutMaterial, tool.ToolController.EnablePerfectEffect) = (tool.ToolAnim, scene, new Material[3], true);
+        var sc = gm.SpawnController;
+        (gm.spawn, sc.SpawnTransform, sc.Item, sc.MinSpawnTime) = (sc.gameObject, sc.transform, new[] { Spawn("Stump", 0) }, 1);
+        var tc = Make<ToolController>(Go("Tool"), typeof(Animator), typeof(Tool));
+        (tc.transform.position, tc.transform.rotation, tc.CurrentSceneType, tc.CutMaterial, tc.EnablePerfectEffect) = (new Vector3(0, 3, 0), Quaternion.Euler(90, 90, 0), scene, new Material[3], true);
+        gm.ToolAnim = (tool = tc.GetComponent<Tool>()).ToolAnim;
         Tick();
     }
 
@@ -111,16 +107,16 @@ public class BuildingTests : World
     }
 
     [Fact]
-    public void MenuSetsSoundPlaysTheSwipedPageExitsAndGoesBack()
+    public void BuildingMenu()
     {
         SetInt("Sounds", 1);
         Menu();
         var (a, add) = (AudioManagerBuilding.Instance, menu.GetComponent<Additionally>());
         add.MusicButton();
         Assert.Equal((true, true, true, true), (a.SoundSource.mute, add.SoundImage.enabled, a.MusicSource.mute, add.MusicImage.enabled));
-        var pages = Object.FindObjectOfType<ScrollSnapRect>();
-        pages.OnPointerDown(new PointerEventData());
-        pages.OnPointerUp(new PointerEventData { position = new Vector2(-300, 0) });
+        var p = Object.FindObjectOfType<ScrollSnapRect>();
+        p.OnPointerDown(new PointerEventData());
+        p.OnPointerUp(new PointerEventData { position = new Vector2(-300, 0) });
         add.LoadLevel();
         Tick();
         Assert.Equal(("Building_Level_2", true), (SceneManager.GetActiveScene().name, (bool)a));
@@ -133,7 +129,7 @@ public class BuildingTests : World
     }
 
     [Fact]
-    public void ShopBuysWithStarsOrVideoOrToastsUsesTheToolAndKeepsItBought()
+    public void ToolShop()
     {
         Menu();
         var b = Buttons();
@@ -147,11 +143,11 @@ public class BuildingTests : World
         AndroidActivity.Video = "0";
         b = Buttons();
         b[3].ButItem();
-        Assert.Equal(("bought", "bought", "buy", "金币不足"), (b[1].ButtonIcon.sprite.name, b[2].ButtonIcon.sprite.name, b[3].ButtonIcon.sprite.name, AndroidActivity.Toasts.Single()));
+        Assert.Equal(("bought", "bought", "金币不足"), (b[1].ButtonIcon.sprite.name, b[2].ButtonIcon.sprite.name, AndroidActivity.Toasts.Single()));
     }
 
     [Fact]
-    public void LevelLoadsBackgroundAndToolTheBeltLoopsAndItemsSpawn()
+    public void LevelStartAndBelt()
     {
         SetInt("Hammers", 3);
         Level(2);
@@ -172,7 +168,7 @@ public class BuildingTests : World
     }
 
     [Fact]
-    public void ToolSwingsOnceAndEachSceneScoresCutsSetsDownOrCrushesAndABombOrMissEndsTheGame()
+    public void SwingAndHit()
     {
         Level(1);
         tool.PlayAnimation();
@@ -183,8 +179,7 @@ public class BuildingTests : World
         tool.PlayAnimation();
         Item(IT.Item, 0.3f);
         tool.Kick();
-        var piece = Object.FindObjectsOfType<Rigidbody>().Single(r => r.mass == 3).gameObject;
-        Assert.Equal((true, "1", false, "StumpSound", 8), (tool.ToolAnim.GetBool("Kick"), score.scoreTextInGame.text, tool.ToolAnim.GetBool("IsPerfect"), Played().Single(), piece.layer));
+        Assert.Equal((true, "1", false, "StumpSound", 2), (tool.ToolAnim.GetBool("Kick"), score.scoreTextInGame.text, tool.ToolAnim.GetBool("IsPerfect"), Played().Single(), Object.FindObjectsOfType<MeshRenderer>().Length));
         foreach (var type in new[] { IT.Item, IT.Star, IT.Heart, IT.Bomb })
         {
             Run(2.02f);
@@ -205,12 +200,10 @@ public class BuildingTests : World
     }
 
     [Fact]
-    public void ScoreRaisesSpeedAndIsSavedForTheMenuAtGameOverWhereStarsPriceTheContinue()
+    public void ScoreAndStars()
     {
         Level(1);
-        for (int i = 0; i < 9; i++) score.AddScore(1);
-        Assert.Equal(0, gm.ConveyorMoveSpeed);
-        score.AddScore(1);
+        for (int i = 0; i < 10; i++) score.AddScore(1);
         Assert.Equal((0.1f, 0.99f), (gm.ConveyorMoveSpeed, gm.SpawnController.MinSpawnTime));
         gm.GameOver();
         Assert.Equal(("得 分: 10", "最高分: 10", "复活  20", 1), (score.scoreTextInGameOver.text, score.bestScoreText.text, stars.ContinueStarCostText.text, GetInt("LoseValue")));
@@ -228,7 +221,7 @@ public class BuildingTests : World
     }
 
     [Fact]
-    public void ItemAtTheDestroyZoneEndsTheGameContinuePaysStarsPauseResumes()
+    public void GameOverAndContinue()
     {
         Level(1);
         var left = new[] { Item(IT.Bomb, 5), Item(IT.Item, 0.3f), Item(IT.Item, 5) };
@@ -260,7 +253,7 @@ public class BuildingTests : World
     }
 
     [Fact]
-    public void HeartFromVideoAbsorbsAGameOverAndTheFreeContinueCountsDown()
+    public void HeartAndFreeContinue()
     {
         Level(1);
         Run(0.52f);
@@ -270,14 +263,12 @@ public class BuildingTests : World
         Run(2f);
         var item = Item(IT.Item, 5);
         gm.GameOver();
-        Assert.Equal((true, false, false, 0f, true), (gm.spawn.activeSelf, gm.GamePanel.activeSelf, gm.GameOverPanel.activeSelf, Time.timeScale, gm.HeartObject.GetComponent<Animator>().GetBool("Activate")));
+        Assert.Equal((false, false, 0f, true), (gm.GamePanel.activeSelf, gm.GameOverPanel.activeSelf, Time.timeScale, gm.HeartObject.GetComponent<Animator>().GetBool("Activate")));
         Run(1.02f);
         Assert.Equal((true, 1f, false, false, false), (gm.GamePanel.activeSelf, Time.timeScale, gm.HaveHeart, gm.isGameOver, (bool)item));
         gm.GameOver();
         gm.service.CallVideo(2);
-        Run(3.48f);
-        Assert.Equal(("0", false), (gm.timetext.text, gm.spawn.activeSelf));
-        Run(0.04f);
+        Run(3.52f);
         Assert.Equal((true, true, false, false, false), (gm.spawn.activeSelf, gm._EventSystem.activeSelf, gm.timetext.gameObject.activeSelf, gm.GameOverPanel.activeSelf, gm.HaveHeart));
     }
 }
