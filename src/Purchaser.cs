@@ -47,6 +47,11 @@ public class Purchaser : MonoBehaviour, IStoreListener
         {
             return;
         }
+        var builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
+        builder.AddProduct(Buy_NoADS, ProductType.NonConsumable);
+        builder.AddProduct(Buy_500, ProductType.Consumable).AddProduct(Buy_1000, ProductType.Consumable);
+        builder.AddProduct(Buy_1500, ProductType.Consumable).AddProduct(Buy_2500, ProductType.Consumable);
+        UnityPurchasing.Initialize(this, builder);
     }
 
     /// <summary>

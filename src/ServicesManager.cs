@@ -84,6 +84,7 @@ public class ServicesManager : MonoBehaviour
                 _leaderboardIdScore = "LEADERBOARD_ID_PICK";
                 break;
         }
+        Social.ShowLeaderboardUI(_leaderboardIdScore);
     }
 
     /// <summary>

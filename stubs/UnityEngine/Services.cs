@@ -1,6 +1,6 @@
 /* Stand-in for Unity IAP (UnityEngine.Purchasing), Social and UnityEngine.Assertions: the store
  * initializes at once with the configured products and fails every purchase (unpaid); sign-in
- * answers false. */
+ * answers false; a leaderboard shown is recorded. */
 using System;
 using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
@@ -104,6 +104,12 @@ namespace UnityEngine
     public static class Social
     {
         public static ILocalUser localUser { get; } = new LocalUser();
+        // The last leaderboard shown, as the host reads it.
+        public static string shownLeaderboard;
+
+        static Social() => Engine.OnReset += () => shownLeaderboard = null;
+
+        public static void ShowLeaderboardUI(string leaderboardID) => shownLeaderboard = leaderboardID;
 
         class LocalUser : ILocalUser
         {
