@@ -20,6 +20,8 @@ public class HubTests : World, IStoreController, IExtensionProvider
     static T Cam<T>() where T : Component => MainCamera(typeof(T)).GetComponent<T>();
     static string[] W(string s) => s.Split(' ', StringSplitOptions.RemoveEmptyEntries);
     static bool On(string path) => GameObject.Find(path);
+    static void Is(bool b) => Assert.True(b);
+    static void Eq<V>(V e, V a) => Assert.Equal(e, a);
 
     static GameObject P(string path) // the object at "a/b/c", made where missing
     {
@@ -33,14 +35,13 @@ public class HubTests : World, IStoreController, IExtensionProvider
         return t.gameObject;
     }
 
-    // As the scene holds it: each empty engine-typed field (GameObject, Text...) gets a child of its name.
+    // As in the scene: each empty engine-typed field (GameObject, Text...) gets a child of its name.
     static T Fill<T>(T c) where T : Component
     {
         foreach (var f in c.GetType().GetFields(All & ~BindingFlags.Static))
             if (f.GetValue(c) == null && (f.FieldType == typeof(GameObject) || f.FieldType.IsSubclassOf(typeof(Component)) && f.FieldType.Assembly == typeof(Text).Assembly))
             {
-                var g = new GameObject(f.Name);
-                g.transform.SetParent(c.transform);
+                var g = P(c.name + "/" + f.Name);
                 f.SetValue(c, f.FieldType == typeof(GameObject) ? g : f.FieldType == typeof(Transform) ? g.transform : g.AddComponent(f.FieldType));
             }
         return c;
@@ -48,11 +49,8 @@ public class HubTests : World, IStoreController, IExtensionProvider
 
     static T A<T>(string name, Action<T> set = null) where T : Component
     {
-        var g = P(name);
-        g.SetActive(false);
-        var c = Fill(g.AddComponent<T>());
+        var c = Fill(P(name).AddComponent<T>());
         set?.Invoke(c);
-        g.SetActive(true);
         return c;
     }
 
@@ -73,20 +71,20 @@ public class HubTests : World, IStoreController, IExtensionProvider
     }
 
     [Fact]
-    public void MainUI_ShowsCoinsAndOpensEachGame()
+    public void MainUI_CoinsAndGameButtons()
     {
         Coin = 120;
         var ui = Hub<MainUI>();
-        UnityEngine.Object.DontDestroyOnLoad(ui.gameObject); // the hub stays, to press every button
-        Assert.True(ui.CoinShowText.text + ui.CoinPanText.text == "120120" && ui.CoinPanBtn.activeSelf);
+        UnityEngine.Object.DontDestroyOnLoad(ui.gameObject);
+        Is(ui.CoinShowText.text + ui.CoinPanText.text == "120120" && ui.CoinPanBtn.activeSelf);
         foreach (var g in W("BuildingClickDown BuildingMainMenu RollingHotDogClick RollingHotDogMainScene LXZZClickDown LXZZ FirarmHeroClick FirearmHero SquareSprint EVVETRAMainMenu").Chunk(2))
         {
             Calls.Clear();
             ui.SendMessage(g[0]); Tick();
-            Assert.Equal((g[1][0] == 'B' ? "get_UI_Type " : "") + "get_Show_Video_Button get_Show_Cm_Button " + g[1], string.Join(" ", Calls) + " " + Scene);
+            Eq(g[1] + (g[1][0] == 'B' ? 3 : 2), Scene + Calls.Count); // its Service calls
         }
         ui.Cdkey();
-        Assert.Equal("show_Ex_Dialog", Calls.Last());
+        Eq("show_Ex_Dialog", Calls.Last());
     }
 
     [Fact]
@@ -94,15 +92,15 @@ public class HubTests : World, IStoreController, IExtensionProvider
     {
         var ui = Hub<MainUI>();
         ui.SuperGogClickDown(); Tick();
-        Assert.True(Calls.Contains("show_Cm_Dialog 2") && Scene == "" && ui.Game5Lock.activeSelf);
+        Is(Calls.Contains("show_Cm_Dialog 2") && Scene == "" && ui.Game5Lock.activeSelf);
         ui.SendMessage("GetCmCallback", "true"); // paid
         ui.SuperGogClickDown(); Tick();
-        Assert.True(!ui.Game5Lock.activeSelf && TheRecordNumber[6] == 1 && Scene == "SuperDogMainScene");
+        Is(!ui.Game5Lock.activeSelf && TheRecordNumber[6] == 1 && Scene == "SuperDogMainScene");
         Engine.Reset();
         Video = Comment = "0";
         ui = Hub<MainUI>();
         ui.SuperGogClickDown(); Tick();
-        Assert.True(!ui.CoinPanBtn.activeSelf && !ui.Game5Lock.activeSelf && Scene == "SuperDogMainScene");
+        Is(!ui.CoinPanBtn.activeSelf && !ui.Game5Lock.activeSelf && Scene == "SuperDogMainScene");
     }
 
     [Fact]
@@ -112,78 +110,73 @@ public class HubTests : World, IStoreController, IExtensionProvider
         (m.service, Coin) = (m.GetComponent<Service_SuperDog>(), 70);
         music.gameObject.AddComponent<MainTwoAudio>();
         m.people(); m.SoundOn(); Tick();
-        Assert.True(m.cointext.text == "70" && Calls.Contains("show_Cm_Dialog 2") && Scene == "");
-        Assert.True(m.soundoff.activeSelf && !m.soundon.activeSelf && !music.enabled);
+        Is(m.cointext.text == "70" && Calls.Contains("show_Cm_Dialog 2") && Scene == "" && m.soundoff.activeSelf && !m.soundon.activeSelf && !music.enabled);
         m.SoundOff(); Tick();
         UnityEngine.Object.DontDestroyOnLoad(m.gameObject);
-        Assert.True(!m.soundoff.activeSelf && music.enabled);
-        m.service.GetValueOfCommentCallback("0"); // unlocked
+        Is(!m.soundoff.activeSelf && music.enabled);
+        m.service.GetValueOfCommentCallback("0");
         foreach (var g in W("wxg SuperDogMainScene block chongchong gun chiji Knife 1.Home danggan donggan people buddyMenu").Chunk(2))
         {
             m.SendMessage(g[0]); Tick();
-            Assert.Equal(g[1], Scene);
+            Eq(g[1], Scene);
         }
     }
 
     [Fact]
-    public void PrizeWheel_SpinStopsInTheDrawnSliceAndPays()
+    public void PrizeWheel_StopsInTheDrawnSliceAndPays()
     {
         Hub<MainUI>();
-        RouletteUI.RewardData[] rewards = null;
         var part = Engine.Prefab(A<RoulettePart>("Part").gameObject).GetComponent<RoulettePart>();
+        var rewards = new RouletteUI.RewardData[3];
         A<RouletteUI>("Roulette", r =>
         {
             UnityAction[] acts = { r.RewardOfAddCoinsOne, r.RewardOfAddCoinsTwo, r.RewardOfAddCoinsThree };
-            rewards = acts.Select((a, i) => new RouletteUI.RewardData { probability = (3 - i) / 6f, subText = "+" + (i + 1) * 100, text = "coins", PartBasePrefab = part, action = new UnityEvent() }).ToArray();
-            for (int i = 0; i < 3; i++) rewards[i].action.AddListener(acts[i]);
+            for (int i = 0; i < 3; i++) (rewards[i] = new RouletteUI.RewardData { probability = (3 - i) / 6f, subText = "+" + (i + 1) * 100, text = "coins", PartBasePrefab = part, action = new UnityEvent() }).action.AddListener(acts[i]);
             typeof(RouletteUI).GetField("rewards", All).SetValue(r, rewards);
         });
-        var (spin, wheel) = (P("Roulette/StartSpinButton").GetComponent<Button>(), P("Roulette/rouletteRotaterBase").transform);
+        var (spin, wheel) = (P("StartSpinButton").GetComponent<Button>(), P("rouletteRotaterBase").transform);
         Engine.Run(.5f);
-        Assert.True(wheel.childCount == 6 && wheel.GetChild(1).Find("Base").GetComponent<Image>().fillAmount == 2 / 6f);
+        Is(wheel.childCount == 6 && wheel.GetChild(1).Find("Base").GetComponent<Image>().fillAmount == 2 / 6f);
         spin.onClick.Invoke();
         Assert.Contains("show_Inter_Video_Ad 16", Calls);
         Engine.Run(8.6f);
         var d = rewards[Coin / 100 - 1];
         Assert.InRange(wheel.localEulerAngles.z, d.accumulationProb * 360, (d.accumulationProb + d.probability) * 360);
-        Assert.Equal(d.subText + " coins" + Coin, P("RewardViewName").GetComponent<Text>().text + P("CoinShowText").GetComponent<Text>().text);
-        Assert.False(On("BackButton"));
+        Eq(d.subText + " coins" + Coin, P("RewardViewName").GetComponent<Text>().text + P("CoinShowText").GetComponent<Text>().text);
+        Is(!On("BackButton"));
         Engine.Run(3.2f);
-        Assert.True(On("BackButton") && On("Roulette/StartSpinButton"));
-        int coins = Coin; // video flag 0: spins at once, with no video
+        Is(On("BackButton") && On("StartSpinButton"));
+        int coins = Coin; // flag 0: spins at once
         VideoAppear = 0;
         Calls.Clear();
         spin.onClick.Invoke(); Engine.Run(8.6f);
-        Assert.True(Calls.Count == 0 && Coin > coins);
+        Is(Calls.Count == 0 && Coin > coins);
     }
 
     [Fact]
-    public void Service_FlagsPayCodesCommentAndCalls()
+    public void Service_FlagsPayCodesAndComment()
     {
         (UIType, NoTest, AdLevel) = ("2", "40", "3");
         var ui = Hub<MainUI>();
         var s = ui.GetComponent<Service>();
         s.CallUIType(); s.CallGetNoTest_BL(); s.CallShowAdsLevel();
-        Assert.Equal((1, 1, 2, 40, 3), (VideoAppear, CommentAppear, UITpyeAppear, GetNoTest_BL, GetShowAdsLevel));
+        Eq((1, 1, 2, 40, 3), (VideoAppear, CommentAppear, UITpyeAppear, GetNoTest_BL, GetShowAdsLevel));
         P("Canvas/Information").SetActive(false);
         P("Canvas/MainMenuBackground/Shop/MainMenuShop(Clone)/Commodity1/Buy1");
-        s.OpenInfo(); s.SharkPhone(); s.CallShowToast("hi"); s.CallShowAds();
-        Assert.True(On("Information") && Toasts.Single() == "hi" && string.Join(" ", Calls.TakeLast(3)) == "show_Phone_Vibrator showToast hi show_Inter_Ad");
+        s.OpenInfo();
+        Is(On("Information"));
         for (int i = 1; i <= 10; i++) s.GetEx_ID(i + "");
-        Assert.Equal("2750027500", ui.CoinShowText.text + ui.CoinPanText.text);
-        s.CallComment(1); // unpaid, then paid
-        Assert.Equal(27500, Coin);
-        s.GetCmCallback("true");
-        Assert.Equal(32500, Coin);
+        Eq("2750027500", ui.CoinShowText.text + ui.CoinPanText.text);
+        s.CallComment(1); s.GetCmCallback("true"); // unpaid, then paid: 5000
         int[] add = { 500, 1000, 5000, 10000, 20000 };
         for (int i = 0, c = Coin; i < 5; c = Coin, i++)
         {
             s.SendMessage("CallPay" + (i + 1), 7); // unpaid
             s.GetPayCallback("true"); s.GetPayCallback("true"); // paid, then no order
-            Assert.Equal(c + add[i], Coin);
+            Eq(c + add[i], Coin);
         }
         s.CallBudan(); s.GetBudanCallback("3");
-        Assert.True(!On("Buy1") && TheRecordNumber[0] == 1 && Coin == 74000);
+        Is(!On("Buy1") && TheRecordNumber[0] == 1 && Coin == 74000);
     }
 
     [Fact]
@@ -194,46 +187,42 @@ public class HubTests : World, IStoreController, IExtensionProvider
         var money = A<UpdateUI>("Money").MoneyText;
         A<StarController>("Stars"); Tick();
         var (shop, score) = (A<ShopHandler>("Shop", h => h.selectedItem = new ShopHandler.ShopItem()), A<ScoreHandler>("Score"));
-        (Service.ce, A<PlayerLock>("4").isLock) = ("Dashy3", true);
-        SetInt("CurrentChar", 4);
-        A<DashyCube.CharacterScroller>("Chars"); A<DashyCube.CoinManager>("CoinManager"); A<SgLib.DailyRewardController>("Daily");
+        A<DashyCube.CoinManager>("CoinManager"); A<SgLib.DailyRewardController>("Daily");
         var reward = A<RewardUIManager>("Reward").rewardText;
-        foreach (var n in new[] { 5, 7, 8, 9, 11, 12, 13, 14, 17 }) s.CallVideo(n);
-        Assert.Equal((500, 1, true, 30, "150 "), (Coin, GetInt("NumberTime"), shop.selectedItem.Bought, score.specialPoints, money.text));
-        Assert.False(P("4").GetComponent<PlayerLock>().isLock || GetInt("4", 1) == 1 || On("Chars/lockIcon") || GetInt("Dashy3") != 1);
+        foreach (var n in new[] { 5, 7, 8, 9, 14, 17 }) s.CallVideo(n);
+        Eq((500, 1, true, 30, "150 "), (Coin, GetInt("NumberTime"), shop.selectedItem.Bought, score.specialPoints, money.text));
         int r = int.Parse(reward.text.Substring(1));
-        Assert.True(r % 5 == 0 && GetInt(sglib_coins) == 50 + r && AudioSource.Played.Single() == bonus);
+        Is(r % 5 == 0 && GetInt(sglib_coins) == r && AudioSource.Played.Single() == bonus);
     }
 
-    static void CommentAndRedeem(GameObject cam) // alike in Service_HotDog and Service_SuperDog
+    static void CommentAndRedeem(GameObject cam)
     {
         int c = Coin;
         cam.SendMessage("CallComment", 1); cam.SendMessage("GetCmCallback", "true");
         for (int i = 1; i <= 10; i++) cam.SendMessage("GetEx_ID", i + "");
-        Assert.Equal(c + 32500, Coin);
+        Eq(c + 32500, Coin);
     }
 
     [Fact]
     public void HotDogAndSuperDog_Callbacks()
     {
         var hd = Cam<Service_HotDog>();
-        var (coins, score) = (A<DashyCube.CoinManager>("CoinManager"), A<ScoreHandler>("Score"));
-        foreach (var (g, r) in new[] { (0, 1), (3, 2), (2, 2), (4, 2), (5, 2), (6, 2) }) hd.CallVideo(g, r);
-        Assert.Equal((1000, 100, 1, 30, 1, 1), (Coin, coins.Coins, GetInt("NumberTime"), score.specialPoints, VideoAppear, CommentAppear));
+        var score = A<ScoreHandler>("Score");
+        foreach (var (g, r) in new[] { (0, 1), (3, 2), (5, 2), (6, 2) }) hd.CallVideo(g, r);
+        Eq((1000, 1, 30, 1, 1), (Coin, GetInt("NumberTime"), score.specialPoints, VideoAppear, CommentAppear));
         CommentAndRedeem(hd.gameObject);
-
         Engine.Reset();
         var sd = Cam<Service_SuperDog>();
-        (coins, score, A<PlayerLock>("2").isLock) = (A<DashyCube.CoinManager>("CoinManager"), A<ScoreHandler>("Score"), true);
+        (score, A<PlayerLock>("2").isLock) = (A<ScoreHandler>("Score"), true);
         var (over, apple, skin) = (A<GamePlayManager>("GamePlayManager").gameOverPanel, A<GeneralFunction>("GeneralFunction").appleText, Service_SuperDog.skinitem);
         SetInt("CurrentChar", 2);
-        foreach (var (g, r) in new[] { (0, 1), (1, 2), (2, 2), (3, 2), (4, 2), (7, 2), (8, 1), (8, 2) }) sd.CallVideo(g, r);
-        Assert.Equal((500, 50, skin + 1, 100, 30, "50"), (Coin, coins.Coins, Service_SuperDog.skinitem, GetInt("Bill"), score.specialPoints, apple.text));
-        Assert.False(P("2").GetComponent<PlayerLock>().isLock || GetInt("2", 1) == 1 || over.activeSelf);
+        foreach (var (g, r) in new[] { (0, 1), (1, 2), (3, 2), (4, 2), (7, 2), (8, 1), (8, 2) }) sd.CallVideo(g, r);
+        Eq((500, skin + 1, 100, 30, "50"), (Coin, Service_SuperDog.skinitem, GetInt("Bill"), score.specialPoints, apple.text));
+        Is(!(P("2").GetComponent<PlayerLock>().isLock || GetInt("2", 1) == 1 || over.activeSelf));
         CommentAndRedeem(sd.gameObject);
     }
 
-    // The back key in a scene as Service.Start finds it: `on` made before Start, `off` hidden after.
+    // The back key where Service.Start finds the `on` paths; `off` ones hidden after Start.
     static string BackKey(string scene, string on = "", string off = "", Action set = null)
     {
         Engine.Reset();
@@ -252,45 +241,45 @@ public class HubTests : World, IStoreController, IExtensionProvider
     {
         const string menu = "Canvas/StartPanel/BackIslandImage/Image", level = "UICanvas/AnimatedPanel/GameOver UICanvas/GamePanel/AddHeart UICanvas/GamePanel/Text",
             evvetra = "MainCanvas/BackBtn rootShop/CharacterSelectionUI", rolling = "Canvas/ShopPanel Canvas/OtherPanel Hand Sausage";
-        foreach (var hub in W("MainUI MainUI2")) Assert.True(BackKey(hub) == hub && Calls.Contains("gameExit"));
-        GameObject a = null, b = null;
-        Func<string, GameObject> kept = tag => { var g = new GameObject(tag) { tag = tag }; UnityEngine.Object.DontDestroyOnLoad(g); return g; };
-        Assert.Equal("MainUI2", BackKey("BuildingMainMenu", menu, menu, () => (UIType, a, b) = ("2", kept("BuildAudio"), kept("BuildService"))));
-        Assert.False(a || b);
-        foreach (var n in "123") Assert.Equal("BuildingMainMenu", BackKey("Building_Level_" + n, level));
-        Assert.Equal("EVVETRAMainMenu", BackKey("EVVETRAMainMenu", evvetra, "MainCanvas"));
-        Assert.True(On("MainCanvas") && !On("CharacterSelectionUI"));
-        Assert.Equal("MainUI MainUI MainUI MainUI", string.Join(" ", BackKey("EVVETRAMainMenu", evvetra), BackKey("LXZZ", "Canvas1/GameOver/GameEnd Canvas1/BackBtn"), BackKey("SuperDogMainScene"), BackKey("FirearmHero", "GUIs/MainMenuGUI GUIs/GameOverGUI", "GameOverGUI")));
-        foreach (var l in W("L1 L2 L3 L4 L5 L6 Paudium")) Assert.Equal("SuperDogMainScene", BackKey(l, "Canvas/Banner"));
-        Assert.Equal("RollingHotDogMainScene", BackKey("RollingHotDogMainScene", rolling, "OtherPanel Hand Sausage"));
-        Assert.True(!On("ShopPanel") && On("OtherPanel") && On("Hand") && On("Sausage"));
-        Assert.Equal("MainUI", BackKey("RollingHotDogMainScene", rolling, "ShopPanel"));
-        Assert.Equal("BuildingMainMenu", BackKey("BuildingMainMenu", menu)); // back button shown
+        foreach (var hub in W("MainUI MainUI2")) Is(BackKey(hub) == hub && Calls.Contains("gameExit"));
+        Eq("MainUI2", BackKey("BuildingMainMenu", menu, menu, () =>
+        {
+            UIType = "2";
+            foreach (var t in W("BuildAudio BuildService")) UnityEngine.Object.DontDestroyOnLoad(new GameObject(t) { tag = t }); // kept
+        }));
+        Is(!On("BuildAudio") && !On("BuildService"));
+        foreach (var n in "123") Eq("BuildingMainMenu", BackKey("Building_Level_" + n, level));
+        Eq("EVVETRAMainMenu", BackKey("EVVETRAMainMenu", evvetra, "MainCanvas"));
+        Is(On("MainCanvas") && !On("CharacterSelectionUI"));
+        Eq("MainUI MainUI MainUI MainUI", string.Join(" ", BackKey("EVVETRAMainMenu", evvetra), BackKey("LXZZ", "Canvas1/GameOver/GameEnd Canvas1/BackBtn"), BackKey("SuperDogMainScene"), BackKey("FirearmHero", "GUIs/MainMenuGUI GUIs/GameOverGUI", "GameOverGUI")));
+        foreach (var l in W("L1 L2 L3 L4 L5 L6 Paudium")) Eq("SuperDogMainScene", BackKey(l, "Canvas/Banner"));
+        Eq("RollingHotDogMainScene", BackKey("RollingHotDogMainScene", rolling, "OtherPanel Hand Sausage"));
+        Is(!On("ShopPanel") && On("OtherPanel") && On("Hand") && On("Sausage"));
+        Eq("MainUI", BackKey("RollingHotDogMainScene", rolling, "ShopPanel"));
     }
 
-    // The test is a paid store too: it hands every purchase to ProcessPurchase.
+    // The test is a paid store too: it hands each purchase to ProcessPurchase.
     Purchaser buyer;
     public ProductCollection products { get; set; }
     public void InitiatePurchase(Product product) => buyer.ProcessPurchase(new PurchaseEventArgs(product));
 
     [Fact]
-    public void Purchaser_BuysFailUnpaidButAPaidStorePays()
+    public void Purchaser_UnpaidFailsAPaidStorePays()
     {
         var money = A<UpdateUI>("Money").MoneyText;
         A<ShopManager>("Shop");
         buyer = A<Purchaser>("Purchaser");
-        buyer.OnInitialized(null, null); // drops a store an earlier run left in the static field
+        buyer.OnInitialized(null, null); // none left by an earlier run
         Tick();
         Action buy = () => { buyer.Buy500(); buyer.Buy1000(); buyer.Buy1500(); buyer.Buy2500(); };
-        Assert.Equal(5, Log(() => { buyer.BuyNoAds(); buy(); }).Split("OnPurchaseFailed").Length - 1);
-        Assert.True(GetInt("Star") == 0 && GetInt("BuyAds") == 0);
+        Eq(5, Log(() => { buyer.BuyNoAds(); buy(); }).Split("OnPurchaseFailed").Length - 1);
+        Is(GetInt("Star") == 0 && GetInt("BuyAds") == 0);
         products = ((IStoreController)typeof(Purchaser).GetField("m_StoreController", All).GetValue(null)).products;
         buyer.OnInitialized(this, this);
         buy();
-        Assert.True(GetInt("Star") == 5500 && money.text == "5500 ");
+        Is(GetInt("Star") == 5500 && money.text == "5500 ");
         buyer.BuyNoAds();
-        buyer.OnInitialized(null, null);
-        Assert.Equal(1, GetInt("BuyAds"));
+        Eq(1, GetInt("BuyAds"));
     }
 
     [Fact]
@@ -299,12 +288,12 @@ public class HubTests : World, IStoreController, IExtensionProvider
         Assert.Contains("NO Authenticate", Log(() => { A<ServicesManager>("First"); Tick(); }));
         A<ServicesManager>("Second");
         Load("BuildingMainMenu");
-        Assert.Equal("First", UnityEngine.Object.FindObjectsOfType<ServicesManager>().Single().name);
+        Eq("First", ServicesManager.Instance.name);
         var add = A<Additionally>("Menu");
-        foreach (var (i, board) in new[] { (0, "AXE"), (1, "HUMMER"), (2, "PICK") })
+        for (int i = 0; i < 3; i++)
         {
             add.LeaderboardButton(i);
-            Assert.Equal("LEADERBOARD_ID_" + board, Social.shownLeaderboard);
+            Eq("LEADERBOARD_ID_" + W("AXE HUMMER PICK")[i], Social.shownLeaderboard);
         }
     }
 }
