@@ -19,7 +19,7 @@ public class BuildingTests : World
         ScrollSnapRect.CurrentPage = 0;
     }
 
-    static GameObject Go(string name, GameObject parent = null, bool on = true, string tag = "Untagged")
+    static GameObject NewObject(string name, GameObject parent = null, bool on = true, string tag = "Untagged")
     {
         var go = new GameObject(name) { tag = tag };
         go.transform.SetParent(parent?.transform, false);
@@ -33,13 +33,13 @@ public class BuildingTests : World
         foreach (var t in types.Append(typeof(T))) go.AddComponent(t);
         foreach (var c in go.GetComponents<MonoBehaviour>())
             foreach (var f in c.GetType().GetFields().Where(f => !f.IsStatic))
-                f.SetValue(c, f.FieldType == typeof(AudioClip) ? new AudioClip { name = f.Name } : f.FieldType == typeof(GameObject) ? Go(f.Name, go, false)
-                    : f.FieldType == typeof(GameObject[]) ? new[] { Go(f.Name, go, false), Go(f.Name, go, false), Go(f.Name, go, false) }
-                    : f.FieldType.IsSubclassOf(typeof(Component)) ? go.GetComponent(f.FieldType) ?? Go(f.Name, go).AddComponent(f.FieldType) : f.GetValue(c));
+                f.SetValue(c, f.FieldType == typeof(AudioClip) ? new AudioClip { name = f.Name } : f.FieldType == typeof(GameObject) ? NewObject(f.Name, go, false)
+                    : f.FieldType == typeof(GameObject[]) ? new[] { NewObject(f.Name, go, false), NewObject(f.Name, go, false), NewObject(f.Name, go, false) }
+                    : f.FieldType.IsSubclassOf(typeof(Component)) ? go.GetComponent(f.FieldType) ?? NewObject(f.Name, go).AddComponent(f.FieldType) : f.GetValue(c));
         return go.GetComponent<T>();
     }
 
-    static void Audio() => Make<AudioManagerBuilding>(Go("Audio", null, true, "BuildAudio"));
+    static void Audio() => Make<AudioManagerBuilding>(NewObject("Audio", null, true, "BuildAudio"));
     static void Tick() => Engine.Tick(0.02f);
     static void Run(float s) => Engine.Run(s);
     static string[] Played() => AudioSource.Played.Select(c => c.name).ToArray();
@@ -49,22 +49,22 @@ public class BuildingTests : World
     {
         Load("BuildingMainMenu");
         if (!AudioManagerBuilding.Instance) Audio();
-        var canvas = Go("Canvas");
-        Go("Image", Go("BackIslandImage", Go("StartPanel", canvas))).AddComponent<Button>();
+        var canvas = NewObject("Canvas");
+        NewObject("Image", NewObject("BackIslandImage", NewObject("StartPanel", canvas))).AddComponent<Button>();
         var shops = Make<CreateShop>(MainCamera(), typeof(Animator), typeof(AnimationController), typeof(BuildingMenuController), typeof(Additionally), typeof(ShopManager), typeof(UpdateUI), typeof(Service));
         (menu, shops.ShopPanent, shops.ShopPrefabs) = (shops.GetComponent<BuildingMenuController>(), canvas.transform, new[] { Shop(), Shop(), Shop() });
-        var pages = Go("Pages", canvas);
+        var pages = NewObject("Pages", canvas);
         canvas.AddComponent<ScrollSnapRect>().container = pages.AddComponent<RectTransform>();
-        for (int i = 0; i < 3; i++) (minis[i] = Make<UpdateMiniTool>(Go("Page", pages))).CurrentToolType = (UpdateMiniTool.ToolType)i;
+        for (int i = 0; i < 3; i++) (minis[i] = Make<UpdateMiniTool>(NewObject("Page", pages))).CurrentToolType = (UpdateMiniTool.ToolType)i;
         Tick();
     }
 
     // A shop page prefab: items priced 0, 40, 80 and 120.
     static GameObject Shop()
     {
-        var s = Engine.Prefab(Go("Shop", null, true, "Shop")).AddComponent<ItemShop>();
+        var s = Engine.Prefab(NewObject("Shop", null, true, "Shop")).AddComponent<ItemShop>();
         (s.ItemsList, s.BoughtIcon, s.BuyIcon) = (Enumerable.Range(0, 4).Select(i => new Item { Id = i, Price = 40 * i }).ToList(), new Sprite { name = "bought" }, new Sprite { name = "buy" });
-        for (int i = 0; i < 4; i++) Make<BuyButton>(Go("Buy", s.gameObject)).ItemId = i;
+        for (int i = 0; i < 4; i++) Make<BuyButton>(NewObject("Buy", s.gameObject)).ItemId = i;
         return s.gameObject;
     }
 
@@ -76,24 +76,24 @@ public class BuildingTests : World
     }
 
     static SpawnController.SpawnObject Spawn(string name, float min) =>
-        new SpawnController.SpawnObject { SpawGameObject = Engine.Prefab(Go(name, null, true, name)), MinSpawnProbability = min, MaxSpawnProbability = 99 };
+        new SpawnController.SpawnObject { SpawGameObject = Engine.Prefab(NewObject(name, null, true, name)), MinSpawnProbability = min, MaxSpawnProbability = 99 };
 
     // Building_Level_n; the tool looks down on the origin, its right along the belt (-z).
     void Level(int n, ST scene = ST.Chop)
     {
         Load("Building_Level_" + n);
         if (!AudioManagerBuilding.Instance) Audio();
-        var ui = Go("UICanvas");
+        var ui = NewObject("UICanvas");
         gm = Make<BuildingGameManager>(MainCamera(), typeof(Service), typeof(TimeController), typeof(ScoreController), typeof(StarController));
         (score, stars) = (gm.GetComponent<ScoreController>(), gm.GetComponent<StarController>());
         (gm.LevelNumber, gm.CurrentToolType, gm.BackgroundMaterial) = (n, (BuildingGameManager.ToolType)(n - 1), new Material());
         gm.HeartObject.AddComponent<Animator>();
-        gm.GameOverPanel = Go("GameOver", Go("AnimatedPanel", ui), false);
-        (gm.AddHeartBtn, gm.timetext) = (Go("AddHeart", gm.GamePanel = Go("GamePanel", ui)), Go("Text", gm.GamePanel).AddComponent<Text>());
+        gm.GameOverPanel = NewObject("GameOver", NewObject("AnimatedPanel", ui), false);
+        (gm.AddHeartBtn, gm.timetext) = (NewObject("AddHeart", gm.GamePanel = NewObject("GamePanel", ui)), NewObject("Text", gm.GamePanel).AddComponent<Text>());
         gm._EventSystem.SetActive(true);
         var sc = gm.SpawnController;
         (gm.spawn, sc.SpawnTransform, sc.Item, sc.MinSpawnTime) = (sc.gameObject, sc.transform, new[] { Spawn("Stump", 0) }, 1);
-        var tc = Make<ToolController>(Go("Tool"), typeof(Animator), typeof(Tool));
+        var tc = Make<ToolController>(NewObject("Tool"), typeof(Animator), typeof(Tool));
         (tc.transform.position, tc.transform.rotation, tc.CurrentSceneType, tc.CutMaterial, tc.EnablePerfectEffect) = (new Vector3(0, 3, 0), Quaternion.Euler(90, 90, 0), scene, new Material[3], true);
         gm.ToolAnim = (tool = tc.GetComponent<Tool>()).ToolAnim;
         Tick();
@@ -101,7 +101,7 @@ public class BuildingTests : World
 
     static ItemController Item(IT type, float z = 0)
     {
-        var i = Make<ItemController>(Go(type.ToString()), typeof(BoxCollider), typeof(MeshRenderer), typeof(Rigidbody));
+        var i = Make<ItemController>(NewObject(type.ToString()), typeof(BoxCollider), typeof(MeshRenderer), typeof(Rigidbody));
         (i.CurrentItemType, i.transform.position) = (type, new Vector3(0, 0, z));
         return i;
     }
@@ -155,10 +155,10 @@ public class BuildingTests : World
         gm.SpawnController.Item = new[] { Spawn("Stump", 100), Spawn("Star", 0), Spawn("Bomb", 0) };
         int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
         gm.ConveyorMoveSpeed = 2;
-        var belt = Go("Belt").AddComponent<ConveyorMove>();
-        (belt.Direction, belt.gameManager, belt.ResetPosoition, belt.transform.position) = (Vector3.forward, gm, Go("Reset").transform, new Vector3(0, 0, 8));
-        Go("Detector", belt.gameObject, true, "MoveColliderDetection").AddComponent<BoxCollider>();
-        Go("End").AddComponent<EndMovePoint>().transform.position = new Vector3(5, 0, 10);
+        var belt = NewObject("Belt").AddComponent<ConveyorMove>();
+        (belt.Direction, belt.gameManager, belt.ResetPosoition, belt.transform.position) = (Vector3.forward, gm, NewObject("Reset").transform, new Vector3(0, 0, 8));
+        NewObject("Detector", belt.gameObject, true, "MoveColliderDetection").AddComponent<BoxCollider>();
+        NewObject("End").AddComponent<EndMovePoint>().transform.position = new Vector3(5, 0, 10);
         Run(0.46f);
         Assert.Equal((8.92, 0), (System.Math.Round(belt.transform.position.z, 2), Count("Stump")));
         Run(0.34f);
@@ -226,7 +226,7 @@ public class BuildingTests : World
         Level(1);
         var left = new[] { Item(IT.Bomb, 5), Item(IT.Item, 0.3f), Item(IT.Item, 5) };
         tool.Kick();
-        var zone = Go("Zone", null, true, "DestroyZone").AddComponent<BoxCollider>();
+        var zone = NewObject("Zone", null, true, "DestroyZone").AddComponent<BoxCollider>();
         left[0].SendMessage("OnTriggerEnter", zone);
         left[1].SendMessage("OnTriggerEnter", zone);
         Assert.False(gm.isGameOver);

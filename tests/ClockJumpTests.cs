@@ -22,7 +22,7 @@ public class ClockJumpTests : World
     static bool Heard(string n) => AudioSource.Played.Contains(Sound(n).clip);
     static int Key(string k) => PlayerPrefs.GetInt(k);
 
-    static GameObject Go(string name, Transform parent = null, string tag = "Untagged")
+    static GameObject NewObject(string name, Transform parent = null, string tag = "Untagged")
     {
         var go = new GameObject(name) { tag = tag };
         if (parent != null) go.transform.SetParent(parent, false);
@@ -40,18 +40,18 @@ public class ClockJumpTests : World
         return c;
     }
 
-    static void Audio() => Make<AudioManager>(Go("AudioManager"), a => a.sounds = new[] { "BG", "Jump", "Next", "Fail" }
+    static void Audio() => Make<AudioManager>(NewObject("AudioManager"), a => a.sounds = new[] { "BG", "Jump", "Next", "Fail" }
         .Select(n => new Sound { name = n, clip = new AudioClip { name = n }, volume = 1, pitch = 1, loop = n == "BG" }).ToArray());
 
     static GameObject Platform(bool turning)
     {
-        var p = Go("Platform", null, "Model");
-        foreach (var n in new[] { "Ring01", "Base" }) Go(n, p.transform).AddComponent<MeshRenderer>().material.color = Color.black;
-        Go("jumping", p.transform).AddComponent<BoxCollider>();
+        var p = NewObject("Platform", null, "Model");
+        foreach (var n in new[] { "Ring01", "Base" }) NewObject(n, p.transform).AddComponent<MeshRenderer>().material.color = Color.black;
+        NewObject("jumping", p.transform).AddComponent<BoxCollider>();
         Make<RotationScript>(p, r =>
         {
-            r.ClockHand1 = Go("Hand1", p.transform, "Clocks").AddComponent<BoxCollider>().transform;
-            r.Clockhand2 = Go("Hand2", p.transform, "Clocks").AddComponent<BoxCollider>().transform;
+            r.ClockHand1 = NewObject("Hand1", p.transform, "Clocks").AddComponent<BoxCollider>().transform;
+            r.Clockhand2 = NewObject("Hand2", p.transform, "Clocks").AddComponent<BoxCollider>().transform;
             r.enabled = turning;
         });
         return p;
@@ -62,7 +62,7 @@ public class ClockJumpTests : World
         if (s.name == "donggan")
         {
             Audio();
-            Go("Menu").AddComponent<Menu>();
+            NewObject("Menu").AddComponent<Menu>();
         }
         if (s.name == "dongganGame") GameScene();
     };
@@ -70,11 +70,11 @@ public class ClockJumpTests : World
     void GameScene()
     {
         var cam = MainCamera(typeof(Service_SuperDog));
-        Text T() => Go("Text").AddComponent<Text>();
-        ui = Make<GameUI>(Go("GameUI"), u =>
+        Text NewText() => NewObject("Text").AddComponent<Text>();
+        ui = Make<GameUI>(NewObject("GameUI"), u =>
         {
-            (u.LevelFail, u.Hud, u.videoReward) = (Go("LevelFail"), Go("Hud"), Go("Video"));
-            (u.JumpTaken, u.Jumptaken1, u.JumpRemailing, u.StageText1, u.stagetext2) = (T(), T(), T(), T(), T());
+            (u.LevelFail, u.Hud, u.videoReward) = (NewObject("LevelFail"), NewObject("Hud"), NewObject("Video"));
+            (u.JumpTaken, u.Jumptaken1, u.JumpRemailing, u.StageText1, u.stagetext2) = (NewText(), NewText(), NewText(), NewText(), NewText());
             u.service = cam.GetComponent<Service_SuperDog>();
         });
         var first = Platform(true);
@@ -82,11 +82,11 @@ public class ClockJumpTests : World
         jumping = first.transform.Find("jumping").GetComponent<Collider>();
         var template = Platform(false);
         Engine.Prefab(template);
-        gm = Make<GameManager>(Go("GameManager"), g =>
-            (g.AfterjumpEffect, g.Platform, g.PreviousPlatform) = (Engine.Prefab(Go("Effect")), template, first.transform));
-        player = Go("Player");
+        gm = Make<GameManager>(NewObject("GameManager"), g =>
+            (g.AfterjumpEffect, g.Platform, g.PreviousPlatform) = (Engine.Prefab(NewObject("Effect")), template, first.transform));
+        player = NewObject("Player");
         player.SetActive(false);
-        foreach (var n in new[] { "Body", "Ball", "Circle", "Broken" }) Go(n, player.transform).SetActive(n != "Circle" && n != "Broken");
+        foreach (var n in new[] { "Body", "Ball", "Circle", "Broken" }) NewObject(n, player.transform).SetActive(n != "Circle" && n != "Broken");
         Make<CircleCol>(player.transform.GetChild(2).gameObject).gameObject.AddComponent<SpriteRenderer>();
         player.AddComponent<Animator>();
         var hop = player.AddComponent<AudioSource>();

@@ -14,7 +14,7 @@ public class CrowdTests : World
     readonly TapToStart tap;
     readonly AiManager ai;
 
-    static GameObject Go(string name, GameObject parent = null, bool active = true, string tag = "Untagged")
+    static GameObject NewObject(string name, GameObject parent = null, bool active = true, string tag = "Untagged")
     {
         var g = new GameObject(name) { tag = tag };
         if (parent) g.transform.SetParent(parent.transform, false);
@@ -22,24 +22,24 @@ public class CrowdTests : World
         return g;
     }
 
-    static Text Txt(string name, GameObject parent, bool active = true) => Go(name, parent, active).AddComponent<Text>();
+    static Text NewText(string name, GameObject parent, bool active = true) => NewObject(name, parent, active).AddComponent<Text>();
 
     ControlScript Leader(string tag, int bots, float x, bool asset = false)
     {
-        var l = Go(tag + x, null, false, tag);
+        var l = NewObject(tag + x, null, false, tag);
         l.transform.position = new Vector3(x, 0, 0);
         var tex = new Texture2D();
         l.AddComponent<MeshRenderer>().material.mainTexture = tex;
         var cs = l.AddComponent<ControlScript>();
         cs.PlayerOffsetList.AddRange(Enumerable.Range(0, 200).Select(i => new Vector3(0, 0, -i - 1)));
-        var body = Go("Body", l);
+        var body = NewObject("Body", l);
         body.AddComponent<BoxCollider>();
         var k = body.AddComponent<KillEvent>();
         (k.particleExplosion, k.text, k.button) = (boom, endText, endButton);
-        Go("NameHolder", l).AddComponent<FSNamePostion>();
+        NewObject("NameHolder", l).AddComponent<FSNamePostion>();
         for (; cs.NextSlot < bots; cs.NextSlot++)
         {
-            var bot = Go("Bot", null, true, "MiniBot");
+            var bot = NewObject("Bot", null, true, "MiniBot");
             bot.AddComponent<MeshRenderer>().material.mainTexture = tex;
             bot.AddComponent<BoxCollider>().enabled = false;
             var f = bot.AddComponent<FollowTheCollidedPlayer>();
@@ -52,7 +52,7 @@ public class CrowdTests : World
 
     GameObject Label(ControlScript leader, string name)
     {
-        var g = Go(name, hud);
+        var g = NewObject(name, hud);
         g.AddComponent<Text>();
         g.AddComponent<FSTrackGameObject>().TrackObject = leader.transform.Find("NameHolder").gameObject;
         return g;
@@ -61,9 +61,9 @@ public class CrowdTests : World
     void EndUi(GameObject g, bool isW)
     {
         var w = g.AddComponent<Winner>();
-        (w.isW, w.service, w.rank, w.outtext) = (isW, cam.GetComponent<Service>(), Go("Rank", g), Go("Out", g));
-        w.paiming = new[] { Txt("P1", g), Txt("P2", g), Txt("P3", g) };
-        w.taotai = new[] { Txt("N1", g), Txt("N2", g), Txt("N3", g) };
+        (w.isW, w.service, w.rank, w.outtext) = (isW, cam.GetComponent<Service>(), NewObject("Rank", g), NewObject("Out", g));
+        w.paiming = new[] { NewText("P1", g), NewText("P2", g), NewText("P3", g) };
+        w.taotai = new[] { NewText("N1", g), NewText("N2", g), NewText("N3", g) };
     }
 
     public CrowdTests()
@@ -72,12 +72,12 @@ public class CrowdTests : World
         TimeBehaviour.timer = 0;
         Load("LXZZ");
         cam = MainCamera(typeof(Service), typeof(FSGlobal), typeof(LCameraFollow));
-        var canvas = Go("Canvas1");
-        back = Go("BackBtn", canvas);
-        Go("GameEnd", Go("GameOver", canvas));
-        boom = Engine.Prefab(Go("Explosion"));
-        hud = Go("HUD", canvas);
-        (endText, endButton, winImage, theWinner) = (Go("EndText", canvas, false), Go("Retry", canvas, false), Go("Win", canvas, false), Go("TheWinner", canvas, false));
+        var canvas = NewObject("Canvas1");
+        back = NewObject("BackBtn", canvas);
+        NewObject("GameEnd", NewObject("GameOver", canvas));
+        boom = Engine.Prefab(NewObject("Explosion"));
+        hud = NewObject("HUD", canvas);
+        (endText, endButton, winImage, theWinner) = (NewObject("EndText", canvas, false), NewObject("Retry", canvas, false), NewObject("Win", canvas, false), NewObject("TheWinner", canvas, false));
         EndUi(endText, false);
         EndUi(theWinner, true);
         endButton.AddComponent<retry>();
@@ -85,41 +85,41 @@ public class CrowdTests : World
         (a, b, c) = (Leader("AI", 3, 10), Leader("AI", 5, 20), Leader("AI", 8, 30));
         cam.GetComponent<FSGlobal>().OurPlayers = new[] { player.gameObject, a.gameObject, b.gameObject, c.gameObject };
         var follow = cam.GetComponent<LCameraFollow>();
-        (follow.FollowedObject, follow.SizeUp) = (player.transform, Go("SizeUp", canvas));
+        (follow.FollowedObject, follow.SizeUp) = (player.transform, NewObject("SizeUp", canvas));
         follow.SizeUp.AddComponent<Image>().color = new Color(1, 1, 1, 0);
         Label(player, "OurPlayerName_FS").AddComponent<OurPlayerName>();
         foreach (var l in new[] { a, b, c }) Label(l, "Name").AddComponent<GenerateNameForTopBoth>();
 
-        var timer = Txt("Timer", hud, false).gameObject.AddComponent<TimeBehaviour>();
+        var timer = NewText("Timer", hud, false).gameObject.AddComponent<TimeBehaviour>();
         (timer.WinImage, timer.TheWinner) = (winImage, theWinner);
-        Txt("Elimination", hud, false).gameObject.AddComponent<EliminationTextBehaviour>();
-        Txt("First", hud, false);
-        Txt("Second", hud, false).gameObject.AddComponent<secondText>();
-        Txt("Third", hud, false).gameObject.AddComponent<thirdtext>();
-        joy = Go("Joystick", canvas, false);
+        NewText("Elimination", hud, false).gameObject.AddComponent<EliminationTextBehaviour>();
+        NewText("First", hud, false);
+        NewText("Second", hud, false).gameObject.AddComponent<secondText>();
+        NewText("Third", hud, false).gameObject.AddComponent<thirdtext>();
+        joy = NewObject("Joystick", canvas, false);
         var stick = joy.AddComponent<LFixedJoystick>();
-        (stick.background, stick.handle) = (Go("Bg", joy).AddComponent<RectTransform>(), Go("Handle", joy).AddComponent<RectTransform>());
+        (stick.background, stick.handle) = (NewObject("Bg", joy).AddComponent<RectTransform>(), NewObject("Handle", joy).AddComponent<RectTransform>());
         stick.background.position = new Vector3(100, 100, 0);
         stick.background.sizeDelta = new Vector2(200, 200);
-        ai = Go("AiManager").AddComponent<AiManager>();
-        (ai.enabled, ai.aiprefab, ai.playAiGroup) = (false, Leader("AI", 0, 0, true).gameObject, new[] { Go("G1"), Go("G2") });
+        ai = NewObject("AiManager").AddComponent<AiManager>();
+        (ai.enabled, ai.aiprefab, ai.playAiGroup) = (false, Leader("AI", 0, 0, true).gameObject, new[] { NewObject("G1"), NewObject("G2") });
         ai.playAiGroup[1].transform.position = new Vector3(50, 0, 50);
 
-        field = Go("InputField", canvas);
-        startUi = Go("TapToStart");
+        field = NewObject("InputField", canvas);
+        startUi = NewObject("TapToStart");
         startUi.AddComponent<SpriteRenderer>();
         tap = startUi.AddComponent<TapToStart>();
-        (tap.inputname, tap.inputFiled, tap.back, tap.aimanager, tap.mjoystick) = (Txt("Name", field), field, back, ai, joy);
-        (tap.logo, tap.videoreward, tap.timer, tap.elimination) = (Go("Logo", canvas), Go("Video", canvas), Find("Timer"), Find("Elimination"));
+        (tap.inputname, tap.inputFiled, tap.back, tap.aimanager, tap.mjoystick) = (NewText("Name", field), field, back, ai, joy);
+        (tap.logo, tap.videoreward, tap.timer, tap.elimination) = (NewObject("Logo", canvas), NewObject("Video", canvas), Find("Timer"), Find("Elimination"));
         (tap.first, tap.second, tap.third) = (Find("First"), Find("Second"), Find("Third"));
         Engine.Tick(0.02f);
     }
 
     GameObject Find(string name) => hud.transform.Find(name).gameObject;
 
-    Text H(string name) => Find(name).GetComponent<Text>();
+    Text HudText(string name) => Find(name).GetComponent<Text>();
 
-    static string Nm(ControlScript l) => l.transform.Find("NameHolder").GetComponent<FSNamePostion>().name;
+    static string LeaderName(ControlScript l) => l.transform.Find("NameHolder").GetComponent<FSNamePostion>().name;
 
     static KillEvent Body(ControlScript l) => l.GetComponentInChildren<KillEvent>(true);
 
@@ -131,9 +131,9 @@ public class CrowdTests : World
         Engine.Tick(0.02f);
     }
 
-    static GameObject[] Bots(ControlScript l) => GameObject.FindGameObjectsWithTag("MiniBot").Where(m => F(m).target == l.gameObject).ToArray();
+    static GameObject[] Bots(ControlScript l) => GameObject.FindGameObjectsWithTag("MiniBot").Where(m => Follower(m).target == l.gameObject).ToArray();
 
-    static FollowTheCollidedPlayer F(GameObject m) => m.GetComponent<FollowTheCollidedPlayer>();
+    static FollowTheCollidedPlayer Follower(GameObject m) => m.GetComponent<FollowTheCollidedPlayer>();
 
     // The round started and its first ten seconds gone.
     void Play()
@@ -156,7 +156,7 @@ public class CrowdTests : World
         Assert.True(new[] { "Timer", "Elimination", "First", "Second", "Third" }.All(n => Find(n).activeSelf) && joy.activeSelf && ai.enabled);
         Assert.False(startUi.activeSelf || field.activeSelf || back.activeSelf);
         Engine.Tick(0.02f);
-        Assert.Equal("02 : 00", H("Timer").text);
+        Assert.Equal("02 : 00", HudText("Timer").text);
         Engine.Run(1.1f);
         Assert.Equal(0f, startUi.GetComponent<SpriteRenderer>().color.a);
         Assert.Equal(10f, tap.logo.transform.localPosition.x);
@@ -177,21 +177,21 @@ public class CrowdTests : World
         stick.OnPointerUp(null);
         Assert.Equal(10f, player.transform.position.x, 1);
         Engine.Run(10);
-        Assert.Equal("01 : 49", H("Timer").text);
+        Assert.Equal("01 : 49", HudText("Timer").text);
         Touch(player, a);
         Assert.False(a);
         Assert.Equal(8, player.NextSlot);
-        var taken = Bots(player).Where(m => F(m).CurrentOffset.z < -5).ToArray();
+        var taken = Bots(player).Where(m => Follower(m).CurrentOffset.z < -5).ToArray();
         Assert.Equal(3, taken.Length);
         Assert.All(taken, m => Assert.Same(player.GetComponent<Renderer>().material.mainTexture, m.GetComponent<Renderer>().material.mainTexture));
         Engine.Run(1);
-        Assert.Equal("1", H("Elimination").text);
+        Assert.Equal("1", HudText("Elimination").text);
         Assert.True(Vector3.Distance(player.transform.position + new Vector3(0, 0, -8), taken.Last().transform.position) < 0.01f);
         TimeBehaviour.timer = 1;
         Engine.Run(1);
         Assert.False(winImage.activeSelf);
         Engine.Run(1);
-        Assert.Equal("00 : 00", H("Timer").text);
+        Assert.Equal("00 : 00", HudText("Timer").text);
         Assert.True(winImage.activeSelf && theWinner.activeSelf);
         Assert.Equal(0f, Time.timeScale);
         Assert.False(FSGlobal.gamestart);
@@ -237,7 +237,7 @@ public class CrowdTests : World
         Assert.True(endText.activeSelf && endButton.activeSelf && Winner.isgameover);
         var bots = GameObject.FindGameObjectsWithTag("MiniBot");
         Assert.All(bots, m => Assert.True(m.GetComponent<BoxCollider>().enabled));
-        Assert.Equal(5, bots.Count(m => !F(m).follow));
+        Assert.Equal(5, bots.Count(m => !Follower(m).follow));
         Engine.Tick(0.02f);
         Assert.True(endText.transform.Find("Out").gameObject.activeSelf);
         Assert.False(endText.transform.Find("Rank").gameObject.activeSelf);
@@ -251,11 +251,11 @@ public class CrowdTests : World
     {
         Play();
         Engine.Tick(0.02f);
-        Assert.Equal("2 - " + Nm(b) + " (5)", H("Second").text);
-        Assert.Equal("3 - 小天才 (5)", H("Third").text);
+        Assert.Equal("2 - " + LeaderName(b) + " (5)", HudText("Second").text);
+        Assert.Equal("3 - 小天才 (5)", HudText("Third").text);
         Touch(player, a);
-        Assert.Equal("2 - 小天才 (8)", H("Second").text);
-        Assert.Equal("3 - " + Nm(b) + " (5)", H("Third").text);
+        Assert.Equal("2 - 小天才 (8)", HudText("Second").text);
+        Assert.Equal("3 - " + LeaderName(b) + " (5)", HudText("Third").text);
     }
 
     [Fact]
@@ -266,7 +266,7 @@ public class CrowdTests : World
         Touch(player, b);
         TimeBehaviour.timer = 1;
         Engine.Run(2.1f);
-        Assert.Equal(new[] { "小天才", Nm(c), "已 淘 汰", "13", "8", "" }, new[] { "P1", "P2", "P3", "N1", "N2", "N3" }.Select(n => theWinner.transform.Find(n).GetComponent<Text>().text));
+        Assert.Equal(new[] { "小天才", LeaderName(c), "已 淘 汰", "13", "8", "" }, new[] { "P1", "P2", "P3", "N1", "N2", "N3" }.Select(n => theWinner.transform.Find(n).GetComponent<Text>().text));
         Assert.True(theWinner.transform.Find("Rank").gameObject.activeSelf);
         Engine.Run(1);
         Assert.Single(AndroidActivity.Calls, "show_Inter_Ad");
@@ -278,7 +278,7 @@ public class CrowdTests : World
         var names = hud.GetComponentsInChildren<GenerateNameForTopBoth>().Select(g => g.GetComponent<Text>()).ToArray();
         Assert.All(names, t => Assert.Contains(t.text, t.GetComponent<GenerateNameForTopBoth>().nameGroup));
         Assert.Equal(cam.GetComponent<Camera>().WorldToScreenPoint(a.transform.position), names[0].transform.position);
-        Assert.Equal(names[0].text, Nm(a));
+        Assert.Equal(names[0].text, LeaderName(a));
         Play();
         Touch(player, a);
         Engine.Tick(0.02f);
@@ -289,7 +289,7 @@ public class CrowdTests : World
     public void OurPlayerNameShowsTheSavedNames()
     {
         var fs = hud.transform.Find("OurPlayerName_FS").GetComponent<Text>();
-        var name = Txt("OurPlayerName", hud);
+        var name = NewText("OurPlayerName", hud);
         name.gameObject.AddComponent<OurPlayerName>();
         Engine.Tick(0.02f);
         Assert.Equal(("粉丝", "外星狗"), (fs.text, name.text));

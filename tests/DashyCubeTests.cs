@@ -77,8 +77,8 @@ public class DashyCubeTests : World, IDisposable
     static GameObject[] All(params string[] names) => UnityEngine.Object.FindObjectsOfType<GameObject>().Where(g => names.Contains(g.name)).ToArray();
     static float Newest() => All(Obstacles).Max(o => o.transform.position.x);
     static float Border(int i) => BoundaryController.Instance.border[i].x;
-    static Collider2D Col(GameObject go) => go.GetComponent<Collider2D>();
-    void Touch(GameObject target, GameObject by) => target.SendMessage("OnTriggerEnter2D", Col(by));
+    static Collider2D Collider2DOf(GameObject go) => go.GetComponent<Collider2D>();
+    void Touch(GameObject target, GameObject by) => target.SendMessage("OnTriggerEnter2D", Collider2DOf(by));
     GameObject Take(string name, float x, float y)
     {
         var o = ObjectPool.Instance.GetObjectForType(name, true);

@@ -20,7 +20,7 @@ public class SausageTests : World
 
     public SausageTests() => SoundManager.soundon = true;
 
-    static GameObject Go(string name, Transform parent = null, bool on = true, params System.Type[] types)
+    static GameObject NewObject(string name, Transform parent = null, bool on = true, params System.Type[] types)
     {
         var go = new GameObject(name, types);
         go.transform.SetParent(parent, false);
@@ -28,7 +28,7 @@ public class SausageTests : World
         return go;
     }
 
-    static T C<T>(string name, Transform parent = null) where T : Component => Go(name, parent, true, typeof(T)).GetComponent<T>();
+    static T NewComponent<T>(string name, Transform parent = null) where T : Component => NewObject(name, parent, true, typeof(T)).GetComponent<T>();
     static void Tick(System.Action act = null)
     {
         act?.Invoke();
@@ -37,7 +37,7 @@ public class SausageTests : World
 
     static string Scene => SceneManager.GetActiveScene().name;
     static void Click(string button) => Tick(GameObject.Find(button).GetComponent<Button>().onClick.Invoke);
-    bool On(int item, string child) => items[item].Find(child).gameObject.activeSelf;
+    bool ItemChildShown(int item, string child) => items[item].Find(child).gameObject.activeSelf;
     GameObject Part(int i) => sausage.transform.Find("part-" + i).gameObject;
     Rigidbody2D Body(int i) => Part(i).GetComponent<Rigidbody2D>();
     static bool Music => XAudioManager.Instance.GetComponent<AudioSource>().isPlaying;
@@ -48,9 +48,9 @@ public class SausageTests : World
     {
         sausage = new GameObject("Sausage");
         for (int i = 1; i <= 5; i++)
-            Go("part-" + i, sausage.transform, true, typeof(Rigidbody2D), typeof(Collider2D), typeof(SpriteRenderer)).transform.position = new Vector3(i, 0, 0);
+            NewObject("part-" + i, sausage.transform, true, typeof(Rigidbody2D), typeof(Collider2D), typeof(SpriteRenderer)).transform.position = new Vector3(i, 0, 0);
         if (GameObject.Find("Sound Manger")) return;
-        var music = C<AudioSource>("Sound Manger");
+        var music = NewComponent<AudioSource>("Sound Manger");
         music.clip = new AudioClip();
         music.gameObject.AddComponent<XAudioManager>();
     }
@@ -61,25 +61,25 @@ public class SausageTests : World
         var cam = MainCamera(typeof(AudioSource), typeof(Service));
         cam.GetComponent<AudioSource>().clip = new AudioClip();
         var canvas = new GameObject("Canvas").transform;
-        (shopPanel, other) = (Go("ShopPanel", canvas, false), Go("OtherPanel", canvas));
+        (shopPanel, other) = (NewObject("ShopPanel", canvas, false), NewObject("OtherPanel", canvas));
         Sausage();
         for (int i = 0; i < 12; i++)
         {
-            items[i] = Go("Item" + i, shopPanel.transform).transform;
-            foreach (var n in new[] { "Buy", "Select", "Selected" }) Go(n, items[i], n == "Buy");
-            C<Text>("Spendcoin", items[i]).text = (100 * i).ToString();
+            items[i] = NewObject("Item" + i, shopPanel.transform).transform;
+            foreach (var n in new[] { "Buy", "Select", "Selected" }) NewObject(n, items[i], n == "Buy");
+            NewComponent<Text>("Spendcoin", items[i]).text = (100 * i).ToString();
         }
         shop = shopPanel.AddComponent<ShopManager_Rolling>();
-        (shop.playGroup, shop.service, shop.coinText) = (items, cam.GetComponent<Service>(), C<Text>("Coins"));
-        shop.videoReward = videoBtn = Go("VideoReward", shopPanel.transform);
-        var g = Go("GameManager", null, false);
+        (shop.playGroup, shop.service, shop.coinText) = (items, cam.GetComponent<Service>(), NewComponent<Text>("Coins"));
+        shop.videoReward = videoBtn = NewObject("VideoReward", shopPanel.transform);
+        var g = NewObject("GameManager", null, false);
         gm = g.AddComponent<GGameManager>();
-        (gm.shopPanel, gm.otherPanel, gm.hand, gm.player) = (shopPanel, other, Go("Hand"), sausage);
+        (gm.shopPanel, gm.otherPanel, gm.hand, gm.player) = (shopPanel, other, NewObject("Hand"), sausage);
         gm.spriteGroup = Resources.LoadAll<Sprite>("Picture");
         g.SetActive(true);
-        C<XMenu>("Menu");
-        sound = C<SoundManager>("Sound");
-        (sound.soundgameobjecton, sound.soundgameobjectoff) = (Go("On"), Go("Off"));
+        NewComponent<XMenu>("Menu");
+        sound = NewComponent<SoundManager>("Sound");
+        (sound.soundgameobjecton, sound.soundgameobjectoff) = (NewObject("On"), NewObject("Off"));
         Tick();
     }
 
@@ -89,25 +89,25 @@ public class SausageTests : World
         Load(name);
         follow = MainCamera(typeof(XCameraFollow)).GetComponent<XCameraFollow>();
         follow.transform.position = new Vector3(0, 0, -10);
-        C<SpriteRenderer>("BG", follow.transform);
+        NewComponent<SpriteRenderer>("BG", follow.transform);
         follow.bg = Resources.LoadAll<Sprite>("Picture").Take(4).ToArray();
         Sausage();
         (control = sausage.AddComponent<SausageControl>()).speed = 10;
-        arrow = Go("Arrow", null, true, typeof(SpriteRenderer), typeof(SausageDirect)).GetComponent<SausageDirect>();
+        arrow = NewObject("Arrow", null, true, typeof(SpriteRenderer), typeof(SausageDirect)).GetComponent<SausageDirect>();
         arrow.transform.position = Part(5).transform.position;
-        Go("Holder", null, true, typeof(Collider2D), typeof(FixedJoint2D), typeof(Holder)).tag = "Static";
-        Go("Attachable", null, true, typeof(Collider2D), typeof(FixedJoint2D), typeof(Attachable));
-        C<Boundaries>("Boundary");
-        var finish = C<FinishLine>("FinishLine");
+        NewObject("Holder", null, true, typeof(Collider2D), typeof(FixedJoint2D), typeof(Holder)).tag = "Static";
+        NewObject("Attachable", null, true, typeof(Collider2D), typeof(FixedJoint2D), typeof(Attachable));
+        NewComponent<Boundaries>("Boundary");
+        var finish = NewComponent<FinishLine>("FinishLine");
         (finish.tag, finish.transform.position) = ("Finish", new Vector3(20, 0, 0));
         finish.particleEffect = Engine.Prefab(new GameObject("Particles"));
-        panel = Go("LevelComplete", null, false);
-        foreach (var b in new[] { "Back", "Reset" }) C<Button>(b);
-        foreach (var b in new[] { "CHome", "CRetry", "CNext", "VideoReward" }) C<Button>(b, panel.transform);
-        bar = C<InGame>("InGame");
-        (bar.fillImg, bar.currentLvl, bar.nextLvl) = (C<Image>("Fill"), C<Text>("Cur"), C<Text>("Next"));
-        panel.AddComponent<LevelComplete>().bg = C<Image>("Bg");
-        C<UICanvas>("UICanvas").levelComplete = panel;
+        panel = NewObject("LevelComplete", null, false);
+        foreach (var b in new[] { "Back", "Reset" }) NewComponent<Button>(b);
+        foreach (var b in new[] { "CHome", "CRetry", "CNext", "VideoReward" }) NewComponent<Button>(b, panel.transform);
+        bar = NewComponent<InGame>("InGame");
+        (bar.fillImg, bar.currentLvl, bar.nextLvl) = (NewComponent<Image>("Fill"), NewComponent<Text>("Cur"), NewComponent<Text>("Next"));
+        panel.AddComponent<LevelComplete>().bg = NewComponent<Image>("Bg");
+        NewComponent<UICanvas>("UICanvas").levelComplete = panel;
         Tick();
     }
 
@@ -127,10 +127,10 @@ public class SausageTests : World
         GlobalValue.Coin = 500;
         MainScene();
         OpenShop();
-        Assert.True(On(3, "Select") && !On(3, "Buy") && On(5, "Selected") && On(0, "Select") && On(1, "Buy"));
+        Assert.True(ItemChildShown(3, "Select") && !ItemChildShown(3, "Buy") && ItemChildShown(5, "Selected") && ItemChildShown(0, "Select") && ItemChildShown(1, "Buy"));
         shop.ShopItemBuy(4);
         Assert.Equal((100, 1), (GlobalValue.Coin, PlayerPrefs.GetInt("BuyItem4")));
-        Assert.True(On(4, "Select") && !On(4, "Buy") && !On(4, "Spendcoin"));
+        Assert.True(ItemChildShown(4, "Select") && !ItemChildShown(4, "Buy") && !ItemChildShown(4, "Spendcoin"));
     }
 
     [Fact]
@@ -141,7 +141,7 @@ public class SausageTests : World
         Assert.True(videoBtn.activeSelf);
         shop.ShopItemBuy(4);
         Assert.Contains("show_Inter_Video_Ad 4", AndroidActivity.Calls);
-        Assert.True(PlayerPrefs.GetInt("BuyItem4") == 1 && On(4, "Select") && !On(4, "Buy"));
+        Assert.True(PlayerPrefs.GetInt("BuyItem4") == 1 && ItemChildShown(4, "Select") && !ItemChildShown(4, "Buy"));
         Tick(shop.VideoReward);
         Assert.Equal("500", shop.coinText.text);
     }
@@ -167,7 +167,7 @@ public class SausageTests : World
         OpenShop();
         Assert.True(shopPanel.activeSelf && !other.activeSelf && !sausage.activeSelf);
         shop.ShopItemSelect(2);
-        Assert.True(PlayerPrefs.GetInt("PlaySelected") == 2 && On(2, "Selected") && On(0, "Select") && !On(0, "Selected"));
+        Assert.True(PlayerPrefs.GetInt("PlaySelected") == 2 && ItemChildShown(2, "Selected") && ItemChildShown(0, "Select") && !ItemChildShown(0, "Selected"));
         gm.Back();
         Assert.True(!shopPanel.activeSelf && other.activeSelf && sausage.activeSelf && Skin(1) == "2");
     }

@@ -9,7 +9,7 @@ using Xunit;
 
 public class SharedTests : World
 {
-    static GameObject Go(string name = "Go", GameObject parent = null, string tag = "Untagged")
+    static GameObject NewObject(string name = "Go", GameObject parent = null, string tag = "Untagged")
     {
         var g = new GameObject(name) { tag = tag };
         if (parent) g.transform.SetParent(parent.transform, false);
@@ -25,7 +25,7 @@ public class SharedTests : World
         return c;
     }
 
-    static ParticleSystem Ps(GameObject g, float duration)
+    static ParticleSystem Particles(GameObject g, float duration)
     {
         var p = g.AddComponent<ParticleSystem>();
         p.duration = duration;
@@ -34,7 +34,7 @@ public class SharedTests : World
 
     static void Near(float expected, float actual, float within = 0.02f) => Assert.InRange(actual, expected - within, expected + within);
 
-    static float Z(Transform t) => (t.eulerAngles.z + 180) % 360 - 180;
+    static float SignedZ(Transform t) => (t.eulerAngles.z + 180) % 360 - 180;
 
     // Lowest and highest value of f over the next seconds, frame by frame.
     static (float lo, float hi) Swing(float seconds, Func<float> f)
@@ -51,12 +51,12 @@ public class SharedTests : World
     [Fact]
     public void AutoDestructShurikenEndsTheObjectOnceItsSystemsAreDone()
     {
-        var fx = Go();
-        Ps(fx, 0.3f);
-        Ps(Go("Sparks", fx), 1.7f);
+        var fx = NewObject();
+        Particles(fx, 0.3f);
+        Particles(NewObject("Sparks", fx), 1.7f);
         Add<CFX_AutoDestructShuriken>(fx);
-        var kept = Go();
-        Ps(kept, 0.7f);
+        var kept = NewObject();
+        Particles(kept, 0.7f);
         Add<CFX_AutoDestructShuriken>(kept, a => a.OnlyDeactivate = true);
         Engine.Run(0.9f);
         Assert.True(kept.activeSelf);
@@ -71,13 +71,13 @@ public class SharedTests : World
     [Fact]
     public void EffectsRestartEmissionTurnAndGoWhenChildless()
     {
-        var fx = Go();
-        var ps = new[] { Ps(fx, 0.2f), Ps(Go("Child", fx), 0.2f) };
-        var holder = Go();
-        var child = Go("Child", holder);
+        var fx = NewObject();
+        var ps = new[] { Particles(fx, 0.2f), Particles(NewObject("Child", fx), 0.2f) };
+        var holder = NewObject();
+        var child = NewObject("Child", holder);
         Add<CFX_AutodestructWhenNoChildren>(holder);
-        var rot = Add<CFX_AutoRotate>(Go(), r => r.rotation = new Vector3(0, 0, 90));
-        var gear = Add<DashyCube.GearController>(Go());
+        var rot = Add<CFX_AutoRotate>(NewObject(), r => r.rotation = new Vector3(0, 0, 90));
+        var gear = Add<DashyCube.GearController>(NewObject());
         Engine.Run(0.5f);
         Near(45, rot.transform.eulerAngles.z, 0.01f);
         Near(75, gear.transform.eulerAngles.z, 0.01f);
@@ -98,13 +98,13 @@ public class SharedTests : World
         Load("Level");
         Engine.Run(1f);
         Load("Level");
-        var go = Go();
+        var go = NewObject();
         go.transform.localPosition = new Vector3(1, 2, 3);
         go.transform.localEulerAngles = new Vector3(0, 0, 10);
         var mv = Add<TrignometricMovement>(go, m => (m.Distance, m.MovementFrequency, m.circular) = (Vector3.one, new Vector3(0.5f, 2, 1), true));
         Add<TrignometricRotation>(go, r => (r.AngleLimit, r.RotationFrequency) = (new Vector3(0, 0, 30), new Vector3(0, 0, 2)));
         Add<TrignometricScale>(go, s => (s.ScaleLimit, s.ScaleFrequency) = (new Vector3(0.2f, 0, 0), Vector3.one));
-        var tan = Add<TrignometricTanMovement>(Go(), m => (m.Distance, m.MovementFrequency) = (Vector3.one, new Vector3(0, 1, 0)));
+        var tan = Add<TrignometricTanMovement>(NewObject(), m => (m.Distance, m.MovementFrequency) = (Vector3.one, new Vector3(0, 1, 0)));
         Engine.Run(0.5f);
         float t = Time.timeSinceLevelLoad;
         Assert.InRange(t, 0.49f, 0.53f);
@@ -121,11 +121,11 @@ public class SharedTests : World
     [Fact]
     public void RotateBodyRetryButtonAndLogoPulseForEver()
     {
-        var body = Add<RotateBody>(Go()).transform;
-        var retry = Add<RetryBbutton>(Go());
-        var logo = Add<LogoBehaviour>(Go()).transform;
+        var body = Add<RotateBody>(NewObject()).transform;
+        var retry = Add<RetryBbutton>(NewObject());
+        var logo = Add<LogoBehaviour>(NewObject()).transform;
         Engine.Run(5f);
-        var (lo, hi) = Swing(1.2f, () => Z(body));
+        var (lo, hi) = Swing(1.2f, () => SignedZ(body));
         Near(-10, lo, 0.5f);
         Near(10, hi, 0.5f);
         (lo, hi) = Swing(1.2f, () => retry.transform.localScale.x);
@@ -140,16 +140,16 @@ public class SharedTests : World
     [Fact]
     public void MoveDashSlidesInFadeoutFadesAndDestroyAfterTimeWaitsForTheClick()
     {
-        var dash = Go();
+        var dash = NewObject();
         dash.transform.localPosition = new Vector3(5, 1, 0);
         Add<MoveDash>(dash);
-        var fade = Go().AddComponent<SpriteRenderer>();
+        var fade = NewObject().AddComponent<SpriteRenderer>();
         Add<Fadeout>(fade.gameObject);
-        var parent = Go();
-        var sign = Go("Sign", parent);
+        var parent = NewObject();
+        var sign = NewObject("Sign", parent);
         sign.AddComponent<SpriteRenderer>();
         Add<destroyAfterTime>(sign);
-        var lone = Go();
+        var lone = NewObject();
         var loneSprite = lone.AddComponent<SpriteRenderer>();
         Add<destroyAfterTime>(lone);
         Engine.Run(1.2f);
@@ -166,9 +166,9 @@ public class SharedTests : World
     [Fact]
     public void FollowOurPlayerFollowsThePlayersXAndZAfterEightTenths()
     {
-        var player = Go("Player", null, "Player");
+        var player = NewObject("Player", null, "Player");
         player.transform.position = new Vector3(3, 0, 4);
-        var cam = Add<FollowOurPlayer>(Go()).transform;
+        var cam = Add<FollowOurPlayer>(NewObject()).transform;
         cam.position = new Vector3(0, 1, 0);
         Engine.Run(0.7f);
         Assert.Equal(new Vector3(0, 1, 0), cam.position);
@@ -184,7 +184,7 @@ public class SharedTests : World
     {
         var colors = new[] { Color.red, Color.green };
         var mat = new Material();
-        Add<ChangeModelColor>(Go(), c => (c.GlowColors, c.GlowMat) = (colors, mat));
+        Add<ChangeModelColor>(NewObject(), c => (c.GlowColors, c.GlowMat) = (colors, mat));
         Engine.Tick(0.02f);
         Assert.Contains(mat.GetColor("_Color"), colors);
     }
@@ -192,10 +192,10 @@ public class SharedTests : World
     [Fact]
     public void BasicsAndSequencesRunTheirLoopingTweens()
     {
-        var (a, b, s) = (Go().transform, Go().transform, Go().transform);
+        var (a, b, s) = (NewObject().transform, NewObject().transform, NewObject().transform);
         b.position = new Vector3(5, 0, 0);
-        Add<Basics>(Go(), x => (x.cubeA, x.cubeB) = (a, b));
-        Add<Sequences>(Go(), x => x.target = s);
+        Add<Basics>(NewObject(), x => (x.cubeA, x.cubeB) = (a, b));
+        Add<Sequences>(NewObject(), x => x.target = s);
         Engine.Run(2f);
         Near(4, s.position.x, 0.05f);
         Near(2, s.position.y);
@@ -233,7 +233,7 @@ public class SharedTests : World
         Touch(340, 960, 740, 960);
         Near(3.5f, view.orthographicSize, 1e-4f);
         Touch(540, 760, 540, 1160);
-        Near(-90, Z(cam.transform), 0.01f);
+        Near(-90, SignedZ(cam.transform), 0.01f);
         Assert.Equal(new Vector3(0.5f, 0, 0), cam.transform.position);
         Touch(740, 760, 740, 1160);
         Near(400 * 3.5f / 1920, cam.transform.position.y, 1e-4f);
@@ -247,15 +247,15 @@ public class SharedTests : World
     {
         var cam = MainCamera().GetComponent<Camera>();
         cam.orthographicSize = 4;
-        var zoom = Add<ZoomInOutCamera>(Go());
-        var enemy = Add<PointToenemy>(Go());
+        var zoom = Add<ZoomInOutCamera>(NewObject());
+        var enemy = Add<PointToenemy>(NewObject());
         enemy.transform.position = new Vector3(20, 0, 0);
-        var fit = Go().AddComponent<CanvasScaler>();
+        var fit = NewObject().AddComponent<CanvasScaler>();
         Add<ScreenChange>(fit.gameObject);
         Engine.Tick(0.02f);
         int h = Screen.height;
         Screen.height = 2340;
-        var tall = Go().AddComponent<CanvasScaler>();
+        var tall = NewObject().AddComponent<CanvasScaler>();
         Add<ScreenChange>(tall.gameObject, s => tall.matchWidthOrHeight = 1);
         Engine.Tick(0.02f);
         Screen.height = h;
@@ -277,13 +277,13 @@ public class SharedTests : World
     public void FpsScreenShotHingeAndRestartAnswerTheirInput()
     {
         Load("Level");
-        Add<FPS_Controller>(Go());
-        Add<takeScreenShot>(Go());
-        var hinge = Go();
+        Add<FPS_Controller>(NewObject());
+        Add<takeScreenShot>(NewObject());
+        var hinge = NewObject();
         var joint = hinge.AddComponent<HingeJoint2D>();
         joint.useMotor = true;
         Add<temp>(hinge);
-        var restart = Add<ButtonManager>(Go());
+        var restart = Add<ButtonManager>(NewObject());
         Engine.Run(2f);
         Assert.Equal(600, Application.targetFrameRate);
         Assert.Equal("20.0 ms (50 fps)", GUI.lastLabel);

@@ -9,14 +9,14 @@ using Xunit;
 
 public class TossSnakeTests : World
 {
-    static GameObject Go(string name, params Type[] types) => new GameObject(name, types);
-    static T Add<T>(string name = "") where T : Component => Go(name, typeof(T)).GetComponent<T>();
-    static Text Label<T>() => Go("", typeof(Text), typeof(T)).GetComponent<Text>();
+    static GameObject NewObject(string name, params Type[] types) => new GameObject(name, types);
+    static T Add<T>(string name = "") where T : Component => NewObject(name, typeof(T)).GetComponent<T>();
+    static Text Label<T>() => NewObject("", typeof(Text), typeof(T)).GetComponent<Text>();
     static T[] Many<T>(int n, Func<T> make) => Enumerable.Range(0, n).Select(_ => make()).ToArray();
     // A PlayerMovment field's value: a sprite, a labelled object or a UI part.
     static object Make(Type t) => t == typeof(Sprite) ? new Sprite() : t == typeof(GameObject)
-        ? Under("", Go("", typeof(TextMesh), typeof(MeshRenderer)), typeof(Text)).transform.parent.gameObject
-        : Go("", typeof(Text), typeof(Image), typeof(Button)).GetComponent(t);
+        ? Under("", NewObject("", typeof(TextMesh), typeof(MeshRenderer)), typeof(Text)).transform.parent.gameObject
+        : NewObject("", typeof(Text), typeof(Image), typeof(Button)).GetComponent(t);
     static string Caption(GameObject button) => button.GetComponentInChildren<Text>().text;
     static int Coins => PlayerPrefs.GetInt("Coin");
     static string Scene => SceneManager.GetActiveScene().name;
@@ -24,7 +24,7 @@ public class TossSnakeTests : World
 
     static GameObject Under(string name, GameObject parent, params Type[] types)
     {
-        var g = Go(name, types);
+        var g = NewObject(name, types);
         g.transform.SetParent(parent.transform);
         return g;
     }
@@ -43,12 +43,12 @@ public class TossSnakeTests : World
     GameObject Toss()
     {
         Add<SGlobal>();
-        (tuto = Go("")).tag = "Tuto";
+        (tuto = NewObject("")).tag = "Tuto";
         Add<MoveShootedCharacter>();
-        ground = Go("", typeof(Rigidbody2D), typeof(GroundBehav));
-        shooter = Go("", typeof(Rigidbody2D), typeof(Animator), typeof(ShooterBehav));
+        ground = NewObject("", typeof(Rigidbody2D), typeof(GroundBehav));
+        shooter = NewObject("", typeof(Rigidbody2D), typeof(Animator), typeof(ShooterBehav));
         (score, last, high, best) = (Label<ScoreTextScript>(), Label<LastScore>(), Label<HighScoreOnBuddytossscene>(), Label<BestScoreScript>());
-        return Go("TapToStart", typeof(SpriteRenderer), typeof(TapTostart));
+        return NewObject("TapToStart", typeof(SpriteRenderer), typeof(TapTostart));
     }
 
     [Fact]
@@ -101,7 +101,7 @@ public class TossSnakeTests : World
         var body = Add<RotateBody>().transform;
         var spring = Add<Spring>();
         (spring.lr1, spring.lr2) = (Add<LineRenderer>(), Add<LineRenderer>());
-        (spring.static1, spring.static2, spring.ball) = (Go(""), Go(""), Go(""));
+        (spring.static1, spring.static2, spring.ball) = (NewObject(""), NewObject(""), NewObject(""));
         spring.static1.transform.position = Vector3.left;
         spring.ball.transform.position = Vector3.down;
         Engine.Run(0.2f);
@@ -125,10 +125,10 @@ public class TossSnakeTests : World
     {
         PlayerPrefs.SetInt("Coin", coins);
         var camera = MainCamera(typeof(AudioSource), typeof(Service_HotDog), typeof(CameraMove));
-        var canvas = Go("Canvas");
-        Go("AudioController", typeof(AudioSource), typeof(AudioController));
+        var canvas = NewObject("Canvas");
+        NewObject("AudioController", typeof(AudioSource), typeof(AudioController));
         (Audio._Sound, Audio.bgm4, Audio.timerSound) = (Many(3, () => new AudioClip()), new AudioClip(), new AudioClip());
-        var body = Go("Body", typeof(SphereCollider), typeof(MeshRenderer));
+        var body = NewObject("Body", typeof(SphereCollider), typeof(MeshRenderer));
         Under("", body, typeof(SpriteRenderer));
         Engine.Prefab(body);
         var p = Add<PlayerMovment>("PlayerManager");
@@ -290,7 +290,7 @@ public class TossSnakeTests : World
         var music = Camera.main.GetComponent<AudioSource>();
         music.clip = Audio.bgm4;
         var sound = Add<SoundManager_HotDog>();
-        (sound.soundgameobjecton, sound.soundgameobjectoff) = (Go(""), Go(""));
+        (sound.soundgameobjecton, sound.soundgameobjectoff) = (NewObject(""), NewObject(""));
         Engine.Tick(0.02f);
         Assert.True(music.isPlaying && !sound.soundgameobjectoff.activeSelf);
         sound.OnSoundOnBtnClick();
