@@ -247,6 +247,8 @@ public class HubTests : World, IStoreController, IExtensionProvider
         }));
         Assert.True(!Shown("BuildAudio") && !Shown("BuildService"));
         foreach (var n in "123") Assert.Equal("BuildingMainMenu", BackKey("Building_Level_" + n, level));
+        Assert.Equal("BuildingMainMenu", BackKey("BuildingMainMenu", menu)); // back button shown: nothing
+        Assert.Equal("Building_Level_1", BackKey("Building_Level_1", level, "GameOver")); // no game over: nothing
         Assert.Equal("EVVETRAMainMenu", BackKey("EVVETRAMainMenu", evvetra, "MainCanvas"));
         Assert.True(Shown("MainCanvas") && !Shown("CharacterSelectionUI"));
         Assert.Equal("MainUI MainUI MainUI MainUI", string.Join(" ", BackKey("EVVETRAMainMenu", evvetra), BackKey("LXZZ", "Canvas1/GameOver/GameEnd Canvas1/BackBtn"), BackKey("SuperDogMainScene"), BackKey("FirearmHero", "GUIs/MainMenuGUI GUIs/GameOverGUI", "GameOverGUI")));
@@ -283,6 +285,10 @@ public class HubTests : World, IStoreController, IExtensionProvider
     [Fact]
     public void ServicesManager_SignsInAndShowsBoards()
     {
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Assert.DoesNotContain("Authenticate", Log(() => { AddAt<ServicesManager>("Offline"); Tick(); }));
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Engine.Reset();
         Assert.Contains("NO Authenticate", Log(() => { AddAt<ServicesManager>("First"); Tick(); }));
         AddAt<ServicesManager>("Second");
         Load("BuildingMainMenu");
