@@ -181,35 +181,23 @@ namespace DG.Tweening
 
         public static Tweener To(Func<Vector3> getter, Action<Vector3> setter, Vector3 endValue, float duration) => V(null, getter, setter, endValue, duration);
 
-        internal static Tweener F(Object target, Func<float> get, Action<float> set, float end, float duration)
-        {
-            var t = new Tweener { target = target, duration = duration };
-            t.setup = () =>
-            {
-                float a = get(), b = t.relative ? a + end : end;
-                return p => set(a + (b - a) * p);
-            };
-            return Add(t);
-        }
+        internal static Tweener F(Object target, Func<float> get, Action<float> set, float end, float duration) =>
+            Make(target, get, set, (a, relative) => relative ? a + end : end, (a, b, p) => a + (b - a) * p, duration);
 
-        internal static Tweener V(Object target, Func<Vector3> get, Action<Vector3> set, Vector3 end, float duration)
-        {
-            var t = new Tweener { target = target, duration = duration };
-            t.setup = () =>
-            {
-                Vector3 a = get(), b = t.relative ? a + end : end;
-                return p => set(a + (b - a) * p);
-            };
-            return Add(t);
-        }
+        internal static Tweener V(Object target, Func<Vector3> get, Action<Vector3> set, Vector3 end, float duration) =>
+            Make(target, get, set, (a, relative) => relative ? a + end : end, (a, b, p) => a + (b - a) * p, duration);
 
-        internal static Tweener R(Transform target, Func<Quaternion> get, Action<Quaternion> set, Vector3 end, float duration)
+        internal static Tweener R(Transform target, Func<Quaternion> get, Action<Quaternion> set, Vector3 end, float duration) =>
+            Make(target, get, set, (a, relative) => Quaternion.Euler(end), Quaternion.Lerp, duration);
+
+        // The start value is read when the tween starts; the end is worked out from it.
+        static Tweener Make<T>(Object target, Func<T> get, Action<T> set, Func<T, bool, T> end, Func<T, T, float, T> lerp, float duration)
         {
             var t = new Tweener { target = target, duration = duration };
             t.setup = () =>
             {
-                Quaternion a = get(), b = Quaternion.Euler(end);
-                return p => set(Quaternion.Lerp(a, b, p));
+                T a = get(), b = end(a, t.relative);
+                return p => set(lerp(a, b, p));
             };
             return Add(t);
         }

@@ -75,7 +75,7 @@ namespace UnityEngine
             parentTransform?.children.Remove(this);
             parentTransform = newParent;
             newParent?.children.Add(this);
-            if (newParent != null && newParent.gameObject.asset) MarkAsset(gameObject);
+            if (newParent != null && newParent.gameObject.asset) Engine.Prefab(gameObject);
             if (worldPositionStays)
             {
                 position = p;
@@ -84,12 +84,6 @@ namespace UnityEngine
                 localScale = new Vector3(s.x / ps.x, s.y / ps.y, s.z / ps.z);
             }
             if (was != gameObject.activeInHierarchy) Engine.ActivationChanged(gameObject, !was);
-        }
-
-        static void MarkAsset(GameObject go)
-        {
-            go.asset = true;
-            foreach (Transform child in go.transform) MarkAsset(child.gameObject);
         }
 
         public Transform Find(string n)
