@@ -1,7 +1,8 @@
 /*
- * The thrown buddy of buddytoss. Tap to start throws it at launchSpeed; while it flies the world
- * scrolls down at speed, which drops by deceleration each second, and the distance counts as the
- * score. When it stops the game is over and a better distance is saved as "BestScore".
+ * The thrown buddy of buddytoss. Tap to start throws it at launchSpeed; while it flies each click
+ * (a shot, ShooterBehav's Shooting) adds shotSpeed, the world scrolls down at speed, which drops by
+ * deceleration each second, and the distance counts as the score. When it stops the game is over
+ * and a better distance is saved as "BestScore".
  */
 using UnityEngine;
 
@@ -10,6 +11,7 @@ public class MoveShootedCharacter : MonoBehaviour
     public static float speed;
     public static float currentHighDistance;
     public float launchSpeed = 20f;
+    public float shotSpeed = 5f;
     public float deceleration = 4f;
     bool thrown;
 
@@ -31,6 +33,10 @@ public class MoveShootedCharacter : MonoBehaviour
             thrown = TapTostart.affichscore;
             speed = thrown ? launchSpeed : 0f;
             return;
+        }
+        if (Input.GetMouseButtonDown(0))
+        {
+            speed += shotSpeed;
         }
         SGlobal.Score += speed * Time.deltaTime;
         currentHighDistance = SGlobal.Score;

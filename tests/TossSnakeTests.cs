@@ -82,8 +82,9 @@ public class TossSnakeTests : World
         Assert.Equal(80f, PlayerPrefs.GetFloat("BestScore"));
     }
 
+    // Two runs: the throw alone, then the throw and three shots; the longer distance is saved.
     [Fact]
-    public void TossSavesABetterDistance()
+    public void TossDistanceComesFromTheShots()
     {
         var tap = Toss();
         Engine.Tick(0.02f);
@@ -92,6 +93,15 @@ public class TossSnakeTests : World
         Engine.Run(6f);
         Assert.Equal(50.2f, PlayerPrefs.GetFloat("BestScore"), 2);
         Assert.Equal(("最高分: 50.20m", "最高分:50.20米"), (high.text, best.text));
+
+        Load("buddytoss");
+        tap = Toss();
+        Engine.Tick(0.02f);
+        Click(tap);
+        for (int shot = 0; shot < 3; shot++) Click(shooter);
+        Engine.Run(20f);
+        Assert.Equal((true, "153.17m"), (SGlobal.GameOver, last.text));
+        Assert.Equal(153.17f, PlayerPrefs.GetFloat("BestScore"), 2);
     }
 
     [Fact]
