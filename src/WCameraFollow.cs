@@ -3,7 +3,8 @@
  * char prefab that matches CurrentChar (default 1; any other value spawns none) and counts the
  * Target rivals 0.8 s later. FixedUpdate trails the followed object, eases the offsets toward
  * static targets that PlayerMovement.Scale raises, and loads Paudium once the kill count equals
- * the rival count.
+ * the rival count. Continue, the handler of Continuebutton (shown when the player falls), loads
+ * Paudium too.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -70,6 +71,11 @@ public class WCameraFollow : MonoBehaviour
         StartLookingForGameEnd = true;
     }
 
+
+    public void Continue()
+    {
+        SceneManager.LoadScene("Paudium");
+    }
 
     public void DoSize()
     {

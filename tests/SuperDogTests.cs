@@ -284,7 +284,7 @@ public class SuperDogTests : World
         Back(texts[3].GetComponent<WinnerText>().gotomainmenu, "SuperDogMainScene");
     }
 
-    // The level's rival count reaches the podium; L1 clears the world.
+    // The level's rival count reaches the podium, and so does the continue after a fall; L1 clears the world.
     [Fact]
     public void PodiumSaysWonOrOut()
     {
@@ -297,10 +297,13 @@ public class SuperDogTests : World
         Engine.Run(0.1f);
         Assert.Equal("[外星狗] 赢了比赛 !", result.text);
         Load("L1");
-        Level(5);
+        var follow = Level(5);
         Engine.Run(1);
         Drop(Player);
-        Load("Paudium");
+        Engine.Run(1);
+        Assert.Equal(("L1", true), (Scene, follow.Continuebutton.activeSelf));
+        follow.Continue();
+        Engine.Tick(0.02f);
         Assert.Equal("[外星狗] 被淘汰了", result.text);
     }
 }
