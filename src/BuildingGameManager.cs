@@ -161,8 +161,8 @@ public class BuildingGameManager : MonoBehaviour
         TakeHeart(false);
         isGameOver = false;
         // Items subscribed to OnContinue destroy themselves, which removes whatever was on the
-        // belt when the run ended.
-        OnContinue();
+        // belt when the run ended; with an empty belt nothing is subscribed.
+        OnContinue?.Invoke();
     }
 
     void HeartContinue()

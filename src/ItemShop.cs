@@ -20,8 +20,9 @@ public class ItemShop : MonoBehaviour
     {
         Instance = this;
         key = "ItemShop" + ScrollSnapRect.CurrentPage;
-        bool[] bought = PlayerPrefsExtend.GetBoolArray(key, false, ItemsList.Count);
-        for (int i = 0; i < ItemsList.Count; i++)
+        // Until the page has saved flags, the items keep their own.
+        bool[] bought = PlayerPrefsExtend.GetBoolArray(key);
+        for (int i = 0; i < bought.Length; i++)
         {
             ItemsList[i].Bought = bought[i];
         }

@@ -63,7 +63,7 @@ public class BuildingTests : World
     static GameObject Shop()
     {
         var s = Engine.Prefab(NewObject("Shop", null, true, "Shop")).AddComponent<ItemShop>();
-        (s.ItemsList, s.BoughtIcon, s.BuyIcon) = (Enumerable.Range(0, 4).Select(i => new Item { Id = i, Price = 40 * i }).ToList(), new Sprite { name = "bought" }, new Sprite { name = "buy" });
+        (s.ItemsList, s.BoughtIcon, s.BuyIcon) = (Enumerable.Range(0, 4).Select(i => new Item { Id = i, Price = 40 * i, Bought = i == 0 }).ToList(), new Sprite { name = "bought" }, new Sprite { name = "buy" });
         for (int i = 0; i < 4; i++) Make<BuyButton>(NewObject("Buy", s.gameObject)).ItemId = i;
         return s.gameObject;
     }
@@ -133,12 +133,13 @@ public class BuildingTests : World
     {
         Menu();
         var b = Buttons();
+        Assert.Equal("bought", b[0].ButtonIcon.sprite.name);
         b[1].ButItem();
         Assert.Equal((10, "10 ", "bought", "BonusSound"), (GetInt("Star"), Object.FindObjectOfType<UpdateUI>().MoneyText.text, b[1].ButtonIcon.sprite.name, Played().Single()));
         b[1].ButItem();
         Assert.Equal((1, "1", "0", true), (GetInt("Axes"), minis[0].ToolImage.sprite.name, minis[1].ToolImage.sprite.name, Object.FindObjectOfType<Animator>().GetBool("Down")));
         b[2].ButItem();
-        Assert.Equal(new[] { false, true, true, false }, ItemShop.Instance.ItemsList.Select(i => i.Bought));
+        Assert.Equal(new[] { true, true, true, false }, ItemShop.Instance.ItemsList.Select(i => i.Bought));
         Run(0.52f);
         AndroidActivity.Video = "0";
         b = Buttons();

@@ -1,18 +1,34 @@
 /*
  * Shared test ground: the stand-in engine is one world, so tests run one at a time, each on a
- * fresh world with the scene objects the test builds as the scene would hold them.
+ * fresh world with the scene objects the test builds as the scene would hold them. A test fails on
+ * an exception the engine logs.
  */
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public abstract class World
+public abstract class World : IDisposable
 {
+    readonly List<string> exceptions = new List<string>();
+
     protected World()
     {
         Engine.Reset();
+        Application.logMessageReceived += Logged;
+    }
+
+    void Logged(string condition, string stackTrace, LogType type)
+    {
+        if (type == LogType.Exception) exceptions.Add(condition);
+    }
+
+    public void Dispose()
+    {
+        Application.logMessageReceived -= Logged;
+        Assert.Empty(exceptions);
     }
 
     // The object named "Main Camera", tagged MainCamera, as every scene holds it.

@@ -185,8 +185,18 @@ namespace UnityEngine
         public static int height { get; set; } = 1920;
     }
 
+    public enum LogType { Error, Assert, Warning, Log, Exception }
+
     public static class Application
     {
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+        /// <summary>Raised for every message Debug logs.</summary>
+        public static event LogCallback logMessageReceived;
+        internal static void Logged(string text, LogType type)
+        {
+            Console.WriteLine(text);
+            logMessageReceived?.Invoke(text, Environment.StackTrace, type);
+        }
         public static int targetFrameRate { get; set; } = -1;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         /// <summary>Set once the code asked to quit.</summary>
@@ -196,10 +206,10 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
-        public static void LogError(object message) => Console.WriteLine("Error: " + message);
-        public static void LogException(Exception exception) => Console.WriteLine("Exception: " + exception);
+        public static void Log(object message) => Application.Logged(message?.ToString(), LogType.Log);
+        public static void LogWarning(object message) => Application.Logged("Warning: " + message, LogType.Warning);
+        public static void LogError(object message) => Application.Logged("Error: " + message, LogType.Error);
+        public static void LogException(Exception exception) => Application.Logged("Exception: " + exception, LogType.Exception);
         public static void Break() { }
     }
 
