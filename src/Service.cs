@@ -437,6 +437,7 @@ public class Service : MonoBehaviour
 	public void GetEx_ID(string str)//兑换码回调
 	{
 		int playerid = int.Parse (str);//"100" to 100
+		_Coin = PlayerPrefs.GetInt ("Coin", 0);
 		if (playerid == 1)//给予500+金币奖励
 		{
 			_Coin = PlayerPrefs.GetInt ("Coin", 0) + 500;

@@ -1,4 +1,5 @@
 using System;
+using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
@@ -84,7 +85,7 @@ public class ServicesManager : MonoBehaviour
                 _leaderboardIdScore = "LEADERBOARD_ID_PICK";
                 break;
         }
-        Social.ShowLeaderboardUI(_leaderboardIdScore);
+        PlayGamesPlatform.Instance.ShowLeaderboardUI(_leaderboardIdScore);
     }
 
     /// <summary>

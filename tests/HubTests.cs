@@ -174,6 +174,7 @@ public class HubTests : World, IStoreController, IExtensionProvider
             Assert.Equal(c + add[i], Coin);
         }
         s.CallBudan(); s.GetBudanCallback("3");
+        s.GetEx_ID("0"); // an unknown code leaves the coins
         Assert.True(!Shown("Buy1") && TheRecordNumber[0] == 1 && Coin == 74000);
     }
 
@@ -230,7 +231,7 @@ public class HubTests : World, IStoreController, IExtensionProvider
         var s = CameraWith<Service>();
         Tick();
         foreach (var p in Words(off)) ObjectAt(p).SetActive(false);
-        s.GameExit(); Tick();
+        s.SendMessage("GameExit"); Tick(); // as the activity sends the back key
         return Scene;
     }
 
@@ -297,7 +298,7 @@ public class HubTests : World, IStoreController, IExtensionProvider
         for (int i = 0; i < 3; i++)
         {
             add.LeaderboardButton(i);
-            Assert.Equal("LEADERBOARD_ID_" + Words("AXE HUMMER PICK")[i], Social.shownLeaderboard);
+            Assert.Equal("LEADERBOARD_ID_" + Words("AXE HUMMER PICK")[i], GooglePlayGames.PlayGamesPlatform.shownLeaderboard);
         }
     }
 }

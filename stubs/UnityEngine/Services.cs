@@ -104,12 +104,6 @@ namespace UnityEngine
     public static class Social
     {
         public static ILocalUser localUser { get; } = new LocalUser();
-        // The last leaderboard shown, as the host reads it.
-        public static string shownLeaderboard;
-
-        static Social() => Engine.OnReset += () => shownLeaderboard = null;
-
-        public static void ShowLeaderboardUI(string leaderboardID) => shownLeaderboard = leaderboardID;
 
         class LocalUser : ILocalUser
         {
