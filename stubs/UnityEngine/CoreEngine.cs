@@ -380,15 +380,12 @@ namespace UnityEngine
         internal static double now, realNow, levelStart;
 
         public static float time => (float)now;
-        public static float unscaledTime => realtimeSinceStartup;
-        public static float realtimeSinceStartup => (float)realNow;
         public static float deltaTime => inFixedStep ? fixedDeltaTime : scaledDelta;
         public static float unscaledDeltaTime => realDelta;
         public static float smoothDeltaTime => scaledDelta;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static float timeSinceLevelLoad => (float)(now - levelStart);
-        public static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
         {
@@ -396,13 +393,11 @@ namespace UnityEngine
             scaledDelta = dt * timeScale;
             now += (double)dt * timeScale;
             realNow += dt;
-            frameCount++;
         }
 
         internal static void Reset()
         {
             now = realNow = levelStart = scaledDelta = realDelta = 0;
-            frameCount = 0;
             timeScale = 1;
             fixedDeltaTime = 0.02f;
         }

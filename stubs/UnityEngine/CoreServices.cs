@@ -10,7 +10,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
@@ -185,7 +185,7 @@ namespace UnityEngine
         public static int height { get; set; } = 1920;
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Log, Exception }
 
     public static class Application
     {
@@ -207,8 +207,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Application.Logged(message?.ToString(), LogType.Log);
-        public static void LogWarning(object message) => Application.Logged("Warning: " + message, LogType.Warning);
-        public static void LogError(object message) => Application.Logged("Error: " + message, LogType.Error);
         public static void LogException(Exception exception) => Application.Logged("Exception: " + exception, LogType.Exception);
         public static void Break() { }
     }
@@ -218,7 +216,6 @@ namespace UnityEngine
     {
         public bool orthographic = true;
         public float orthographicSize = 5f;
-        public float fieldOfView = 60f;
 
         public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
         public int pixelWidth => Screen.width;
@@ -243,7 +240,7 @@ namespace UnityEngine
         }
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft }
 
     public class GUIStyleState
     {
