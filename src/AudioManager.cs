@@ -33,7 +33,10 @@ public class AudioManager : MonoBehaviour
     {
 
         if (_instance)
+        {
             DestroyImmediate(this);
+            return;
+        }
         else
         {
             _instance = this;

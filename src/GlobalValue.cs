@@ -264,7 +264,8 @@ public class GlobalValue : MonoBehaviour
             }
             catch (Exception)
             {
-
+                LastChoujiangTime = System.DateTime.Now.AddDays(-1);
+                RefreshLastChoujiangTime();
             }
         }
     }
@@ -291,7 +292,8 @@ public class GlobalValue : MonoBehaviour
             }
             catch (Exception)
             {
-
+                LastAutoOpenChoujiangTime = System.DateTime.Now.AddDays(-1);
+                RefreshLastAutoOpenChoujiangTime();
             }
         }
     }

@@ -180,14 +180,14 @@ public class GlobalValueOld : MonoBehaviour
         string time = PlayerPrefs.GetString("LastChoujiangTime");
         if (time == string.Empty)
         {
-            GlobalValue.LastChoujiangTime = DateTime.Now.AddDays(-1);
+            LastChoujiangTime = DateTime.Now.AddDays(-1);
             RefreshLastChoujiangTime();
         }
         else
         {
             try
             {
-                GlobalValue.LastChoujiangTime = DateTime.Parse(time);
+                LastChoujiangTime = DateTime.Parse(time);
                 Debug.Log("读取上次抽奖时间：" + LastChoujiangTime);
             }
             catch (Exception)
@@ -201,7 +201,7 @@ public class GlobalValueOld : MonoBehaviour
     public static void RefreshLastChoujiangTime()
     {
         Debug.Log("保存抽奖时间：" + LastChoujiangTime);
-        PlayerPrefs.SetString("LastChoujiangTime", GlobalValue.LastChoujiangTime.ToString());
+        PlayerPrefs.SetString("LastChoujiangTime", LastChoujiangTime.ToString());
     }
 
     /// <summary>
@@ -214,14 +214,14 @@ public class GlobalValueOld : MonoBehaviour
         string time = PlayerPrefs.GetString("LastAutoOpenChoujiangTime");
         if (time == string.Empty)
         {
-            GlobalValue.LastAutoOpenChoujiangTime = DateTime.Now.AddDays(-1);
+            LastAutoOpenChoujiangTime = DateTime.Now.AddDays(-1);
             RefreshLastAutoOpenChoujiangTime();
         }
         else
         {
             try
             {
-                GlobalValue.LastAutoOpenChoujiangTime = DateTime.Parse(time);
+                LastAutoOpenChoujiangTime = DateTime.Parse(time);
                 Debug.Log("读取上次自动打开转盘时间：" + LastAutoOpenChoujiangTime);
             }
             catch (Exception)
@@ -234,7 +234,7 @@ public class GlobalValueOld : MonoBehaviour
 
     public static void RefreshLastAutoOpenChoujiangTime()
     {
-        PlayerPrefs.SetString("LastAutoOpenChoujiangTime", GlobalValue.LastAutoOpenChoujiangTime.ToString());
+        PlayerPrefs.SetString("LastAutoOpenChoujiangTime", LastAutoOpenChoujiangTime.ToString());
     }
 
     public static int GetShowAdsLevel

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Text;
+using System.Globalization;
 
 public static class PlayerPrefsExtend
 {
@@ -187,10 +188,10 @@ public static class PlayerPrefsExtend
 
         for (int i = 0; i < floatArray.Length - 1; i++)
         {
-            _tempStringBuilder.Append(floatArray[i]).Append("|");
+            _tempStringBuilder.Append(floatArray[i].ToString(CultureInfo.InvariantCulture)).Append("|");
         }
 
-        _tempStringBuilder.Append(floatArray[floatArray.Length - 1]);
+        _tempStringBuilder.Append(floatArray[floatArray.Length - 1].ToString(CultureInfo.InvariantCulture));
 
         try
         {
@@ -217,7 +218,7 @@ public static class PlayerPrefsExtend
 
             for (int i = 0; i < _tempFloatArray.Length; i++)
             {
-                _tempFloatArray[i] = Convert.ToSingle(_tempStringArray[i]);
+                _tempFloatArray[i] = Convert.ToSingle(_tempStringArray[i], CultureInfo.InvariantCulture);
             }
             return _tempFloatArray;
         }

@@ -320,7 +320,7 @@ public class Service : MonoBehaviour
 			case 6://超级滚筒视屏解锁
 				break;
 			case 7://超级滚筒翻倍
-				timenum += 1;
+				timenum = PlayerPrefs.GetInt("NumberTime") + 1;
 				PlayerPrefs.SetInt("NumberTime", timenum);
                 break;
             case 8://看视频购买商店的商品
@@ -626,12 +626,12 @@ public class Service : MonoBehaviour
 				SceneManager.LoadScene("MainUI2");
 			}
 		}
-		else if (SceneManager.GetActiveScene().name == "L1"
+		else if ((SceneManager.GetActiveScene().name == "L1"
             || SceneManager.GetActiveScene().name == "L2" 
             || SceneManager.GetActiveScene().name == "L3"
             || SceneManager.GetActiveScene().name == "L4" 
             || SceneManager.GetActiveScene().name == "L5"
-            || SceneManager.GetActiveScene().name == "L6" && BackMainmenuButton.activeSelf)
+            || SceneManager.GetActiveScene().name == "L6") && BackMainmenuButton.activeSelf)
         {
 			Destroy(GameObject.Find("AudioManager"));
 			SceneManager.LoadScene("SuperDogMainScene");

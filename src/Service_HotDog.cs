@@ -161,7 +161,7 @@ public class Service_HotDog : MonoBehaviour
                 }
                 else if (rewardID == 2)
                 {
-                    timenum++;
+                    timenum = PlayerPrefs.GetInt("NumberTime") + 1;
                     PlayerPrefs.SetInt("NumberTime", timenum);
                 }
 

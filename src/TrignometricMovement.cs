@@ -35,10 +35,9 @@ public class TrignometricMovement : MonoBehaviour
 
       
 
-        // x and z follow tan and repeat every π / frequency seconds. y follows cos when circular
-        // is set, otherwise sin, and swings ±Distance.y; a frequency of 2 gives one cycle every π
-        // s.
-        Moveposition.x = startPosition.x + Mathf.Tan(Time.timeSinceLevelLoad * MovementFrequency.x) * Distance.x;
+        // x and z follow sin and swing ±Distance. y follows cos when circular is set, otherwise
+        // sin, and swings ±Distance.y; a frequency of 2 gives one cycle every π s.
+        Moveposition.x = startPosition.x + Mathf.Sin(Time.timeSinceLevelLoad * MovementFrequency.x) * Distance.x;
         if (circular)
         {
             Moveposition.y = startPosition.y + Mathf.Cos(Time.timeSinceLevelLoad * MovementFrequency.y) * Distance.y;
@@ -47,7 +46,7 @@ public class TrignometricMovement : MonoBehaviour
         {
             Moveposition.y = startPosition.y + Mathf.Sin(Time.timeSinceLevelLoad * MovementFrequency.y) * Distance.y;
         }
-        Moveposition.z = startPosition.z + Mathf.Tan(Time.timeSinceLevelLoad * MovementFrequency.z) * Distance.z;
+        Moveposition.z = startPosition.z + Mathf.Sin(Time.timeSinceLevelLoad * MovementFrequency.z) * Distance.z;
 
         transform.localPosition = new Vector3(Moveposition.x,Moveposition.y,Moveposition.z);
     }

@@ -15,7 +15,7 @@ public class takeScreenShot : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
-        if (Input.GetKeyDown(KeyCode.G))
+        if (Input.GetKeyDown(key))
         {
             resolution = "" + Screen.width + "X" + Screen.height;
             PlayerPrefs.SetInt("number", PlayerPrefs.GetInt("number", 0) + 1);

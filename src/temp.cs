@@ -1,5 +1,5 @@
 /*
- * Controls the HingeJoint2D motor from the keyboard. Holding A sets motorRef's speed to 100 and
+ * Controls the HingeJoint2D motor from the keyboard. Holding A sets the motor's speed to 100 and
  * turns the motor on, and releasing D turns it off; each step prints a motor value.
  */
 using UnityEngine;
@@ -27,6 +27,7 @@ public class temp : MonoBehaviour
         if (Input.GetKey(KeyCode.A))
         {
             motorRef.motorSpeed = 100;
+            jointRef.motor = motorRef;
             jointRef.useMotor = true;
             print(motorRef.motorSpeed);
         }

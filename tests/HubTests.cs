@@ -188,8 +188,9 @@ public class HubTests : World, IStoreController, IExtensionProvider
         var (shop, score) = (AddAt<ShopHandler>("Shop", h => h.selectedItem = new ShopHandler.ShopItem()), AddAt<ScoreHandler>("Score"));
         AddAt<DashyCube.CoinManager>("CoinManager"); AddAt<SgLib.DailyRewardController>("Daily");
         var reward = AddAt<RewardUIManager>("Reward").rewardText;
+        SetInt("NumberTime", 2); // counted in an earlier session
         foreach (var n in new[] { 5, 7, 8, 9, 14, 17 }) s.CallVideo(n);
-        Assert.Equal((500, 1, true, 30, "150 "), (Coin, GetInt("NumberTime"), shop.selectedItem.Bought, score.specialPoints, money.text));
+        Assert.Equal((500, 3, true, 30, "150 "), (Coin, GetInt("NumberTime"), shop.selectedItem.Bought, score.specialPoints, money.text));
         int r = int.Parse(reward.text.Substring(1));
         Assert.True(r % 5 == 0 && GetInt(sglib_coins) == r && AudioSource.Played.Single() == bonus);
     }
@@ -207,8 +208,9 @@ public class HubTests : World, IStoreController, IExtensionProvider
     {
         var hd = CameraWith<Service_HotDog>();
         var score = AddAt<ScoreHandler>("Score");
+        SetInt("NumberTime", 2); // counted in an earlier session
         foreach (var (g, r) in new[] { (0, 1), (3, 2), (5, 2), (6, 2) }) hd.CallVideo(g, r);
-        Assert.Equal((1000, 1, 30, 1, 1), (Coin, GetInt("NumberTime"), score.specialPoints, VideoAppear, CommentAppear));
+        Assert.Equal((1000, 3, 30, 1, 1), (Coin, GetInt("NumberTime"), score.specialPoints, VideoAppear, CommentAppear));
         CommentAndRedeem(hd.gameObject);
         Engine.Reset();
         var sd = CameraWith<Service_SuperDog>();
@@ -254,6 +256,7 @@ public class HubTests : World, IStoreController, IExtensionProvider
         Assert.True(Shown("MainCanvas") && !Shown("CharacterSelectionUI"));
         Assert.Equal("MainUI MainUI MainUI MainUI", string.Join(" ", BackKey("EVVETRAMainMenu", evvetra), BackKey("LXZZ", "Canvas1/GameOver/GameEnd Canvas1/BackBtn"), BackKey("SuperDogMainScene"), BackKey("FirearmHero", "GUIs/MainMenuGUI GUIs/GameOverGUI", "GameOverGUI")));
         foreach (var l in Words("L1 L2 L3 L4 L5 L6 Paudium")) Assert.Equal("SuperDogMainScene", BackKey(l, "Canvas/Banner"));
+        Assert.Equal("L1", BackKey("L1", "Canvas/Banner", "Banner")); // banner hidden: nothing
         Assert.Equal("RollingHotDogMainScene", BackKey("RollingHotDogMainScene", rolling, "OtherPanel Hand Sausage"));
         Assert.True(!Shown("ShopPanel") && Shown("OtherPanel") && Shown("Hand") && Shown("Sausage"));
         Assert.Equal("MainUI", BackKey("RollingHotDogMainScene", rolling, "ShopPanel"));

@@ -1,6 +1,7 @@
 /* The shared scripts dropped onto objects in many scenes (effects, motion, camera and input, saved
  * arrays), each on objects built here as a scene would hold them. */
 using System;
+using System.Globalization;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -108,7 +109,7 @@ public class SharedTests : World
         Engine.Run(0.5f);
         float t = Time.timeSinceLevelLoad;
         Assert.InRange(t, 0.49f, 0.53f);
-        Assert.Equal(new Vector3(1 + Mathf.Tan(t / 2), 2 + Mathf.Cos(2 * t), 3 + Mathf.Tan(t)), go.transform.localPosition);
+        Assert.Equal(new Vector3(1 + Mathf.Sin(t / 2), 2 + Mathf.Cos(2 * t), 3 + Mathf.Sin(t)), go.transform.localPosition);
         mv.circular = false;
         Engine.Tick(0.02f);
         t = Time.timeSinceLevelLoad;
@@ -297,6 +298,7 @@ public class SharedTests : World
         }
         Keys(true, false, true);
         Assert.Equal("28.0 ms (36 fps)", GUI.lastLabel);
+        Assert.Equal(100, joint.motor.motorSpeed);
         Keys(true, false, true);
         Assert.True(joint.useMotor);
         Keys(false, true, false);
@@ -315,16 +317,20 @@ public class SharedTests : World
     {
         Assert.True(PlayerPrefsExtend.SetBoolArray("b", true, false, true));
         Assert.True(PlayerPrefsExtend.SetIntArray("i", 3, -7));
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // floats saved under a comma locale, read under a dot one
         Assert.True(PlayerPrefsExtend.SetFloatArray("f", 1.5f, -0.25f));
         Assert.True(PlayerPrefsExtend.SetStringArray("s", "a b", "c"));
         Assert.True(PlayerPrefsExtend.SetStringArray("c", ',', "x", "y"));
         Assert.True(PlayerPrefsExtend.SetVector3("v", new Vector3(1, 2.5f, -3)));
+        CultureInfo.CurrentCulture = new CultureInfo("en-US");
         Assert.Equal(new[] { true, false, true }, PlayerPrefsExtend.GetBoolArray("b", false, 1));
         Assert.Equal(new[] { 3, -7 }, PlayerPrefsExtend.GetIntArray("i", 0, 1));
         Assert.Equal(new[] { 1.5f, -0.25f }, PlayerPrefsExtend.GetFloatArray("f", 0, 1));
         Assert.Equal(new[] { "a b", "c" }, PlayerPrefsExtend.GetStringArray("s", "z", 1));
         Assert.Equal(new[] { "x", "y" }, PlayerPrefsExtend.GetStringArray("c", ','));
         Assert.Equal(new Vector3(1, 2.5f, -3), PlayerPrefsExtend.GetVector3("v"));
+        CultureInfo.CurrentCulture = culture;
     }
 
     [Fact]

@@ -182,8 +182,8 @@ namespace UnityEngine
                 }
                 go.transform.parentTransform?.children.Remove(go.transform);
                 objects.Remove(go);
-                coroutines.RemoveAll(r => r.owner == null || r.owner.gameObject == go);
-                invokes.RemoveAll(i => i.owner.gameObject == go);
+                coroutines.RemoveAll(r => r.owner == null || r.owner.owner == go);
+                invokes.RemoveAll(i => i.owner.owner == go);
             }
             else if (target is Component c && !(c is Transform))
             {

@@ -1,6 +1,7 @@
 /*
  * Stand-in for Unity's Object, GameObject, Component, Behaviour and MonoBehaviour: a plain object tree
- * that the Engine host drives through Unity's lifecycle (no renderer). Destroyed objects equal null.
+ * that the Engine host drives through Unity's lifecycle (no renderer). Destroyed objects equal null;
+ * a destroyed component's gameObject throws, as in Unity.
  */
 using System;
 using System.Collections;
@@ -173,7 +174,7 @@ namespace UnityEngine
         internal GameObject owner;
         internal bool awoken, started;
 
-        public GameObject gameObject { get => owner; internal set => owner = value; }
+        public GameObject gameObject { get => destroyed ? throw new InvalidOperationException("The " + GetType().Name + " has been destroyed but you are still trying to access it.") : owner; internal set => owner = value; }
         public Transform transform => owner.transform;
         public string tag { get => owner.tag; set => owner.tag = value; }
         internal override string GetName() => owner.name;
