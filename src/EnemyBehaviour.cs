@@ -233,11 +233,11 @@ public class EnemyBehaviour : MonoBehaviour
             }
             Global_SuperDog.KillsNumber++;
 
-            if (WhoShootedMe.tag == "Target")
+            if (WhoShootedMe != null && WhoShootedMe.tag == "Target")
             {
                 WhoShootedMe.GetComponent<EnemyBehaviour>().Scale();
             }
-            else
+            else if (WhoShootedMe != null)
             {
                 WhoShootedMe.GetComponent<PlayerMovement>().Scale();
                 PlayerPrefs.SetInt("OurLevel",PlayerPrefs.GetInt("OurLevel") + 1);

@@ -193,6 +193,8 @@ public class GlobalValueOld : MonoBehaviour
             catch (Exception)
             {
                 Debug.Log("bug");
+                LastChoujiangTime = DateTime.Now.AddDays(-1);
+                RefreshLastChoujiangTime();
             }
         }
 
@@ -227,6 +229,8 @@ public class GlobalValueOld : MonoBehaviour
             catch (Exception)
             {
                 Debug.Log("bug");
+                LastAutoOpenChoujiangTime = DateTime.Now.AddDays(-1);
+                RefreshLastAutoOpenChoujiangTime();
             }
         }
 

@@ -133,25 +133,27 @@ public class GlobalValue_SuperDog : MonoBehaviour
         string saved = PlayerPrefs.GetString("LastChoujiangTime");
         if (saved == string.Empty)
         {
-            GlobalValue.LastChoujiangTime = DateTime.Now.AddDays(-1);
+            LastChoujiangTime = DateTime.Now.AddDays(-1);
             RefreshLastChoujiangTime();
             return;
         }
         try
         {
-            GlobalValue.LastChoujiangTime = DateTime.Parse(saved);
+            LastChoujiangTime = DateTime.Parse(saved);
             Debug.Log("读取上次抽奖时间：" + LastChoujiangTime);
         }
         catch (Exception)
         {
             Debug.Log("bug");
+            LastChoujiangTime = DateTime.Now.AddDays(-1);
+            RefreshLastChoujiangTime();
         }
     }
 
     public static void RefreshLastChoujiangTime()
     {
         Debug.Log("保存抽奖时间：" + LastChoujiangTime);
-        PlayerPrefs.SetString("LastChoujiangTime", GlobalValue.LastChoujiangTime.ToString());
+        PlayerPrefs.SetString("LastChoujiangTime", LastChoujiangTime.ToString());
     }
 
     public static void ReadLastAutoOpenChoujiangTime()
@@ -159,23 +161,25 @@ public class GlobalValue_SuperDog : MonoBehaviour
         string saved = PlayerPrefs.GetString("LastAutoOpenChoujiangTime");
         if (saved == string.Empty)
         {
-            GlobalValue.LastAutoOpenChoujiangTime = DateTime.Now.AddDays(-1);
+            LastAutoOpenChoujiangTime = DateTime.Now.AddDays(-1);
             RefreshLastAutoOpenChoujiangTime();
             return;
         }
         try
         {
-            GlobalValue.LastAutoOpenChoujiangTime = DateTime.Parse(saved);
+            LastAutoOpenChoujiangTime = DateTime.Parse(saved);
             Debug.Log("读取上次自动打开转盘时间：" + LastAutoOpenChoujiangTime);
         }
         catch (Exception)
         {
             Debug.Log("bug");
+            LastAutoOpenChoujiangTime = DateTime.Now.AddDays(-1);
+            RefreshLastAutoOpenChoujiangTime();
         }
     }
 
     public static void RefreshLastAutoOpenChoujiangTime()
     {
-        PlayerPrefs.SetString("LastAutoOpenChoujiangTime", GlobalValue.LastAutoOpenChoujiangTime.ToString());
+        PlayerPrefs.SetString("LastAutoOpenChoujiangTime", LastAutoOpenChoujiangTime.ToString());
     }
 }

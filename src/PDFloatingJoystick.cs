@@ -18,11 +18,11 @@ public class PDFloatingJoystick : Joystick
     public override void OnDrag(PointerEventData eventData)
     {
         Vector2 direction = eventData.position - joystickCenter;
-        // Past a radius of width/200 the direction is normalized; with a background 200 wide, any
-        // drag over 1 px gives full input.
-        inputVector = (direction.magnitude > background.sizeDelta.x / 200f) ? direction.normalized : direction / (background.sizeDelta.x / 200f);
+        // Past a radius of half the width the direction is normalized; with a background 200 wide,
+        // a 50 px drag gives 0.5 and a drag over 100 px full input.
+        inputVector = (direction.magnitude > background.sizeDelta.x / 2f) ? direction.normalized : direction / (background.sizeDelta.x / 2f);
         ClampJoystick();
-        handle.anchoredPosition = (inputVector * background.sizeDelta.x / 200f) * handleLimit;
+        handle.anchoredPosition = (inputVector * background.sizeDelta.x / 2f) * handleLimit;
     }
 
     public override void OnPointerDown(PointerEventData eventData)

@@ -157,7 +157,7 @@ public class PlayerMovement : MonoBehaviour
                 VelocityExpectY = new Vector3(rb.velocity.x, 0, rb.velocity.z);
                 // Faces the direction of travel on the flat plane; the zero check skips
                 // LookRotation when there is no direction.
-                if (rb.velocity != Vector3.zero) transform.rotation = Quaternion.LookRotation(VelocityExpectY);
+                if (VelocityExpectY != Vector3.zero) transform.rotation = Quaternion.LookRotation(VelocityExpectY);
 
             }
         }
@@ -169,7 +169,7 @@ public class PlayerMovement : MonoBehaviour
 
      
 
-        if (Input.GetMouseButtonUp(0) && HaveSomethingInTheHand)
+        if (Input.GetMouseButtonUp(0) && HaveSomethingInTheHand && CollectedGameObject.transform.parent == transform)
         {
 
          

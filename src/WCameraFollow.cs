@@ -89,7 +89,7 @@ public class WCameraFollow : MonoBehaviour
         SizeUp.transform.DOScale(SizeUp.transform.localScale * 1.2f, .2f);
         SizeUp.GetComponent<Image>().DOFade(1f, .2f);
         yield return new WaitForSecondsRealtime(2f);
-        SizeUp.transform.DOScale(SizeUp.transform.localScale * .8f, .2f);
+        SizeUp.transform.DOScale(SizeUp.transform.localScale / 1.2f, .2f);
         SizeUp.GetComponent<Image>().DOFade(0f, .5f);
 
 

@@ -143,6 +143,8 @@ public class SuperDogTests : World
         Player.Scale();
         Engine.Run(1);
         Assert.Equal((10.5f, -10.5f, 1.1f), (MathF.Round(follow.Yoffset, 2), MathF.Round(follow.Zoffset, 2), MathF.Round(Player.transform.localScale.x, 2)));
+        Engine.Run(1.5f);
+        Assert.Equal(1, MathF.Round(follow.SizeUp.transform.localScale.x, 3)); // the size-up sign pops and comes back
     }
 
     [Fact]
@@ -151,9 +153,15 @@ public class SuperDogTests : World
         Level(50);
         Input.SetMouseButton(0, true);
         joystick.OnPointerDown(new PointerEventData());
+        joystick.OnDrag(new PointerEventData { position = new Vector2(25, 0) }); // half the radius of a 100 wide background
+        Assert.Equal((0.5f, 25f), (joystick.Horizontal, joystick.handle.anchoredPosition.x));
         joystick.OnDrag(new PointerEventData { position = new Vector2(100, 0) });
         Engine.Run(1);
         Assert.Equal((5f, 90f), (MathF.Round(Player.transform.position.x, 1), MathF.Round(Player.transform.eulerAngles.y)));
+        joystick.OnPointerUp(new PointerEventData());
+        Player.GetComponent<Rigidbody>().velocity = Vector3.up; // falling with the stick centred keeps the facing
+        Engine.Tick(0.02f);
+        Assert.Equal(90f, MathF.Round(Player.transform.eulerAngles.y));
     }
 
     [Fact]
@@ -168,6 +176,12 @@ public class SuperDogTests : World
         Input.SetMouseButton(0, false);
         Engine.Run(0.22f);
         Assert.True(rival.transform.parent == null && rival.GetComponent<Rigidbody>().velocity.y > 0 && rival.GetComponent<BoxCollider>().enabled);
+        var thrown = rival.GetComponent<Rigidbody>().velocity;
+        Input.SetMouseButton(0, true); // a second tap while the hand counts as full throws nothing more
+        Engine.Tick(0.02f);
+        Input.SetMouseButton(0, false);
+        Engine.Tick(0.02f);
+        Assert.Equal(thrown, rival.GetComponent<Rigidbody>().velocity);
         Engine.Run(1);
         Assert.False(Player.HaveSomethingInTheHand);
         Bump(rival, arena.transform);
@@ -292,8 +306,7 @@ public class SuperDogTests : World
         SceneManager.sceneLoaded += (s, m) => result = s.name == "Paudium" ? Podium()[3] : null;
         Level(5);
         Engine.Run(1);
-        Rivals[0].WhoShootedMe = Player.gameObject;
-        Drop(Rivals[0]);
+        Drop(Rivals[0]); // never carried: it falls alone
         Engine.Run(0.1f);
         Assert.Equal("[外星狗] 赢了比赛 !", result.text);
         Load("L1");
