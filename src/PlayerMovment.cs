@@ -155,7 +155,8 @@ public class PlayerMovment : MonoBehaviour {
 
 		_StartMainMenu.SetActive (false);
 		_Relife.SetActive (false);
-		StopCoroutine (showCountDown ());
+		StopCoroutine ("showCountDown");
+		AudioController.instance.StopTimerSound ();
 		_GameOver.SetActive (false);
 
 		BodyPart [0].gameObject.SetActive (true);
@@ -182,6 +183,10 @@ public class PlayerMovment : MonoBehaviour {
 	public GameObject _Camera;
 
 	void Update (){
+		if (Input.GetKeyDown (KeyCode.Escape) && MainMenu.activeSelf) {
+			Back ();
+		}
+
 		if (relifeTimer >= 0) {
 			relifeTimer -= Time.deltaTime;
 			timeOutText.text = "" + (int)(relifeTimer + 1);
@@ -198,10 +203,6 @@ public class PlayerMovment : MonoBehaviour {
 	}
 
 	void FixedUpdate () {
-
-		if (Input.GetKeyDown (KeyCode.Escape) && MainMenu.activeSelf) {
-			Back ();
-		}
 
 		if (_isPlay) {
 			_TimeCountSpeed += Time.deltaTime * 0.2f ;
@@ -581,7 +582,7 @@ public class PlayerMovment : MonoBehaviour {
 		Time.timeScale = 1;
 
 		_Relife.SetActive (true);
-		StartCoroutine (showCountDown ());
+		StartCoroutine ("showCountDown");
 		if (GlobalValue.VideoAppear == 1) {
 			RelifeBtn.gameObject.GetComponent<Image> ().sprite = relifeBtnSprite [1]; 
 		} else {

@@ -169,7 +169,7 @@ public class PlayerScript : MonoBehaviour
 
     void OnCollisionEnter(Collision col)
     {
-        if(col.gameObject.tag == "Clocks" && !Flip)
+        if(col.gameObject.tag == "Clocks" && !Flip && !Dead)
         {
             Dead = true;
             // Child 3 is detached and dropped to y = 0 so it stays in the scene, while children

@@ -47,7 +47,7 @@ public class SausageControl : MonoBehaviour {
     void LateUpdate() {
         for (int i=0;i<transform.childCount;i++) {
             if(transform.GetChild(i).GetComponent<Rigidbody2D>().velocity.sqrMagnitude > sqrmaxSpeed) {
-                transform.GetChild(i).GetComponent<Rigidbody2D>().velocity = Vector2.ClampMagnitude(transform.GetChild(i).GetComponent<Rigidbody2D>().velocity, sqrmaxSpeed);
+                transform.GetChild(i).GetComponent<Rigidbody2D>().velocity = Vector2.ClampMagnitude(transform.GetChild(i).GetComponent<Rigidbody2D>().velocity, Mathf.Sqrt(sqrmaxSpeed));
             }
             if (transform.GetChild(i).GetComponent<Rigidbody2D>().angularVelocity > maxAngularSpeed) {
                 transform.GetChild(i).GetComponent<Rigidbody2D>().angularVelocity = maxAngularSpeed;

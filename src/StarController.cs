@@ -128,6 +128,7 @@ public class StarController : MonoBehaviour {
 			PlayerPrefs.SetInt("LoseValue",_loseValue);
 		}else // start from zero if the player has lost 3 times or more 
 		{
+			_loseValue = 0;
 			PlayerPrefs.SetInt("LoseValue",0);
 		}
 		

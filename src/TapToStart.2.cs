@@ -38,9 +38,11 @@ public class TapToStart : MonoBehaviour {
 
     private void Update()
     {
-        // Rewritten from PlayerPrefs every frame, so StartGame saves whatever this Text showed at
-        // the last Update, or the default.
-        inputname.text=PlayerPrefs.GetString("FSName", "小天才");
+        // An emptied name shows the saved one again; a typed name stays, and StartGame saves it.
+        if (inputname.text == string.Empty)
+        {
+            inputname.text=PlayerPrefs.GetString("FSName", "小天才");
+        }
     }
 
     public void StartGame()
@@ -56,8 +58,9 @@ public class TapToStart : MonoBehaviour {
             playername = inputname.text;
             aimanager.enabled = true;
             // The coroutine runs up to its first yield immediately, so gamestart and the HUD
-            // objects are switched on before this object is deactivated.
-            StartCoroutine ("taptostarrt");
+            // objects are switched on before this object is deactivated; it runs on the AI
+            // manager, which stays active, so it goes on to destroy the logo.
+            aimanager.StartCoroutine (taptostarrt ());
 			gameObject.SetActive (false);
             videoreward.SetActive(false);
             inputFiled.gameObject.SetActive(false);

@@ -40,7 +40,7 @@ public class XCameraFollow : MonoBehaviour {
     {
         if (!isTimeSlowingDown)
         {
-            transform.position = Vector3.MoveTowards(transform.position, new Vector3(player.position.x, transform.position.y, transform.position.z),5) + offSet;
+            transform.position = Vector3.MoveTowards(transform.position, new Vector3(player.position.x, transform.position.y, transform.position.z),5) + new Vector3(offSet.x, 0f, 0f);
         }
     }
 }

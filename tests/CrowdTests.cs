@@ -148,10 +148,12 @@ public class CrowdTests : World
     {
         PlayerPrefs.SetInt("NumberTime", 2);
         Assert.Equal("小天才", tap.inputname.text);
+        tap.inputname.text = "Ann"; // typed before the start
+        Engine.Tick(0.02f);
         tap.StartGame();
         tap.inputname.text = "Other";
         tap.StartGame();
-        Assert.Equal("小天才", PlayerPrefs.GetString("FSName"));
+        Assert.Equal("Ann", PlayerPrefs.GetString("FSName"));
         Assert.True(FSGlobal.gamestart);
         Assert.True(new[] { "Timer", "Elimination", "First", "Second", "Third" }.All(n => Find(n).activeSelf) && joy.activeSelf && ai.enabled);
         Assert.False(startUi.activeSelf || field.activeSelf || back.activeSelf);

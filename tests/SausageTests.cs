@@ -244,7 +244,7 @@ public class SausageTests : World
         Assert.Equal(3, arrow.transform.localScale.y, 3);
         Press(false);
         Assert.False(Time.timeScale < 1 || arrow.sprRen.enabled || control.isBodyAttached);
-        Assert.True((new Vector2(7.071f, 7.071f) - Body(5).velocity).magnitude < 1e-2f);
+        Assert.True((new Vector2(6.708f, 6.708f) - Body(5).velocity).magnitude < 1e-2f); // 10 along the arrow, capped at √90
         Assert.Equal(RigidbodyType2D.Dynamic, Body(1).bodyType);
     }
 
@@ -256,7 +256,7 @@ public class SausageTests : World
         Body(2).angularVelocity = 1000;
         Body(4).angularVelocity = -1000;
         Tick();
-        Assert.Equal(new Vector2(90, 0), Body(2).velocity);
+        Assert.Equal(new Vector2(Mathf.Sqrt(90), 0), Body(2).velocity); // the cap is the root of sqrmaxSpeed
         Assert.Equal((300f, -300f), (Body(2).angularVelocity, Body(4).angularVelocity));
     }
 
