@@ -17,9 +17,9 @@ public class RoulettePart : MonoBehaviour
     {
         float start = -reward.accumulationProb * 360;
         float end = -(reward.accumulationProb + reward.probability) * 360;
-        // For example, accumulation 0.25 and probability 0.25 give start -90, end -180 and append
+        // For example, accumulation 0.25 and probability 0.25 give start -90, end -180 and halfSlice
         // -45.
-        float append = (end - start) / 2;
+        float halfSlice = (end - start) / 2;
 
         Base.fillAmount = reward.probability;
         Base.transform.localRotation = Quaternion.Euler(0, 0, -reward.accumulationProb * 360);
@@ -32,8 +32,8 @@ public class RoulettePart : MonoBehaviour
         subText.color = reward.textColor;
         icon.color = reward.textColor;
 
-        message.transform.localRotation = Quaternion.Euler(0f, 0f, append);
-        subText.transform.localRotation = Quaternion.Euler(0f, 0f, append);
-        icon.transform.localRotation = Quaternion.Euler(0f, 0f, append);
+        message.transform.localRotation = Quaternion.Euler(0f, 0f, halfSlice);
+        subText.transform.localRotation = Quaternion.Euler(0f, 0f, halfSlice);
+        icon.transform.localRotation = Quaternion.Euler(0f, 0f, halfSlice);
     }
 }

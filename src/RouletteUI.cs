@@ -60,13 +60,13 @@ public class RouletteUI : MonoBehaviour
 
         // Running sum of probabilities; for example, 0.5, 0.3, 0.2 give starts 0, 0.5 and 0.8. It
         // must be filled before the slices and dividers below read accumulationProb.
-        float accountatedProb = 0;
+        float accumulatedProb = 0;
 
         //計算每個Partition所佔圓環的百分比
         for (int i = 0; i < rewards.Length; i++)
         {
-            rewards[i].accumulationProb = accountatedProb;
-            accountatedProb += rewards[i].probability;
+            rewards[i].accumulationProb = accumulatedProb;
+            accumulatedProb += rewards[i].probability;
         }
 
         //動態新增每個Partition所佔位置與顏色  
@@ -195,10 +195,10 @@ public class RouletteUI : MonoBehaviour
 
         // Four coins start 0.5 world units above, below, right and left of the reward view,
         // parented to it.
-        GameObject coins4 = Instantiate(coinsPrefab, new Vector3(RewardViewBase.position.x, RewardViewBase.position.y + 0.5f, 0), Quaternion.Euler(0, 0, 0), RewardViewBase);
-        GameObject coins3 = Instantiate(coinsPrefab, new Vector3(RewardViewBase.position.x, RewardViewBase.position.y - 0.5f, 0), Quaternion.Euler(0, 0, 0), RewardViewBase);
-        GameObject coins2 = Instantiate(coinsPrefab, new Vector3(RewardViewBase.position.x + 0.5f, RewardViewBase.position.y, 0), Quaternion.Euler(0, 0, 0), RewardViewBase);
-        GameObject coins1 = Instantiate(coinsPrefab, new Vector3(RewardViewBase.position.x - 0.5f, RewardViewBase.position.y, 0), Quaternion.Euler(0, 0, 0), RewardViewBase);
+        GameObject coins4 = Instantiate(coinsPrefab, new Vector3(RewardViewBase.position.x, RewardViewBase.position.y + 0.5f, 0), Quaternion.identity, RewardViewBase);
+        GameObject coins3 = Instantiate(coinsPrefab, new Vector3(RewardViewBase.position.x, RewardViewBase.position.y - 0.5f, 0), Quaternion.identity, RewardViewBase);
+        GameObject coins2 = Instantiate(coinsPrefab, new Vector3(RewardViewBase.position.x + 0.5f, RewardViewBase.position.y, 0), Quaternion.identity, RewardViewBase);
+        GameObject coins1 = Instantiate(coinsPrefab, new Vector3(RewardViewBase.position.x - 0.5f, RewardViewBase.position.y, 0), Quaternion.identity, RewardViewBase);
 
         yield return new WaitForSeconds(0.3f);
         // Staggered flights of 0.9 to 1.8 s, each coin destroyed on arrival; all land by 2.1 s,
@@ -231,22 +231,22 @@ public class RouletteUI : MonoBehaviour
     /// </summary>
     public void RewardOfAddCoinsOne()
     {
-        int num1 = PlayerPrefs.GetInt("Coin") + 100;
-        PlayerPrefs.SetInt("Coin", num1);
+        int coins = PlayerPrefs.GetInt("Coin") + 100;
+        PlayerPrefs.SetInt("Coin", coins);
         Camera.main.GetComponent<MainUI>().CoinShowText.text = PlayerPrefs.GetInt("Coin").ToString();
         Camera.main.GetComponent<MainUI>().CoinPanText.text = PlayerPrefs.GetInt("Coin").ToString();
     }
     public void RewardOfAddCoinsTwo()
     {
-        int num1 = PlayerPrefs.GetInt("Coin") + 200;
-        PlayerPrefs.SetInt("Coin", num1);
+        int coins = PlayerPrefs.GetInt("Coin") + 200;
+        PlayerPrefs.SetInt("Coin", coins);
         Camera.main.GetComponent<MainUI>().CoinShowText.text = PlayerPrefs.GetInt("Coin").ToString();
         Camera.main.GetComponent<MainUI>().CoinPanText.text = PlayerPrefs.GetInt("Coin").ToString();
     }
     public void RewardOfAddCoinsThree()
     {
-        int num1 = PlayerPrefs.GetInt("Coin") + 300;
-        PlayerPrefs.SetInt("Coin", num1);
+        int coins = PlayerPrefs.GetInt("Coin") + 300;
+        PlayerPrefs.SetInt("Coin", coins);
         Camera.main.GetComponent<MainUI>().CoinShowText.text = PlayerPrefs.GetInt("Coin").ToString();
         Camera.main.GetComponent<MainUI>().CoinPanText.text = PlayerPrefs.GetInt("Coin").ToString();
     }

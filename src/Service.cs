@@ -86,10 +86,10 @@ public class Service : MonoBehaviour
 		if(SceneManager.GetActiveScene().name=="BuildingMainMenu")
 		{
 
-			var tmpkCanvas = GameObject.Find("Canvas");
+			var tmpCanvas = GameObject.Find("Canvas");
 
 
-			BackBtn = tmpkCanvas.transform.Find("StartPanel/BackIslandImage/Image").gameObject;
+			BackBtn = tmpCanvas.transform.Find("StartPanel/BackIslandImage/Image").gameObject;
 			backBtn_Building=BackBtn.GetComponent<Button>();
 
 			ani=this.GetComponent<AnimationController>();
@@ -125,10 +125,10 @@ public class Service : MonoBehaviour
 
 		if (SceneManager.GetActiveScene().name == "LXZZ")
 		{
-			var tmpkCanvas = GameObject.Find("Canvas1");
+			var tmpCanvas = GameObject.Find("Canvas1");
 
-			EndGameUI = tmpkCanvas.transform.Find("GameOver/GameEnd").gameObject;
-			BackBtn=tmpkCanvas.transform.Find("BackBtn").gameObject;
+			EndGameUI = tmpCanvas.transform.Find("GameOver/GameEnd").gameObject;
+			BackBtn=tmpCanvas.transform.Find("BackBtn").gameObject;
 		}
 
 		//超级飞镖
@@ -139,9 +139,9 @@ public class Service : MonoBehaviour
             || SceneManager.GetActiveScene().name == "L5"
             || SceneManager.GetActiveScene().name == "L6")
         {
-			var tmppkCanvas = GameObject.Find("Canvas");
+			var tmpCanvas = GameObject.Find("Canvas");
 
-			BackMainmenuButton=tmppkCanvas.transform.Find("Banner").gameObject;
+			BackMainmenuButton=tmpCanvas.transform.Find("Banner").gameObject;
 
 		}
 
@@ -358,9 +358,9 @@ public class Service : MonoBehaviour
 				RouletteUI.instance.StartSpinRoulette();
 				break;
 			case 17:
-				var num = SgLib.DailyRewardController.Instance.GetRandomReward();
-				var finalNum = (num / 5) * 5;
-				RewardUIManager.instance.ShowRewardUI(finalNum);
+				var reward = SgLib.DailyRewardController.Instance.GetRandomReward();
+				var roundedReward = (reward / 5) * 5;
+				RewardUIManager.instance.ShowRewardUI(roundedReward);
 				break;
 
 			default:
@@ -538,11 +538,11 @@ public class Service : MonoBehaviour
 	{
 	}
 
-	public void CallShowToast(string str0)//根据传入的字符串显示toast
+	public void CallShowToast(string message)//根据传入的字符串显示toast
 	{
 		AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject> ("currentActivity");
-		jo.Call ("showToast",str0);
+		jo.Call ("showToast",message);
 	}
 
 

@@ -64,8 +64,8 @@ public class Service_HotDog : MonoBehaviour
     // 接收安卓回调的方法 
     public void GetValueOfVideoCallback(string str)
     {
-        int str2 = Int32.Parse(str);
-        GlobalValue.VideoAppear = str2;
+        int i_result = Int32.Parse(str);
+        GlobalValue.VideoAppear = i_result;
     }
 
     // 调用安卓异步方法 返回值实际上就是java里面返回void
@@ -89,9 +89,9 @@ public class Service_HotDog : MonoBehaviour
     // 接收方法 
     public void GetVideoCallback(string str)
     {
-        bool mFocus = Boolean.Parse(str);
+        bool b_result = Boolean.Parse(str);
 
-        if (mFocus == true)
+        if (b_result == true)
         {
             if (gameID == 0)
             {
@@ -129,9 +129,9 @@ public class Service_HotDog : MonoBehaviour
             {
                 if (rewardID == 1)
                 {
-                    PlayerMovment dede = GameObject.Find("PlayerManager").GetComponent<PlayerMovment>();
-                    dede._Continue();
-                    dede.relifeTimer = -1;
+                    PlayerMovment playerMovment = GameObject.Find("PlayerManager").GetComponent<PlayerMovment>();
+                    playerMovment._Continue();
+                    playerMovment.relifeTimer = -1;
                 }
                 else if (rewardID == 2)
                 {
@@ -202,8 +202,8 @@ public class Service_HotDog : MonoBehaviour
     }
     public void GetUIType(string str)
     {
-        Int32 str2 = Int32.Parse(str);
-        Service_HotDog.scene01 = str2;
+        Int32 i_result = Int32.Parse(str);
+        Service_HotDog.scene01 = i_result;
     }
 
 
@@ -219,8 +219,8 @@ public class Service_HotDog : MonoBehaviour
     // 接收安卓回调的方法 
     public void GetValueOfCommentCallback(string str)
     {
-        int str2 = Int32.Parse(str);
-        GlobalValue.CommentAppear = str2;
+        int i_result = Int32.Parse(str);
+        GlobalValue.CommentAppear = i_result;
     }
 
     public void CallComment(int num)
@@ -353,8 +353,8 @@ public class Service_HotDog : MonoBehaviour
 
     public void GetShowAdsLevel(string str)
     {
-        Int32 str2 = Int32.Parse(str);
-        GlobalValue.GetShowAdsLevel = str2;
+        Int32 i_result = Int32.Parse(str);
+        GlobalValue.GetShowAdsLevel = i_result;
     }
 
     // 5.正常显示插屏广告
@@ -373,11 +373,11 @@ public class Service_HotDog : MonoBehaviour
         jo.Call("checkSendFlag_Again");
     }
     // 7. 传入一个字符串通过Toast显示
-    public void CallShowToast(string str0)
+    public void CallShowToast(string message)
     {
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-        jo.Call("showToast", str0);
+        jo.Call("showToast", message);
     }
 
     //退出游戏

@@ -60,8 +60,8 @@ public class Service_SuperDog : MonoBehaviour
     // 接收安卓回调的方法 
     public void GetValueOfVideoCallback(string str)
     {
-        int str2 = Int32.Parse(str);
-        GlobalValue.VideoAppear = str2;
+        int i_result = Int32.Parse(str);
+        GlobalValue.VideoAppear = i_result;
     }
 
     // 调用安卓异步方法 返回值实际上就是java里面返回void
@@ -82,9 +82,9 @@ public class Service_SuperDog : MonoBehaviour
     public void GetVideoCallback(string str)
     {
 
-        bool mFocus = Boolean.Parse(str);
+        bool b_result = Boolean.Parse(str);
         
-        if (mFocus == true)
+        if (b_result == true)
         {
             if (gameID == 0)
             {
@@ -210,8 +210,8 @@ public class Service_SuperDog : MonoBehaviour
     }
     public void GetUIType(string str)
     {
-        Int32 str2 = Int32.Parse(str);
-        Service_SuperDog.scene01 = str2;
+        Int32 i_result = Int32.Parse(str);
+        Service_SuperDog.scene01 = i_result;
     }
 
 
@@ -227,8 +227,8 @@ public class Service_SuperDog : MonoBehaviour
     // 接收安卓回调的方法 
     public void GetValueOfCommentCallback(string str)
     {
-        int str2 = Int32.Parse(str);
-        GlobalValue.CommentAppear = str2;
+        int i_result = Int32.Parse(str);
+        GlobalValue.CommentAppear = i_result;
     }
 
     public void CallComment(int num)
@@ -361,8 +361,8 @@ public class Service_SuperDog : MonoBehaviour
 
     public void GetShowAdsLevel(string str)
     {
-        Int32 str2 = Int32.Parse(str);
-        GlobalValue.GetShowAdsLevel = str2;
+        Int32 i_result = Int32.Parse(str);
+        GlobalValue.GetShowAdsLevel = i_result;
     }
 
     // 5.正常显示插屏广告
@@ -381,11 +381,11 @@ public class Service_SuperDog : MonoBehaviour
         jo.Call("checkSendFlag_Again");
     }
     // 7. 传入一个字符串通过Toast显示
-    public void CallShowToast(string str0)
+    public void CallShowToast(string message)
     {
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-        jo.Call("showToast", str0);
+        jo.Call("showToast", message);
     }
 
     //退出游戏
