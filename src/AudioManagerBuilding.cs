@@ -51,10 +51,10 @@ public class AudioManagerBuilding : MonoBehaviour {
     /// Picks one clip at random from a non-empty array. Random.Range with int bounds never returns
     /// the array length.
     /// </summary>
-    public void PlayAudio(AudioClip[] currentDishesSoungs)
+    public void PlayAudio(AudioClip[] clips)
     {
-        int count = Random.Range(0, currentDishesSoungs.Length);
-        SoundSource.PlayOneShot(currentDishesSoungs[count]);
+        int index = Random.Range(0, clips.Length);
+        SoundSource.PlayOneShot(clips[index]);
     }
 
     public void StopAudio()

@@ -74,7 +74,7 @@ public class BuildingGameManager : MonoBehaviour
         // type. For example, level 2 with Hammers and a saved value of 3 gives
         // "Tools/1/Hammers/3".
         GameObject toolPrefab = Resources.Load<GameObject>("Tools/" + (LevelNumber - 1) + "/" + CurrentToolType.ToString() + "/" + PlayerPrefs.GetInt(CurrentToolType.ToString()));
-        GameObject tool = Instantiate(toolPrefab, ToolAnim.transform, false);
+        Instantiate(toolPrefab, ToolAnim.transform, false);
         
         BackgroundMaterial.mainTexture = _backgroundTexture;
 

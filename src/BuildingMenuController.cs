@@ -16,8 +16,8 @@ public class BuildingMenuController : MonoBehaviour
     public GameObject[] Buttons;
 
     // 服务
-    private GameObject services;
-    private GameObject audios;
+    private GameObject buildAudio;
+    private GameObject buildService;
 
     // 最后一次分数工具(斧头)
     public Text LastScoreAxe;
@@ -57,8 +57,8 @@ public class BuildingMenuController : MonoBehaviour
 
         StarText.text = PlayerPrefs.GetInt("Star") + " ";
 
-        services = GameObject.FindGameObjectWithTag("BuildAudio");
-        audios = GameObject.FindGameObjectWithTag("BuildService");
+        buildAudio = GameObject.FindGameObjectWithTag("BuildAudio");
+        buildService = GameObject.FindGameObjectWithTag("BuildService");
     }
 
     private void UpdateScoreValues(Text lastText, Text bestText, int levelId)
@@ -89,8 +89,8 @@ public class BuildingMenuController : MonoBehaviour
     /// </summary>
     public void BackToMainUI()
     {
-        Destroy(services);
-        Destroy(audios);
+        Destroy(buildAudio);
+        Destroy(buildService);
 
         // 调用Android的UI类型
         service.CallUIType();

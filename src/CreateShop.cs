@@ -36,7 +36,7 @@ public class CreateShop : MonoBehaviour
     public void Create()
     {
         //在点击金币按钮生成对应的商店按钮
-        GameObject createBuyButton = Instantiate(ShopPrefabs[ScrollSnapRect.CurrentPage], ShopPanent, false);
+        Instantiate(ShopPrefabs[ScrollSnapRect.CurrentPage], ShopPanent, false);
 
         service.CallVideoAppeared();
     }

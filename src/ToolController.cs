@@ -48,7 +48,7 @@ public class ToolController : MonoBehaviour
         }
         else
         {
-            BlowOnTheCouveyor();
+            BlowOnTheConveyor();
         }
     }
 
@@ -253,7 +253,7 @@ public class ToolController : MonoBehaviour
     /// <summary>
     /// Miss the object, blow on the conveyor
     /// </summary>
-    private void BlowOnTheCouveyor()
+    private void BlowOnTheConveyor()
     {
         switch (CurrentSceneType)
         {

@@ -16,11 +16,11 @@ using UnityEngine.SceneManagement;
 namespace DashyCube
 {
     /*
-	 * GameManager handles the core gameplay logic, including game states, managing objects, and controlling the game flow.
-	 * It uses a singleton pattern so you can access it from other scripts easily via `GameManager.Instance`.
+	 * EvveTraGameManager handles the core gameplay logic, including game states, managing objects, and controlling the game flow.
+	 * It uses a singleton pattern so you can access it from other scripts easily via `EvveTraGameManager.Instance`.
 	 *
-	 * To start the game, call GameManager.Instance.StartGame()
-	 * To end the game, call GameManager.Instance.GameOver()
+	 * To start the game, call EvveTraGameManager.Instance.StartGame()
+	 * To end the game, call EvveTraGameManager.Instance.GameOver()
 	 * 
 	 */
     public class EvveTraGameManager : MonoBehaviour
@@ -195,9 +195,9 @@ namespace DashyCube
             yield return new WaitForSeconds(0.05f);
             for (int i = 0; i < 2; i++)
             {
-                GameObject bar = ObjectPool.Instance.GetObjectForType(NameObjectArray[1], true);
+                GameObject stoneColumn = ObjectPool.Instance.GetObjectForType(NameObjectArray[1], true);
                 // Two StoneColumns just past the right border, at heights 0 and 4.
-                bar.transform.position = new Vector3(BoundaryController.Instance.border[2].x + 0.2f, i * 4, 0);
+                stoneColumn.transform.position = new Vector3(BoundaryController.Instance.border[2].x + 0.2f, i * 4, 0);
             }
         }
 
@@ -535,8 +535,7 @@ namespace DashyCube
             // back to zero.
             BossCount++;
             GameObject objTemp = ObjectPool.Instance.GetObjectForType("Boss", true);
-            Vector3 posTemp = new Vector3(BoundaryController.Instance.border[2].x - 1f, 7.5f, 0);
-            objTemp.transform.position = posTemp;
+            objTemp.transform.position = new Vector3(BoundaryController.Instance.border[2].x - 1f, 7.5f, 0);
             playerController.TargetList.Add(objTemp.transform);
         }
 

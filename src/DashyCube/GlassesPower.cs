@@ -25,9 +25,9 @@ namespace DashyCube
                     IsFollow = false;
                     posItem = new Vector2(0, 0.5f);
 
-                    GameObject _SuctionArea = ObjectPool.Instance.GetObjectForType("GlassesLine", true);
-                    itemList.Add(_SuctionArea);
-                    _SuctionArea.transform.position = new Vector3(playerController.transform.position.x,
+                    GameObject glassesLine = ObjectPool.Instance.GetObjectForType("GlassesLine", true);
+                    itemList.Add(glassesLine);
+                    glassesLine.transform.position = new Vector3(playerController.transform.position.x,
                         playerController.transform.position.y + 0.5f, 0);
 
                     StartCoroutine(RunPowerUp());
