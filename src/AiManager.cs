@@ -4,11 +4,11 @@ public class AiManager : MonoBehaviour
 {
     public GameObject[] playAiGroup;
     public GameObject aiprefab;
-    private int num;
+    private int aiCount;
 
     private void Start()
     {
-        num = PlayerPrefs.GetInt("NumberTime");
+        aiCount = PlayerPrefs.GetInt("NumberTime");
         Init();
     }
 
@@ -17,11 +17,11 @@ public class AiManager : MonoBehaviour
     {
         foreach (var g in playAiGroup)
         {
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < aiCount; i++)
             {
-                GameObject  temp = Instantiate(aiprefab) as GameObject;
+                GameObject  ai = Instantiate(aiprefab);
                 
-                temp.transform.position = g.transform.position;
+                ai.transform.position = g.transform.position;
             }
         }
     }

@@ -293,9 +293,9 @@ public class EnemyBehaviour : MonoBehaviour
 
     public Vector3 RandomWanderPoint()
     {
-        Vector3 ramdompoint = (Random.insideUnitSphere * wanderRadius)+transform.position;
+        Vector3 randomPoint = (Random.insideUnitSphere * wanderRadius)+transform.position;
         NavMeshHit hit;
-        NavMesh.SamplePosition(ramdompoint, out hit, wanderRadius, -1);
+        NavMesh.SamplePosition(randomPoint, out hit, wanderRadius, -1);
         Vector3 finalpos = new Vector3(hit.position.x, transform.position.y, hit.position.z);
         Debug.Log(hit.position);
         

@@ -1,7 +1,7 @@
 /*
  * Pins a UI label over TrackObject (a leader's "NameHolder"), as TrackGameObject does: each frame
- * the label goes to the object's screen point plus Offset, and its text becomes that FSNamePostion's
- * name.
+ * the label goes to the object's screen point plus Offset, and that FSNamePostion's name becomes
+ * its text.
  */
 using UnityEngine;
 using UnityEngine.UI;

@@ -32,9 +32,9 @@ public class GGameManager : MonoBehaviour {
     }
 
     public void ChangeColor () {
-        int a = PlayerPrefs.GetInt ("PlaySelected");
-        foreach (Transform id in player.transform) {
-            id.GetComponent<SpriteRenderer> ().sprite = spriteGroup[a];
+        int selected = PlayerPrefs.GetInt ("PlaySelected");
+        foreach (Transform child in player.transform) {
+            child.GetComponent<SpriteRenderer> ().sprite = spriteGroup[selected];
         }
     }
 

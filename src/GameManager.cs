@@ -20,8 +20,8 @@ public class GameManager : MonoBehaviour
     public GameObject Platform;
     public Transform CurrentPlatform;
     public Transform PreviousPlatform;
-    private Transform obj;
-    private GameObject pre;
+    private Transform newPlatform;
+    private GameObject oldPlatform;
 
     private void Awake()
     {
@@ -37,23 +37,23 @@ public class GameManager : MonoBehaviour
     public void NextPlatform()
     {
         PreviousPlatform.transform.DOMoveX(-10, 0.3f);
-        // obj and pre carry the old and new platforms from here to Set, so calls need to be at
-        // least 0.4 s apart.
-        pre = PreviousPlatform.gameObject;
-        obj = Instantiate(Platform, new Vector3(10, 0, 0), Quaternion.identity).transform;
-        obj.gameObject.SetActive(true);
-        obj.DOMoveX(0, 0.3f);
+        // oldPlatform and newPlatform carry the old and new platforms from here to Set, so calls
+        // need to be at least 0.4 s apart.
+        oldPlatform = PreviousPlatform.gameObject;
+        newPlatform = Instantiate(Platform, new Vector3(10, 0, 0), Quaternion.identity).transform;
+        newPlatform.gameObject.SetActive(true);
+        newPlatform.DOMoveX(0, 0.3f);
         Invoke(nameof(Set), 0.4f);
     }
     void Set()
     {
-        PreviousPlatform = obj;
+        PreviousPlatform = newPlatform;
         PreviousPlatform.gameObject.GetComponent<RotationScript>().enabled = true;
-        StartCoroutine(Destroy(pre));
+        StartCoroutine(DestroyLater(oldPlatform));
     }
-    IEnumerator Destroy(GameObject obj)
+    IEnumerator DestroyLater(GameObject platform)
     {
         yield return new WaitForSeconds(1f);
-        Object.Destroy(obj);
+        Object.Destroy(platform);
     }
 }

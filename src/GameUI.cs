@@ -94,12 +94,12 @@ public class GameUI : MonoBehaviour
     {
         // The labels are rebuilt every frame from PlayerPrefs, so any change to "Jumps" or
         // "CurrentLevel" appears on screen without a direct call.
-        string t = "" + PlayerPrefs.GetInt("Jumps");
-        JumpTaken.text = t;
+        string jumps = "" + PlayerPrefs.GetInt("Jumps");
+        JumpTaken.text = jumps;
         
-        Jumptaken1.text = t;
-        string k = "关卡 " + (PlayerPrefs.GetInt("CurrentLevel") + 1);
-        stagetext2.text = k; StageText1.text = k;
+        Jumptaken1.text = jumps;
+        string stage = "关卡 " + (PlayerPrefs.GetInt("CurrentLevel") + 1);
+        stagetext2.text = stage; StageText1.text = stage;
 
         JumpRemailing.text = currentJumptemp.ToString();
     }

@@ -12,7 +12,7 @@ public class GenerateName : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        name = GetComponent<Text>();
+        nameText = GetComponent<Text>();
 
         TextAsset txtAsset = Resources.Load <TextAsset>("OurListOfNames");
        
@@ -26,17 +26,17 @@ public class GenerateName : MonoBehaviour
     }
 
     private string TheNameTodisplay;
-    private Text name;
+    private Text nameText;
     // Update is called once per frame
     void Update()
     {
         if (GetComponent<TrackGameObject>().TrackObject != null)
         {
-            name.text = TheNameTodisplay;
+            nameText.text = TheNameTodisplay;
         }
         else
         {
-            name.text = string.Empty;
+            nameText.text = string.Empty;
         }
     }
 }

@@ -14,7 +14,7 @@ public class GenerateNameForTopBoth : MonoBehaviour {
     string TheNameTodisplay;
 
     public string[] nameGroup;
-    Text name;
+    Text nameText;
     // Use this for initialization
     void Start () {
         // The list is assigned here in Start, so any array set in the Inspector is replaced.
@@ -95,7 +95,7 @@ public class GenerateNameForTopBoth : MonoBehaviour {
     "执 笔 江 山" ,
     "风 姿 傲 骨" ,
     "阳 光 正 好 只 欠 拥 抱" };
-        name = GetComponent<Text>();
+        nameText = GetComponent<Text>();
         // The int overload of Random.Range excludes the upper bound, so the index always falls
         // between 0 and Length - 1.
         TheNameTodisplay = nameGroup[Random.Range(0, nameGroup.Length)];
@@ -105,10 +105,10 @@ public class GenerateNameForTopBoth : MonoBehaviour {
         // This needs an FSTrackGameObject on the same object; GetComponent runs on every frame.
         if(GetComponent<FSTrackGameObject>().TrackObject != null)
         {
-            name.text = TheNameTodisplay;
+            nameText.text = TheNameTodisplay;
             
         }
         else
-            name.text = string.Empty;
+            nameText.text = string.Empty;
     }
 }

@@ -60,9 +60,9 @@ public class GetTheName : MonoBehaviour
             "标准衰哥"
         };
             
-        var num = Random.Range(0, names.Length);
+        var index = Random.Range(0, names.Length);
         
-        PlayerPrefs.SetString("Name",names[num]);
+        PlayerPrefs.SetString("Name",names[index]);
 
 
     }

@@ -17,9 +17,9 @@ public class InGame : MonoBehaviour {
 	void Start () {
         player = GameObject.Find("part-3");
         endPoint = GameObject.FindGameObjectWithTag("Finish");
-        int i = PlayerPrefs.GetInt("level", 0);
-        currentLvl.text = i.ToString();
-        nextLvl.text = (i + 1).ToString();
+        int level = PlayerPrefs.GetInt("level", 0);
+        currentLvl.text = level.ToString();
+        nextLvl.text = (level + 1).ToString();
 
     }
 	

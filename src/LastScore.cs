@@ -2,11 +2,11 @@ using UnityEngine;
 using UnityEngine.UI;
 public class LastScore : MonoBehaviour
 {
-    Text BestScore;
+    Text scoreText;
     // Use this for initialization
     void Start()
     {
-        BestScore = GetComponent<Text>();
+        scoreText = GetComponent<Text>();
     }
 
     // Update is called once per frame
@@ -14,11 +14,11 @@ public class LastScore : MonoBehaviour
     {
         if (SGlobal.GameOver)
         {
-            BestScore.text = MoveShootedCharacter.currentHighDistance.ToString("F2") + "m";
+            scoreText.text = MoveShootedCharacter.currentHighDistance.ToString("F2") + "m";
         }
         else
         {
-            BestScore.text = " ";
+            scoreText.text = " ";
         }
 
 

@@ -13,7 +13,7 @@ public class LevelComplete : MonoBehaviour {
     private GameObject videoReward;
     private Service service;
     float alpha;
-    static int i;
+    static int level;
 
     void Awake()
     {
@@ -42,7 +42,7 @@ public class LevelComplete : MonoBehaviour {
         sausageControl = FindObjectOfType<SausageControl>();
         inGameScript = FindObjectOfType<InGame>();
         sausageControl.levelCompleted = true;
-        i = PlayerPrefs.GetInt("level", 0);
+        level = PlayerPrefs.GetInt("level", 0);
 
     }
 	
@@ -57,8 +57,8 @@ public class LevelComplete : MonoBehaviour {
     }
 
     void LoadingNextLevel() {
-            i++;
-            PlayerPrefs.SetInt("level", i);
+            level++;
+            PlayerPrefs.SetInt("level", level);
             string scene = ((int.Parse(SceneManager.GetActiveScene().name) + 1)%36).ToString();
 
             SceneManager.LoadScene(scene);

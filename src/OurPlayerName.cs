@@ -7,11 +7,11 @@ using UnityEngine;
 using UnityEngine.UI;
 public class OurPlayerName : MonoBehaviour {
 
-    Text name;
+    Text nameText;
     Text name_FS;
 	// Use this for initialization
 	void Start () {
-        name = GetComponent<Text>();
+        nameText = GetComponent<Text>();
         name_FS = GetComponent<Text>();
 	}
 	
@@ -20,7 +20,7 @@ public class OurPlayerName : MonoBehaviour {
 
         if(gameObject.name == "OurPlayerName")
         {
-            name.text = PlayerPrefs.GetString("Name", "外星狗"); ;
+            nameText.text = PlayerPrefs.GetString("Name", "外星狗"); ;
         }
         
 

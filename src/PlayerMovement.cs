@@ -19,7 +19,7 @@ public class PlayerMovement : MonoBehaviour
     private Rigidbody rb;
     public float Speed;
 
-    private Vector3 VelocityExpectY;
+    private Vector3 VelocityExceptY;
     public GameObject CollectedGameObject;
     public bool Walk = true;
 
@@ -154,10 +154,10 @@ public class PlayerMovement : MonoBehaviour
 
             if (Input.GetMouseButton(0))
             {
-                VelocityExpectY = new Vector3(rb.velocity.x, 0, rb.velocity.z);
+                VelocityExceptY = new Vector3(rb.velocity.x, 0, rb.velocity.z);
                 // Faces the direction of travel on the flat plane; the zero check skips
                 // LookRotation when there is no direction.
-                if (VelocityExpectY != Vector3.zero) transform.rotation = Quaternion.LookRotation(VelocityExpectY);
+                if (VelocityExceptY != Vector3.zero) transform.rotation = Quaternion.LookRotation(VelocityExceptY);
 
             }
         }

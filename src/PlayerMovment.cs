@@ -254,7 +254,7 @@ public class PlayerMovment : MonoBehaviour {
 
 	public void Move(){
 
-		float _MoveSpeed = speed + (float)_TimeCountSpeed / 5f;
+		float _MoveSpeed = speed + _TimeCountSpeed / 5f;
 		_Distance = _F + _TimeCountSpeed / 240;
 
 		BodyPart [0].Translate (new Vector3 (0, 0, 1) * _MoveSpeed * Time.deltaTime, Space.Self);
@@ -293,7 +293,7 @@ public class PlayerMovment : MonoBehaviour {
 
 	public void AddBodyPart(){
 
-				GameObject body  = Instantiate (bodayprefab, BodyPart [BodyPart.Count - 1].position, BodyPart [BodyPart.Count - 1].rotation) as GameObject;
+				GameObject body  = Instantiate (bodayprefab, BodyPart [BodyPart.Count - 1].position, BodyPart [BodyPart.Count - 1].rotation);
 
 				body.transform.SetParent (this.transform);
 
@@ -354,7 +354,7 @@ public class PlayerMovment : MonoBehaviour {
 		if (BodyPart.Count > 1) {
 			
 			_TempHead = BodyPart [0].gameObject;
-		GameObject	effect = Instantiate (_Effect, BodyPart [0].transform.position, _Effect.transform.rotation) as GameObject;
+		GameObject	effect = Instantiate (_Effect, BodyPart [0].transform.position, _Effect.transform.rotation);
 
 			Destroy (effect, 0.3f);
 			BodyPart.RemoveAt (0);
@@ -561,9 +561,9 @@ public class PlayerMovment : MonoBehaviour {
 
 	public void _PlaythisSound(int i){
 
-		AudioController _a = GameObject.Find ("AudioController").GetComponent<AudioController>();
+		AudioController audioController = GameObject.Find ("AudioController").GetComponent<AudioController>();
 
-		_a.GetComponent<AudioSource>().PlayOneShot (_a._Sound[i]);
+		audioController.GetComponent<AudioSource>().PlayOneShot (audioController._Sound[i]);
 
 	}
 

@@ -20,7 +20,7 @@ public class PlayerScript : MonoBehaviour
     int jumps;
     bool next;
     GameObject clockHand;
-    bool jumstart;
+    bool jumpStarted;
 
     private float slowDownFactor = 0.02f;
     private float slowDownLength = 5f;
@@ -53,8 +53,8 @@ public class PlayerScript : MonoBehaviour
 
     public void ChangeColor()
     {
-        GameObject[] platofrm = GameObject.FindGameObjectsWithTag("Model");
-        foreach (GameObject obj in platofrm )
+        GameObject[] platforms = GameObject.FindGameObjectsWithTag("Model");
+        foreach (GameObject obj in platforms )
         {
             GameObject ring = obj.transform.Find("Ring01").gameObject;
             // One index per platform keeps its ring and base the same colour, and 0–4 covers all
@@ -83,9 +83,9 @@ public class PlayerScript : MonoBehaviour
         // The saved "Jumps" total counts every landing, counted or not, and is the number GameUI
         // displays.
         PlayerPrefs.SetInt("Jumps", PlayerPrefs.GetInt("Jumps")+1);
-        if (jumstart)
+        if (jumpStarted)
         {
-            jumstart = false;
+            jumpStarted = false;
             GameManager._gameManager.currnetHumpcoint+=1;
             FindObjectOfType<GameUI>().currentJumptemp -= 1;
             Instantiate(GameManager._gameManager.AfterjumpEffect);
@@ -113,9 +113,9 @@ public class PlayerScript : MonoBehaviour
         Jump = false;
         GetComponent<Animator>().SetInteger("Jump", 0);
         PlayerPrefs.SetInt("Jumps", PlayerPrefs.GetInt("Jumps") + 1);
-        if (jumstart)
+        if (jumpStarted)
         {
-            jumstart = false;
+            jumpStarted = false;
             GameManager._gameManager.currnetHumpcoint += 1;
             FindObjectOfType<GameUI>().currentJumptemp -= 1;
             Instantiate(GameManager._gameManager.AfterjumpEffect);
@@ -157,7 +157,7 @@ public class PlayerScript : MonoBehaviour
 
         if (col.name.Contains("jumping"))
         {
-            jumstart = true;
+            jumpStarted = true;
         }
     }
 

@@ -33,7 +33,7 @@ public class SausageDirect : MonoBehaviour
             gameObject.GetComponentInChildren<SpriteRenderer>().enabled = true;
             Vector3 offset = tempPos - touchpos;
 
-            transform.LookAt(new Vector3(tempPos.x, tempPos.y, tempPos.z));
+            transform.LookAt(tempPos);
             transform.rotation *= Quaternion.Euler(new Vector3(0, -90, -90));
             dist = Vector3.Distance(touchpos, tempPos) * 0.2f;
             if (dist < 0) {

@@ -132,7 +132,7 @@ public class ScoreController : MonoBehaviour
             continueButton.SetActive(false);
         }
 
-        UptadeBestScore();
+        UpdateBestScore();
     }
 
     /// <summary>
@@ -140,7 +140,7 @@ public class ScoreController : MonoBehaviour
     /// 更新最高分
     /// 
     /// </summary>
-    private void UptadeBestScore()
+    private void UpdateBestScore()
     {
         if (qar + qar_k > b_qar + b_qar_k)
         {

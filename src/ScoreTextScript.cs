@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class ScoreTextScript : MonoBehaviour {
-	Text Score;
+	Text scoreText;
 
 	public ScoreTextScript()
 	{
@@ -17,17 +17,17 @@ public class ScoreTextScript : MonoBehaviour {
 
 	void Start()
 	{
-		Score = GetComponent<Text>();
+		scoreText = GetComponent<Text>();
 	}
 
 	void Update () {
 
 		if (!SGlobal.GameOver && TapTostart.affichscore) {
-			Score.text =  ( SGlobal.Score).ToString("F2")+ "米";
+			scoreText.text =  ( SGlobal.Score).ToString("F2")+ "米";
 		
 		} else {
 
-			Score.text =  string.Empty;
+			scoreText.text =  string.Empty;
 
 		}
 	

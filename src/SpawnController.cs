@@ -92,7 +92,7 @@ public class SpawnController : MonoBehaviour
 	void CreateObject(SpawnObject prefab)
 	{
 		// create an object by getting the reference from prefab
-		GameObject objectClone = Instantiate(prefab.SpawGameObject) as GameObject;
+		GameObject objectClone = Instantiate(prefab.SpawGameObject);
 		// take a position to spawn objects
 		objectClone.transform.position = SpawnTransform.position;
 

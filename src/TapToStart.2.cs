@@ -32,8 +32,7 @@ public class TapToStart : MonoBehaviour {
     public AiManager aimanager;
     private void Start()
     {
-        string playername = PlayerPrefs.GetString("FSName", "小天才");
-        inputname.text = playername;
+        inputname.text = PlayerPrefs.GetString("FSName", "小天才");
     }
 
     private void Update()
@@ -60,7 +59,7 @@ public class TapToStart : MonoBehaviour {
             // The coroutine runs up to its first yield immediately, so gamestart and the HUD
             // objects are switched on before this object is deactivated; it runs on the AI
             // manager, which stays active, so it goes on to destroy the logo.
-            aimanager.StartCoroutine (taptostarrt ());
+            aimanager.StartCoroutine (StartRound ());
 			gameObject.SetActive (false);
             videoreward.SetActive(false);
             inputFiled.gameObject.SetActive(false);
@@ -70,7 +69,7 @@ public class TapToStart : MonoBehaviour {
         }
 	}
 
-	IEnumerator taptostarrt()
+	IEnumerator StartRound()
 	{
 		FSGlobal.gamestart = true;
 		timer.SetActive (true);

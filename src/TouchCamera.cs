@@ -56,7 +56,7 @@ public class TouchCamera : MonoBehaviour {
 			// zooms, then shifts back by the new midpoint's offset. This keeps the point between
 			// the fingers fixed.
 			transform.position+=transform.TransformDirection((Vector3)((oldTouchPositions[0]+oldTouchPositions[1]-screen)*mainCamera.orthographicSize/screen.y));
-			transform.localRotation*=Quaternion.Euler(new Vector3(0,0,Mathf.Asin(Mathf.Clamp((oldTouchVector.y*newTouchVector.x-oldTouchVector.x*newTouchVector.y)/oldTouchDistance/newTouchDistance,-1f,1f))/0.017453292f));
+			transform.localRotation*=Quaternion.Euler(new Vector3(0,0,Mathf.Asin(Mathf.Clamp((oldTouchVector.y*newTouchVector.x-oldTouchVector.x*newTouchVector.y)/oldTouchDistance/newTouchDistance,-1f,1f))/Mathf.Deg2Rad));
 			// Spreading the fingers from 100 to 200 pixels apart halves orthographicSize.
 			mainCamera.orthographicSize*=oldTouchDistance/newTouchDistance;
 			transform.position-=transform.TransformDirection((newTouchPositions[0]+newTouchPositions[1]-screen)*mainCamera.orthographicSize/screen.y);

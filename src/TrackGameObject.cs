@@ -35,10 +35,10 @@ public class TrackGameObject : MonoBehaviour
     IEnumerator getnamesupport()
     {
         yield return new WaitForSecondsRealtime(0.5f);
-        foreach (GameObject self in GameObject.FindGameObjectsWithTag("OurPlayerNameHandler"))
+        foreach (GameObject handler in GameObject.FindGameObjectsWithTag("OurPlayerNameHandler"))
         {
             // If several objects carry the tag, the last one found is kept.
-            TrackObject = self.gameObject;
+            TrackObject = handler.gameObject;
         }
     }
 

@@ -1,5 +1,5 @@
 /*
- * Pulses the local scale around its starting value, which is held in StartRotation, adding
+ * Pulses the local scale around its starting value, which is held in StartScale, adding
  * ScaleLimit × sin(time × ScaleFrequency) on each axis.
  */
 using UnityEngine;
@@ -10,12 +10,12 @@ public class TrignometricScale : MonoBehaviour
     public Vector3 ScaleFrequency;
 
     private Vector3 FinalScale;
-    private Vector3 StartRotation;
+    private Vector3 StartScale;
 
     // Start is called before the first frame update
     void Start()
     {
-        StartRotation = transform.localScale;
+        StartScale = transform.localScale;
     }
 
     // Update is called once per frame
@@ -24,9 +24,9 @@ public class TrignometricScale : MonoBehaviour
 
             // With a start of 1 and a limit of 0.2, the axis ranges from 0.8 to 1.2. A limit
             // larger than the start makes the scale pass through zero and turn negative.
-            FinalScale.x = StartRotation.x + Mathf.Sin(Time.timeSinceLevelLoad * ScaleFrequency.x) * ScaleLimit.x;
-            FinalScale.y = StartRotation.y + Mathf.Sin(Time.timeSinceLevelLoad * ScaleFrequency.y) * ScaleLimit.y;
-            FinalScale.z = StartRotation.z + Mathf.Sin(Time.timeSinceLevelLoad * ScaleFrequency.z) * ScaleLimit.z;
+            FinalScale.x = StartScale.x + Mathf.Sin(Time.timeSinceLevelLoad * ScaleFrequency.x) * ScaleLimit.x;
+            FinalScale.y = StartScale.y + Mathf.Sin(Time.timeSinceLevelLoad * ScaleFrequency.y) * ScaleLimit.y;
+            FinalScale.z = StartScale.z + Mathf.Sin(Time.timeSinceLevelLoad * ScaleFrequency.z) * ScaleLimit.z;
 
             transform.localScale = new Vector3(FinalScale.x, FinalScale.y, FinalScale.z);
     }

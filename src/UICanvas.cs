@@ -20,10 +20,10 @@ public class UICanvas : MonoBehaviour
     }
 
     public void ChangeColor() {
-        int i = PlayerPrefs.GetInt("PlaySelected");
-        foreach (Transform j in player.transform) {
-            if(j.name.Contains("part")) {
-                j.GetComponent<SpriteRenderer>().sprite = spriteGroup[i];
+        int selected = PlayerPrefs.GetInt("PlaySelected");
+        foreach (Transform part in player.transform) {
+            if(part.name.Contains("part")) {
+                part.GetComponent<SpriteRenderer>().sprite = spriteGroup[selected];
             }
         }
     }

@@ -62,7 +62,7 @@ public class WCameraFollow : MonoBehaviour
     IEnumerator after()
     {
         yield return new WaitForSecondsRealtime(.8f);
-        foreach (GameObject self in GameObject.FindGameObjectsWithTag("Target"))
+        foreach (GameObject rival in GameObject.FindGameObjectsWithTag("Target"))
         {
             PlayersAmount++;
         }
