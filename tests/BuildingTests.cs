@@ -1,4 +1,4 @@
-/* The Building game's jobs (BuildingMainMenu, Building_Level_1..3), built as the scenes hold them. */
+/* The Building game (BuildingMainMenu, Building_Level_1..3), built as the scenes hold them. */
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,5 +1,5 @@
 /*
- * The splash job: LoadingManager asks the platform for the UI type through Service and, 3 s later,
+ * The splash scene: LoadingManager asks the platform for the UI type through Service and, 3 s later,
  * loads the hub the platform chose.
  */
 using UnityEngine;

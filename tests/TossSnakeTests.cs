@@ -150,9 +150,10 @@ public class TossSnakeTests : World
         p._PriceOnShop = new[] { 0, 100, 200, 300, 400, 500 };
         foreach (var f in typeof(PlayerMovment).GetFields())
         {
-            var (e, a) = (f.FieldType.GetElementType() ?? f.FieldType, new object[6] as Array);
+            var e = f.FieldType.GetElementType() ?? f.FieldType;
             if (f.GetValue(p) != null || e.IsValueType) continue;
-            Array.Copy(Many(6, () => Make(e)), a = Array.CreateInstance(e, 6), 6);
+            var a = Array.CreateInstance(e, 6);
+            Array.Copy(Many(6, () => Make(e)), a, 6);
             f.SetValue(p, f.FieldType.IsArray ? a : a.GetValue(0));
         }
         p._Relife.SetActive(false);

@@ -1,6 +1,6 @@
 /* Stand-in for Unity IAP (UnityEngine.Purchasing), Social and UnityEngine.Assertions: the store
  * initializes at once with the configured products and fails every purchase (unpaid); sign-in
- * answers false; a leaderboard shown is recorded. */
+ * answers false. */
 using System;
 using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
