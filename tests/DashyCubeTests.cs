@@ -37,8 +37,13 @@ public class DashyCubeTests : World, IDisposable
         Load("EVVETRAMainMenu");
     }
 
-    // Unloading the scene runs OnDisable, which drops the manager from the static events.
-    public void Dispose() => Load("");
+    // Unloading the scene runs OnDisable, which drops the manager from the static events; then
+    // World checks the logged exceptions.
+    public new void Dispose()
+    {
+        Load("");
+        base.Dispose();
+    }
 
     void Build()
     {
