@@ -2,14 +2,13 @@
  * DashyCube (EVVETRAMainMenu), its scene built as the scene holds it: play in its three modes, game
  * over and restart, power-ups and obstacles, coins and characters.
  */
-using System;
 using System.Linq;
 using DashyCube;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-public class DashyCubeTests : World, IDisposable
+public class DashyCubeTests : World
 {
     static readonly string[] Obstacles = { "Stone", "StoneColumn", "BarGroup", "FloatStone" },
         Powers = { "SuperPower", "SlowPower", "GlassesPower", "MagnetPower", "CoinPower" };
@@ -39,7 +38,7 @@ public class DashyCubeTests : World, IDisposable
 
     // Unloading the scene runs OnDisable, which drops the manager from the static events; then
     // World checks the logged exceptions.
-    public new void Dispose()
+    public override void Dispose()
     {
         Load("");
         base.Dispose();

@@ -25,7 +25,7 @@ public abstract class World : IDisposable
         if (type == LogType.Exception) exceptions.Add(condition);
     }
 
-    public void Dispose()
+    public virtual void Dispose()
     {
         Application.logMessageReceived -= Logged;
         Assert.Empty(exceptions);
